@@ -1,0 +1,79 @@
+using System;
+using System.Configuration;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Web.UI.HtmlControls;
+
+public partial class office_user_power : System.Web.UI.Page
+{
+    protected static string powerlist;
+    protected static string userid;
+
+	protected void Page_Load(object sender, EventArgs e)
+	{
+        if (!IsPostBack)
+        {
+            if (Session["use_id"] == null || Session["use_id"].ToString() == "")
+            {
+                Response.Redirect("index.aspx");
+                return;
+            }
+            powerlist = "";
+            Checkpower("user_permission");
+            if (Request.QueryString["action"] == "power")
+            {
+                Update();
+            }
+
+            if (!String.IsNullOrEmpty(Request.QueryString["user_id"]))
+            {
+                userid = Request.QueryString["user_id"];
+                Power();
+            }
+        }
+
+	}
+	private void Checkpower(string power)
+	{
+		string connectionStr = ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;
+		string userid = Session["use_id"] == null ? "" : Session["use_id"].ToString();
+        if (!talrafen.common.CheckPower(connectionStr, power, userid))
+		{
+			Response.Redirect("errmsg.aspx?err=" + "您没有该操作的权限!");
+		}
+	}
+
+	//根据用户ID取出权限
+	private void Power()
+	{
+		string connectionStr = ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;
+        powerlist = talrafen.office.user_power.Getuserpower(connectionStr, userid);
+	}
+
+	//修改权限内容
+	private void Update()
+	{
+		string connectionStr = ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;
+		string powerid = Request.Form.Get("power_list");
+		if (!string.IsNullOrEmpty(powerid))
+		{
+			powerid = powerid.TrimEnd(',');
+            if (talrafen.office.user_power.Updatepower(connectionStr, userid, powerid))
+			{
+				Response.Redirect("successful.aspx?success=" + "权限修改成功!" + "&backurl=" + "user.aspx?action=list" + "&action=return");
+			}
+			else
+			{
+				Response.Redirect("errmsg.aspx?err=" + "权限修改失败!");
+			}
+		}
+		else
+		{
+			Response.Redirect("errmsg.aspx?err=" + "权限修改失败!");
+		}
+
+	}
+}

@@ -1,0 +1,315 @@
+namespace ASP {
+    using System;
+    using System.Web;
+    using System.Web.Caching;
+    using System.Web.Security;
+    using System.Web.Profile;
+    using System.Web.SessionState;
+    using System.Web.UI;
+    
+    
+    [System.Runtime.CompilerServices.CompilerGlobalScopeAttribute()]
+    public class model_defult_footer : System.Web.UI.UserControl {
+        protected string collect;
+        
+        protected static string footinformation;
+        
+        protected static string friendlylink;
+        
+        protected static string language_ID;
+        
+        protected static string language_dir;
+        
+        protected static System.Xml.XmlDocument language_xml;
+        
+        protected System.Web.Profile.DefaultProfile Profile {
+            get {
+                return ((System.Web.Profile.DefaultProfile)(this.Context.Profile));
+            }
+        }
+        
+        protected System.Web.HttpApplication ApplicationInstance {
+            get {
+                return this.Context.ApplicationInstance;
+            }
+        }
+        
+        public string language {
+            get {
+                return language_ID;
+            }
+            set {
+                language_ID = value;
+            }
+        }
+        
+        protected void Page_Load(object sender, System.EventArgs e) {
+            if ((!this.IsPostBack)) {
+                this.FootInfromation();
+                this.Language();
+                this.ReadXml();
+            }
+        }
+        
+        protected string GetUrl() {
+            string temp_connection = System.Configuration.ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;
+            string _url;
+            char[] URL = new char[1];
+            URL[0] = '/';
+            _url = talrafen.common.Geturl(temp_connection);
+            return _url.TrimEnd(URL);
+        }
+        
+        private void FootInfromation() {
+            string temp_connection = System.Configuration.ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;
+            collect = talrafen.MasterPage.Foothref(temp_connection, language_ID);
+            footinformation = talrafen.MasterPage.Footinformation(temp_connection, language_ID);
+            friendlylink = talrafen.MasterPage.Firendlylinkinformation(temp_connection);
+        }
+        
+        private void Language() {
+            if ((string.IsNullOrEmpty(language_ID) == false)) {
+                string connection = System.Configuration.ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;
+                language_dir = talrafen.common.GetLnaguageDir(connection, language_ID);
+            }
+        }
+        
+        private void ReadXml() {
+            language_xml = new System.Xml.XmlDocument();
+            language_xml.Load(Server.MapPath("~") + "\\language\\" + language_dir + "\\language.xml");
+        }
+    }
+    
+    [System.Runtime.CompilerServices.CompilerGlobalScopeAttribute()]
+    public class model_defult_left : System.Web.UI.UserControl {
+        protected static string category_list;
+        
+        protected static string search;
+        
+        protected static string linkman;
+        
+        protected static string language_ID;
+        
+        protected static string language_dir;
+        
+        protected static string phone;
+        
+        protected static string email;
+        
+        protected static System.Collections.ArrayList columnlist;
+        
+        protected static string columnid;
+        
+        protected static string columnname;
+        
+        protected static System.Xml.XmlDocument language_xml;
+        
+        protected System.Web.Profile.DefaultProfile Profile {
+            get {
+                return ((System.Web.Profile.DefaultProfile)(this.Context.Profile));
+            }
+        }
+        
+        protected System.Web.HttpApplication ApplicationInstance {
+            get {
+                return this.Context.ApplicationInstance;
+            }
+        }
+        
+        public string column {
+            get {
+                return columnid;
+            }
+            set {
+                columnid = value;
+            }
+        }
+        
+        public string language {
+            get {
+                return language_ID;
+            }
+            set {
+                language_ID = value;
+            }
+        }
+        
+        protected void Page_Load(object sender, System.EventArgs e) {
+            if ((!this.IsPostBack)) {
+                this.Language();
+                this.LeftInformation();
+                this.GetChildColumn();
+                this.ReadXml();
+            }
+        }
+        
+        protected string GetUrl() {
+            string temp_connection = System.Configuration.ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;
+            string _url;
+            char[] URL = new char[1];
+            URL[0] = '/';
+            _url = talrafen.common.Geturl(temp_connection);
+            return _url.TrimEnd(URL);
+        }
+        
+        private void GetChildColumn() {
+            string temp_connection = System.Configuration.ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;
+            columnname = talrafen.MasterPage.Getcolumnname(temp_connection, columnid, language_ID);
+            columnlist = new System.Collections.ArrayList();
+            columnlist = talrafen.MasterPage.Getchildcolumn(temp_connection, columnid, language_ID);
+        }
+        
+        private void LeftInformation() {
+            string temp_connection = System.Configuration.ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;
+            category_list = talrafen.MasterPage.Categorylist(temp_connection, language_ID, "0", 1);
+            linkman = talrafen.MasterPage.Linkman(temp_connection, language_ID);
+            search = talrafen.MasterPage.Searchlist(temp_connection, language_ID);
+            string _phone;
+            char[] Split = new char[1];
+            Split[0] = '^';
+            _phone = talrafen.common.ToDBC(linkman.Split(Split)[1]);
+            _phone = _phone.Replace(",", "</span></li><li><p>&nbsp;</p><span>");
+            phone = _phone;
+            string _email;
+            char[] SplitEmail = new char[1];
+            SplitEmail[0] = '^';
+            _email = talrafen.common.ToDBC(linkman.Split(SplitEmail)[2]);
+            char[] DS = new char[1];
+            DS[0] = ',';
+            _email = _email.Split(DS)[0];
+            email = _email;
+        }
+        
+        private void Language() {
+            if ((string.IsNullOrEmpty(language_ID) == false)) {
+                string connection = System.Configuration.ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;
+                language_dir = talrafen.common.GetLnaguageDir(connection, language_ID);
+            }
+        }
+        
+        private void ReadXml() {
+            language_xml = new System.Xml.XmlDocument();
+            language_xml.Load(Server.MapPath("~") + "\\language\\" + language_dir + "\\language.xml");
+        }
+        
+        protected string SkinDir() {
+            return talrafen.common.GetSkinDir(Server.MapPath(".") + "/config.xml");
+        }
+    }
+    
+    [System.Runtime.CompilerServices.CompilerGlobalScopeAttribute()]
+    public class model_defult_header : System.Web.UI.UserControl {
+        protected static string logo;
+        
+        protected static string headinformation;
+        
+        protected static System.Collections.ArrayList languageinf;
+        
+        protected static string language_ID;
+        
+        protected static string language_dir;
+        
+        protected static System.Xml.XmlDocument language_xml;
+        
+        protected static System.Collections.ArrayList columnlist;
+        
+        protected static string columnid;
+        
+        protected static string phone;
+        
+        protected static string email;
+        
+        protected System.Web.Profile.DefaultProfile Profile {
+            get {
+                return ((System.Web.Profile.DefaultProfile)(this.Context.Profile));
+            }
+        }
+        
+        protected System.Web.HttpApplication ApplicationInstance {
+            get {
+                return this.Context.ApplicationInstance;
+            }
+        }
+        
+        public string column {
+            get {
+                return columnid;
+            }
+            set {
+                columnid = value;
+            }
+        }
+        
+        public string language {
+            get {
+                return language_ID;
+            }
+            set {
+                language_ID = value;
+            }
+        }
+        
+        protected void Page_Load(object sender, System.EventArgs e) {
+            if ((!this.IsPostBack)) {
+                this.Headinformation();
+                this.Language();
+                this.ReadXml();
+                this.Column();
+            }
+        }
+        
+        protected string GetUrl() {
+            string temp_connection = System.Configuration.ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;
+            string _url;
+            char[] URL = new char[1];
+            URL[0] = '/';
+            _url = talrafen.common.Geturl(temp_connection);
+            return _url.TrimEnd(URL);
+        }
+        
+        private void Headinformation() {
+            string temp_connection = System.Configuration.ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;
+            logo = talrafen.MasterPage.Headimage(temp_connection, language_ID);
+            headinformation = talrafen.MasterPage.Headinformation(temp_connection, language_ID);
+            languageinf = talrafen.MasterPage.Languageinformation(temp_connection, this.GetUrl());
+            string[] split;
+            char[] Split = new char[1];
+            Split[0] = '^';
+            split = headinformation.Split(Split);
+            string _phone;
+            char[] DP = new char[1];
+            DP[0] = ',';
+            _phone = talrafen.common.ToDBC(split[2]).Split(DP)[0];
+            phone = _phone;
+            char[] SplitEmail = new char[1];
+            SplitEmail[0] = '^';
+            _phone = talrafen.common.ToDBC(headinformation.Split(SplitEmail)[1]);
+            char[] DS = new char[1];
+            DS[0] = ',';
+            _phone = _phone.Split(DS)[0];
+            email = _phone;
+        }
+        
+        private void Language() {
+            if ((string.IsNullOrEmpty(language_ID) == false)) {
+                string connection = System.Configuration.ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;
+                language_dir = talrafen.common.GetLnaguageDir(connection, language_ID);
+            }
+        }
+        
+        private void ReadXml() {
+            language_xml = new System.Xml.XmlDocument();
+            language_xml.Load(Server.MapPath("~") + "\\language\\" + language_dir + "\\language.xml");
+        }
+        
+        private void Column() {
+            string temp_connection = System.Configuration.ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;
+            columnlist = new System.Collections.ArrayList();
+            columnlist = talrafen.MasterPage.Columncategoryinfmation(temp_connection, language_ID);
+        }
+        
+        protected string SkinDir() {
+            return talrafen.common.GetSkinDir(Server.MapPath(".") + "/config.xml");
+        }
+    }
+}

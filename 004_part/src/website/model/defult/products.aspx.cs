@@ -1,0 +1,129 @@
+using System;
+using System.Collections;
+using System.Configuration;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.HtmlControls;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Xml;
+using talrafen;
+
+public partial class model_defult_products : System.Web.UI.Page
+{
+    protected static int pagecount;
+    protected static ArrayList product_list;
+    protected static string language_ID;
+    protected static string language_dir;
+    protected static XmlDocument language_xml;
+    protected static string show_type;
+    protected static int pageindex = 1;
+    protected void Page_Load(object sender, EventArgs e)
+    {
+        if (!IsPostBack)
+        {
+            if (!string.IsNullOrEmpty(Request.QueryString["languageid"]))
+            {
+                language_ID = Request.QueryString["languageid"];
+                Language();
+                head.language = language_ID;
+                left.language = language_ID;
+                foot.language = language_ID;
+            }
+            if (!string.IsNullOrEmpty(Request.QueryString["page"]))
+            {
+                pageindex = Convert.ToInt32(Request.QueryString["page"]);
+            }
+            ReadXml();
+            product();
+            Datapage();
+            Pagebutton();
+        }
+    }
+    protected string SkinDir()
+    {
+        return common.GetSkinDir(Server.MapPath(".") + "/config.xml");
+    }
+    protected string GetUrl()
+    {
+        string cs = System.Configuration.ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;
+        return common.Geturl(cs).TrimEnd('/');
+    }
+    private void product()
+    {
+        string cs = System.Configuration.ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;
+        product_list = new ArrayList();
+        product_list = products.Productlist(cs, language_ID, 8, pageindex - 1);
+        show_type = products.Productshowtype(cs);
+        string v_column = common.Getcolumnidbyflag(cs, "products-1.html");
+        head.column = v_column;
+    }
+    private void Datapage()
+    {
+        string cs = System.Configuration.ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;
+        string pagemax = products.Productcount(cs, "0");
+        if (Convert.ToInt32(pagemax) % 8 > 0)
+        {
+            pagecount = Convert.ToInt32(pagemax) / 8 + 1;
+        }
+        else
+        {
+            pagecount = Convert.ToInt32(pagemax) / 8;
+        }
+    }
+    private void Pagebutton()
+    {
+        if (pagecount == 0)
+        {
+            pagefirst.Enabled = false;
+            pageback.Enabled = false;
+            pagenext.Enabled = false;
+            pagelast.Enabled = false;
+        }
+        else if (pagecount == 1)
+        {
+            pagefirst.Enabled = true;
+            pageback.Enabled = false;
+            pagenext.Enabled = false;
+            pagelast.Enabled = true;
+        }
+        else if (pagecount > 1 && pageindex == 1)
+        {
+            pagefirst.Enabled = true;
+            pageback.Enabled = false;
+            pagenext.Enabled = true;
+            pagelast.Enabled = true;
+        }
+        else if (pagecount > 1 && pageindex == pagecount)
+        {
+            pagefirst.Enabled = true;
+            pageback.Enabled = true;
+            pagenext.Enabled = false;
+            pagelast.Enabled = true;
+        }
+        else
+        {
+            pagefirst.Enabled = true;
+            pageback.Enabled = true;
+            pagenext.Enabled = true;
+            pagelast.Enabled = true;
+        }
+        pageback.NavigateUrl = "products-" + (pageindex - 1).ToString() + ".html";
+        pagenext.NavigateUrl = "products-" + (pageindex + 1).ToString() + ".html";
+        pagelast.NavigateUrl = "products-" + pagecount.ToString() + ".html";
+    }
+    private void Language()
+    {
+        if (!string.IsNullOrEmpty(language_ID))
+        {
+            string cs = System.Configuration.ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;
+            language_dir = common.GetLnaguageDir(cs, language_ID);
+        }
+    }
+    private void ReadXml()
+    {
+        language_xml = new XmlDocument();
+        language_xml.Load(Server.MapPath("~") + "\\language\\" + language_dir + "\\language.xml");
+    }
+}

@@ -1,0 +1,90 @@
+using System;
+using System.Data;
+
+
+
+
+namespace talrafen
+{
+    /// <summary>
+    /// 关于我们
+    /// </summary>
+    public class about_us
+    {
+        /// <summary>
+        /// 公司介绍
+        /// </summary>
+        public static string Companyintroduce(string connStr, string languageid)
+        {
+            try
+            {
+                string commandstr = "select introduce from company_desc where languageid=" + Convert.ToInt32(languageid);
+                object obj = zenvinor.sqlcomm.ExObject(zenvinor.sqlconn.Sqlconnect(connStr), commandstr);
+                return (obj == null) ? "" : obj.ToString();
+            }
+            catch (Exception e)
+            {
+
+                return "";
+            }
+        }
+
+
+        /// <summary>
+        /// 公司信息
+        /// </summary>
+        public static string Companyinformation(string connStr, string languageid)
+        {
+            try
+            {
+                string comstatus = "^^^^^^^^^^^^^";
+                string commandstr = "select * from company_desc where languageid=" + Convert.ToInt32(languageid);
+                DataSet companyset = zenvinor.sqlcomm.ExDataSet(zenvinor.sqlconn.Sqlconnect(connStr), commandstr);
+                if (companyset != null)
+                {
+                    comstatus = "";
+                    comstatus += (companyset.Tables[0].Rows[0]["name"] == null) ? "" : companyset.Tables[0].Rows[0]["name"].ToString();
+                    comstatus += "^";
+                    comstatus += (companyset.Tables[0].Rows[0]["address"] == null) ? "" : companyset.Tables[0].Rows[0]["address"].ToString();
+                    comstatus += "^";
+                    comstatus += (companyset.Tables[0].Rows[0]["products"] == null) ? "" : companyset.Tables[0].Rows[0]["products"].ToString();
+                    comstatus += "^";
+
+                    commandstr = "select registrationtime from company where ID=2";
+                    object obj = zenvinor.sqlcomm.ExObject(zenvinor.sqlconn.Sqlconnect(connStr), commandstr);
+                    comstatus += (obj == null) ? "" : obj.ToString();
+                    comstatus += "^";
+
+                    comstatus += (companyset.Tables[0].Rows[0]["type"] == null) ? "" : companyset.Tables[0].Rows[0]["type"].ToString();
+                    comstatus += "^";
+                    comstatus += (companyset.Tables[0].Rows[0]["exportscale"] == null) ? "" : companyset.Tables[0].Rows[0]["exportscale"].ToString();
+                    comstatus += "^";
+                    comstatus += (companyset.Tables[0].Rows[0]["millsize"] == null) ? "" : companyset.Tables[0].Rows[0]["millsize"].ToString();
+                    comstatus += "^";
+                    comstatus += (companyset.Tables[0].Rows[0]["milladdress"] == null) ? "" : companyset.Tables[0].Rows[0]["milladdress"].ToString();
+                    comstatus += "^";
+                    comstatus += (companyset.Tables[0].Rows[0]["peoples"] == null) ? "" : companyset.Tables[0].Rows[0]["peoples"].ToString();
+                    comstatus += "^";
+                    comstatus += (companyset.Tables[0].Rows[0]["annualsales"] == null) ? "" : companyset.Tables[0].Rows[0]["annualsales"].ToString();
+                    comstatus += "^";
+                    comstatus += (companyset.Tables[0].Rows[0]["brand"] == null) ? "" : companyset.Tables[0].Rows[0]["brand"].ToString();
+                    comstatus += "^";
+                    comstatus += (companyset.Tables[0].Rows[0]["marketplace"] == null) ? "" : companyset.Tables[0].Rows[0]["marketplace"].ToString();
+                    comstatus += "^";
+                    comstatus += (companyset.Tables[0].Rows[0]["certificate"] == null) ? "" : companyset.Tables[0].Rows[0]["certificate"].ToString();
+                    comstatus += "^";
+
+                    commandstr = "select website from company where ID=2";
+                    obj = zenvinor.sqlcomm.ExObject(zenvinor.sqlconn.Sqlconnect(connStr), commandstr);
+                    comstatus += (obj == null) ? "" : obj.ToString();
+                }
+                return comstatus;
+            }
+            catch (Exception e)
+            {
+
+                return "^^^^^^^^^^^^^";
+            }
+        }
+    }
+}

@@ -1,0 +1,59 @@
+using System;
+using System.Data;
+
+
+
+
+
+namespace talrafen.office
+{
+    /// <summary>
+    /// 数据库备份
+    /// </summary>
+    public class database_backup
+    {
+        /// <summary>
+        /// 获取数据表
+        /// </summary>
+        public static string Getdatatable(string connStr)
+        {
+            try
+            {
+                string constatus = "";
+                string commandstre = "SELECT Name FROM SysObjects Where XType='U' ORDER BY Name";
+                DataSet reset = zenvinor.sqlcomm.ExDataSet(zenvinor.sqlconn.Sqlconnect(connStr), commandstre);
+                if (reset != null)
+                {
+                    for (int i = 0; i < reset.Tables[0].Rows.Count; i++)
+                    {
+                        string tablename = (reset.Tables[0].Rows[i]["Name"] == null) ? "" : reset.Tables[0].Rows[i]["Name"].ToString();
+                        constatus += "<option value='" + tablename + "' selected='selected'>" + tablename + "</option>";
+                    }
+                }
+                return constatus;
+            }
+            catch (Exception e)
+            {
+
+                return "";
+            }
+        }
+
+        /// <summary>
+        /// 数据库备份
+        /// </summary>
+        public static bool Backupdatabase(string connStr, string path, string database)
+        {
+            try
+            {
+                string commandstr = "backup database [" + (database ?? "").Replace("]", "]]") + "] to disk='" + (path ?? "").Replace("'", "''") + "'";
+                zenvinor.sqlcomm.ExBackup(zenvinor.sqlconn.Sqlconnect(connStr), commandstr);
+                return true;
+            }
+            catch (Exception e)
+            {
+                return false;
+            }
+        }
+    }
+}
