@@ -16,7 +16,7 @@ public class Site
     public const string ConnStr = "Data Source=127.0.0.1,1433;Initial Catalog=nitc;User ID=sa;Password=nitc;Encrypt=false";
     public const string Admin = "admin", AdminPwd = "admin888";
     public static readonly string Data = Environment.GetEnvironmentVariable("SITE_DATA") ?? "../.data/test";
-    public static string Root { get { return Path.Combine(Data, "web"); } }
+    public static readonly string Root = Environment.GetEnvironmentVariable("SITE_ROOT") ?? Path.Combine(Data, "web");
 
     readonly HttpClient http;
     public Uri Last;
@@ -69,6 +69,8 @@ public class Site
     /// <summary>第一次调用时通过安装向导安装站点</summary>
     public static void Install()
     {
+        if (installed) return;
+        installed = Scalar("select count(*) from [user]") != null;
         if (installed) return;
         var s = new Site();
         s.Get("/step/step_1.aspx");

@@ -76,7 +76,7 @@ namespace ASP {
         
         private void ReadXml() {
             language_xml = new System.Xml.XmlDocument();
-            language_xml.Load(Server.MapPath("~") + "\\language\\" + language_dir + "\\language.xml");
+            language_xml.Load(Server.MapPath("~") + "/language/" + language_dir + "/language.xml");
         }
     }
     
@@ -189,7 +189,7 @@ namespace ASP {
         
         private void ReadXml() {
             language_xml = new System.Xml.XmlDocument();
-            language_xml.Load(Server.MapPath("~") + "\\language\\" + language_dir + "\\language.xml");
+            language_xml.Load(Server.MapPath("~") + "/language/" + language_dir + "/language.xml");
         }
         
         protected string SkinDir() {
@@ -299,7 +299,7 @@ namespace ASP {
         
         private void ReadXml() {
             language_xml = new System.Xml.XmlDocument();
-            language_xml.Load(Server.MapPath("~") + "\\language\\" + language_dir + "\\language.xml");
+            language_xml.Load(Server.MapPath("~") + "/language/" + language_dir + "/language.xml");
         }
         
         private void Column() {

@@ -75,9 +75,9 @@ public partial class office_createstatic : System.Web.UI.Page
             string sourceSearchFile = Server.MapPath("~") + "/model/" + strtemplate + "/search.aspx";
 
             if (System.IO.File.Exists(sourceInquiryFile))
-                System.IO.File.Copy(sourceInquiryFile, Server.MapPath("~") + "\\inquiry.aspx", true);
+                System.IO.File.Copy(sourceInquiryFile, Server.MapPath("~") + "/inquiry.aspx", true);
             if (System.IO.File.Exists(sourceSearchFile))
-                System.IO.File.Copy(sourceSearchFile, Server.MapPath("~") + "\\search.aspx", true);
+                System.IO.File.Copy(sourceSearchFile, Server.MapPath("~") + "/search.aspx", true);
 
             for (int k = 0; k < languageInf.Count; k++)
             {
@@ -94,7 +94,7 @@ public partial class office_createstatic : System.Web.UI.Page
                 for (int y = 0; y < lastStatic.Length; y++)
                 {
                     string source = Domain_Name + "model/" + strtemplate + "/" + lastStatic[y] + ".aspx?languageid=" + languageInf[k].ToString().Split(',')[0];
-                    string target = Server.MapPath("~") + languageInf[k].ToString().Split(',')[1] + "\\" + lastStatic[y] + ".html";
+                    string target = Server.MapPath("~") + languageInf[k].ToString().Split(',')[1] + "/" + lastStatic[y] + ".html";
                     string createMark = "";
                     if (Create(source, target))
                     {
@@ -117,7 +117,7 @@ public partial class office_createstatic : System.Web.UI.Page
                         if (columninfstate == "1")
                         {
                             string sourceColumn = Domain_Name + "model/" + strtemplate + "/column.aspx?languageid=" + languageInf[k].ToString().Split(',')[0] + "&columnid=" + columnstrid;
-                            string targetColumn = Server.MapPath("~") + languageInf[k].ToString().Split(',')[1] + "\\" + flag;
+                            string targetColumn = Server.MapPath("~") + languageInf[k].ToString().Split(',')[1] + "/" + flag;
                             string createMarkColumn = "";
                             if (Create(sourceColumn, targetColumn))
                             {
@@ -145,7 +145,7 @@ public partial class office_createstatic : System.Web.UI.Page
                             for (int i = 1; i <= Pagingcount; i++)
                             {
                                 string sourceColumnlist = Domain_Name + "model/" + strtemplate + "/column.aspx?page=" + columnIndex + "&languageid=" + languageInf[k].ToString().Split(',')[0] + "&columnid=" + columnstrid;
-                                string targetColumnlist = Server.MapPath("~") + languageInf[k].ToString().Split(',')[1] + "\\" + flag;
+                                string targetColumnlist = Server.MapPath("~") + languageInf[k].ToString().Split(',')[1] + "/" + flag;
                                 string createMarkColumnlist = "";
                                 if (Create(sourceColumnlist, targetColumnlist))
                                 {
@@ -167,7 +167,7 @@ public partial class office_createstatic : System.Web.UI.Page
                     foreach (string columninfid in columninfids.Split(','))
                     {
                         string sourceColumnInf = Domain_Name + "model/" + strtemplate + "/column_inf.aspx?languageid=" + languageInf[k].ToString().Split(',')[0] + "&id=" + columninfid;
-                        string targertColumnInf = Server.MapPath("~") + languageInf[k].ToString().Split(',')[1] + "\\/column_inf-" + columninfid + ".html";
+                        string targertColumnInf = Server.MapPath("~") + languageInf[k].ToString().Split(',')[1] + "/column_inf-" + columninfid + ".html";
                         string createMarkColumnInf = "";
                         if (Create(sourceColumnInf, targertColumnInf))
                         {
@@ -184,7 +184,7 @@ public partial class office_createstatic : System.Web.UI.Page
                 for (int i = 1; i <= productsCount; i++)
                 {
                     string sourceProducts = Domain_Name + "model/" + strtemplate + "/products.aspx?page=" + i + "&languageid=" + languageInf[k].ToString().Split(',')[0];
-                    string targetProducts = Server.MapPath("~") + languageInf[k].ToString().Split(',')[1] + "\\/products-" + i + ".html";
+                    string targetProducts = Server.MapPath("~") + languageInf[k].ToString().Split(',')[1] + "/products-" + i + ".html";
                     string createMarkProducts = "";
                     if (Create(sourceProducts, targetProducts))
                     {
@@ -199,7 +199,7 @@ public partial class office_createstatic : System.Web.UI.Page
                 for (int i = 1; i <= newsCount; i++)
                 {
                     string sourceNews = Domain_Name + "model/" + strtemplate + "/news.aspx?page=" + i + "&languageid=" + languageInf[k].ToString().Split(',')[0];
-                    string targetNews = Server.MapPath("~") + languageInf[k].ToString().Split(',')[1] + "\\/news" + i + ".html";
+                    string targetNews = Server.MapPath("~") + languageInf[k].ToString().Split(',')[1] + "/news" + i + ".html";
                     string createMarkNews = "";
                     if (Create(sourceNews, targetNews))
                     {
@@ -214,7 +214,7 @@ public partial class office_createstatic : System.Web.UI.Page
                 for (int i = 1; i <= downloadCount; i++)
                 {
                     string sourceDownloads = Domain_Name + "model/" + strtemplate + "/download.aspx?page=" + i + "&languageid=" + languageInf[k].ToString().Split(',')[0];
-                    string targetDownloads = Server.MapPath("~") + languageInf[k].ToString().Split(',')[1] + "\\/download" + i + ".html";
+                    string targetDownloads = Server.MapPath("~") + languageInf[k].ToString().Split(',')[1] + "/download" + i + ".html";
                     string createMarkDownloads = "";
                     if (Create(sourceDownloads, targetDownloads))
                     {
@@ -233,7 +233,7 @@ public partial class office_createstatic : System.Web.UI.Page
                     foreach (string productid in productids.Split(','))
                     {
                         string sourceProductinfromation = Domain_Name + "model/" + strtemplate + "/productinfromation.aspx?id=" + productid + "&languageid=" + languageInf[k].ToString().Split(',')[0];
-                        string targetProductinfromation = Server.MapPath("~") + languageInf[k].ToString().Split(',')[1] + "\\/Product-" + productid + ".html";
+                        string targetProductinfromation = Server.MapPath("~") + languageInf[k].ToString().Split(',')[1] + "/Product-" + productid + ".html";
                         string createMarkProductsinfromation = "";
                         if (Create(sourceProductinfromation, targetProductinfromation))
                         {
@@ -257,7 +257,7 @@ public partial class office_createstatic : System.Web.UI.Page
                         for (int y = 1; y <= url3Size; y++)
                         {
                             string sourceproductlist = Domain_Name + "model/" + strtemplate + "/productlist.aspx?categoryid=" + categoryid + "&page=" + y + "&languageid=" + languageInf[k].ToString().Split(',')[0];
-                            string targetproductlist = Server.MapPath("~") + languageInf[k].ToString().Split(',')[1] + "\\/Category-" + categoryid + "-" + y + ".html";
+                            string targetproductlist = Server.MapPath("~") + languageInf[k].ToString().Split(',')[1] + "/Category-" + categoryid + "-" + y + ".html";
                             string createMarkProductlist = "";
                             if (Create(sourceproductlist, targetproductlist))
                             {

@@ -43,7 +43,7 @@ public partial class office_database_backup : System.Web.UI.Page
     private void Backup()
     {
         string constr = ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;
-        string Pathsentence = Server.MapPath("..") + "\\backup\\";
+        string Pathsentence = Server.MapPath("..") + "/backup/";
         string path = Request.Form.Get("path");
         string[] parts = constr.Split(';');
         string database_name = "";

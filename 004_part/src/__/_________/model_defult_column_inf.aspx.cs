@@ -118,6 +118,6 @@ public partial class model_defult_column_inf : System.Web.UI.Page
     private void ReadXml()
     {
         language_xml = new XmlDocument();
-        language_xml.Load(Server.MapPath("~") + "\\language\\" + language_dir + "\\language.xml");
+        language_xml.Load(Server.MapPath("~") + "/language/" + language_dir + "/language.xml");
     }
 }

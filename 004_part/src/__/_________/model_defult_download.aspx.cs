@@ -84,7 +84,7 @@ public partial class model_defult_download : System.Web.UI.Page
     private void ReadXml()
     {
         language_xml = new XmlDocument();
-        language_xml.Load(Server.MapPath("~") + "\\language\\" + language_dir + "\\language.xml");
+        language_xml.Load(Server.MapPath("~") + "/language/" + language_dir + "/language.xml");
     }
     /// <summary>
     /// 分页

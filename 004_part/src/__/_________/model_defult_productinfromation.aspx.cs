@@ -146,6 +146,6 @@ public partial class model_defult_productinfromation : System.Web.UI.Page
     private void ReadXml()
     {
         language_xml = new XmlDocument();
-        language_xml.Load(Server.MapPath("~") + "\\language\\" + language_dir + "\\language.xml");
+        language_xml.Load(Server.MapPath("~") + "/language/" + language_dir + "/language.xml");
     }
 }

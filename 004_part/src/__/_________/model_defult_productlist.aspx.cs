@@ -203,6 +203,6 @@ public partial class model_defult_productlist : System.Web.UI.Page
     private void ReadXml()
     {
         language_xml = new XmlDocument();
-        language_xml.Load(Server.MapPath("~") + "\\language\\" + language_dir + "\\language.xml");
+        language_xml.Load(Server.MapPath("~") + "/language/" + language_dir + "/language.xml");
     }
 }

@@ -170,6 +170,6 @@ public class model_defult_search : System.Web.UI.Page, System.Web.SessionState.I
     private void ReadXml()
     {
         language_xml = new XmlDocument();
-        language_xml.Load(Server.MapPath("~") + "\\language\\" + language_dir + "\\language.xml");
+        language_xml.Load(Server.MapPath("~") + "/language/" + language_dir + "/language.xml");
     }
  }

@@ -74,7 +74,7 @@ public class model_defult_sitemap : System.Web.UI.Page, System.Web.SessionState.
     private void ReadXml()
     {
         language_xml = new XmlDocument();
-        language_xml.Load(Server.MapPath("~") + "\\language\\" + language_dir + "\\language.xml");
+        language_xml.Load(Server.MapPath("~") + "/language/" + language_dir + "/language.xml");
     }
 
     private void Column()

@@ -301,7 +301,7 @@ namespace talrafen.step
         {
             try
             {
-                string strsql = "insert into config(website,fea_productnum,new_productnum,other_productnum,viewstyle,bigimg_width,bigimg_height,smallimg_width,smallimg_height,watermark_location,template) values(@website,5,5,8,1,100,100,100,100,0,'blue')";
+                string strsql = "insert into config(website,fea_productnum,new_productnum,other_productnum,viewstyle,bigimg_width,bigimg_height,smallimg_width,smallimg_height,watermark_location,template) values(@website,5,5,8,1,100,100,100,100,0,'defult')";
                 SqlParameter[] pms = new SqlParameter[1];
                 pms[0] = new SqlParameter("@website", (object)website ?? DBNull.Value);
                 int flag = sqlcomm.ExNonQuery(sqlconn.Sqlconnect(connStr), strsql, pms);
