@@ -61,7 +61,7 @@ public partial class model_defult_index : System.Web.UI.Page
     private void Mark()
     {
         string connstr = ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;
-        string[] mark = MasterPage.Titlemark(connstr,language_ID);
+        string[] mark = talrafen.MasterPage.Titlemark(connstr,language_ID);
         if (mark != null && mark.Length > 2)
         {
             tit_mark = mark[0];

@@ -10,6 +10,7 @@ using System.Web.UI.HtmlControls;
 using talrafen;
 using talrafen.office;
 using System.Xml;
+using ASP;
 
 public class model_defult_search : System.Web.UI.Page, System.Web.SessionState.IRequiresSessionState
 {

@@ -9,6 +9,7 @@ using System.Web.UI.HtmlControls;
 using System.Configuration;
 using talrafen;
 using System.Xml;
+using ASP;
 
 public class model_defult_sitemap : System.Web.UI.Page, System.Web.SessionState.IRequiresSessionState
 {
@@ -81,7 +82,7 @@ public class model_defult_sitemap : System.Web.UI.Page, System.Web.SessionState.
     {
         string connStr = System.Configuration.ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;
         columnlist = new ArrayList();
-        columnlist = MasterPage.Columncategoryinfmation(connStr, language_ID);
+        columnlist = talrafen.MasterPage.Columncategoryinfmation(connStr, language_ID);
     }
 
     protected string GetColumnidByFlag(string flag)
@@ -93,7 +94,7 @@ public class model_defult_sitemap : System.Web.UI.Page, System.Web.SessionState.
     protected ArrayList GetChildcolumn(string columnid)
     {
         string connStr = System.Configuration.ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;
-        return MasterPage.Getchildcolumn(connStr, columnid, language_ID);
+        return talrafen.MasterPage.Getchildcolumn(connStr, columnid, language_ID);
     }
 
     protected System.Web.Profile.DefaultProfile Profile
