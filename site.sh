@@ -8,7 +8,7 @@ mode=${1:-start}
 
 dotnet build site.csproj -v q -nologo
 dotnet build stubs/sqlserver -v q -nologo -o .build/sqlserver
-dotnet build stubs/osql -v q -nologo -o .build/osql
+dotnet build stubs/osql -v q -nologo
 
 if [ "$mode" = test ]; then
     data=$top/.data/test
@@ -31,7 +31,7 @@ wait_port() { for _ in $(seq 1 100); do (echo >/dev/tcp/127.0.0.1/$1) 2>/dev/nul
 
 dotnet .build/sqlserver/sqlserver.dll "$data/db" 127.0.0.1:1433 > "$data/sqlserver.log" 2>&1 & pids+=($!)
 python3 -m aiosmtpd -n -l 127.0.0.1:25 -c aiosmtpd.handlers.Mailbox "$data/mail" > "$data/mail.log" 2>&1 & pids+=($!)
-PATH=$top/.build/osql:$PATH fastcgi-mono-server4 /applications=/:"$root" /socket=tcp:127.0.0.1:9000 > "$data/fastcgi.log" 2>&1 & pids+=($!)
+PATH=$top/stubs/osql:$PATH fastcgi-mono-server4 /applications=/:"$root" /socket=tcp:127.0.0.1:9000 > "$data/fastcgi.log" 2>&1 & pids+=($!)
 sed "s|@ROOT@|$root|g; s|@DATA@|$data|g" nginx.conf > "$data/nginx.conf"
 nginx -p "$data" -c "$data/nginx.conf" & pids+=($!)
 wait_port 1433; wait_port 25; wait_port 9000; wait_port 8080

@@ -83,7 +83,7 @@ namespace talrafen.step
                         }
                     }
                     Process process = new Process();
-                    process.StartInfo.FileName = "osql.exe ";
+                    process.StartInfo.FileName = "osql.exe";
                     process.StartInfo.Arguments = string.Format("   -U   \"{0}\"   -P   \"{1}\"   -d   \"{2}\"   -i   \"{3}\" ", uid.Replace("\"", ""), pwd.Replace("\"", ""), database.Replace("\"", ""), path.Replace("\"", ""));
                     process.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
                     process.Start();
