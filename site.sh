@@ -30,7 +30,7 @@ trap stop EXIT INT TERM
 wait_port() { for _ in $(seq 1 100); do (echo >/dev/tcp/127.0.0.1/$1) 2>/dev/null && return 0; sleep 0.3; done; echo "port $1 did not open" >&2; return 1; }
 
 dotnet .build/sqlserver/sqlserver.dll "$data/db" 127.0.0.1:1433 > "$data/sqlserver.log" 2>&1 & pids+=($!)
-python3 -m aiosmtpd -n -l 127.0.0.1:25 -c aiosmtpd.handlers.Mailbox "$data/mail" > "$data/mail.log" 2>&1 & pids+=($!)
+/usr/bin/python3 -m aiosmtpd -n -l 127.0.0.1:25 -c aiosmtpd.handlers.Mailbox "$data/mail" > "$data/mail.log" 2>&1 & pids+=($!)
 PATH=$top/stubs/osql:$PATH fastcgi-mono-server4 /applications=/:"$root" /socket=tcp:127.0.0.1:9000 > "$data/fastcgi.log" 2>&1 & pids+=($!)
 sed "s|@ROOT@|$root|g; s|@DATA@|$data|g" nginx.conf > "$data/nginx.conf"
 nginx -p "$data" -c "$data/nginx.conf" & pids+=($!)

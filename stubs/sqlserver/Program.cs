@@ -17,6 +17,7 @@ Console.WriteLine("sqlserver stand-in listening on " + listener.LocalEndpoint + 
 while (true)
 {
     var client = listener.AcceptTcpClient();
+    client.NoDelay = true;   // 包头和包体分两次写, 不等 Nagle
     new Thread(() => new Session(client, args[0]).Run()) { IsBackground = true }.Start();
 }
 
