@@ -213,7 +213,7 @@ public partial class office_product : System.Web.UI.Page
         searchArr[5] = (Request.QueryString["show"] == null) ? "-1" : Request.QueryString["show"];
         //搜索执行类
         productids = talrafen.office.product.Getsupersearchids(connStr, searchArr);
-        count = productids.Split(',').Length.ToString();
+        count = (productids == "") ? "0" : productids.Split(',').Length.ToString();
     }
 
     //搜索列表
@@ -223,7 +223,7 @@ public partial class office_product : System.Web.UI.Page
         string searchtext = (Request.QueryString["searchtext"] == null) ? "" : Request.QueryString["searchtext"];
         //搜索执行类
         productids = talrafen.office.product.Getsearchids(connStr, searchtext);
-        count = productids.Split(',').Length.ToString();
+        count = (productids == "") ? "0" : productids.Split(',').Length.ToString();
     }
 
     //列表

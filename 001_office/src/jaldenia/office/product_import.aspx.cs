@@ -46,7 +46,7 @@ public partial class office_product_import : System.Web.UI.Page
         string helpfile =product_import.Excel(Server.MapPath("~") + "/upload/help",language_tab);
         if (helpfile != "")
         {
-            Response.Redirect(helpfile);
+            Response.Redirect("../upload/help/product.xls");
         }
     }
 

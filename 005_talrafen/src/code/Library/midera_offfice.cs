@@ -130,17 +130,17 @@ namespace talrafen.office
                             #region 添加产品
                             string[] productinf = new string[5];
                             productinf[0] = categoryid;
-                            productinf[1] = ds.Tables[0].Rows[i][language.Count + 1] == null ? "" : ds.Tables[0].Rows[i][language.Count + 1].ToString();
+                            productinf[1] = ds.Tables[0].Rows[i][language.Count] == null ? "" : ds.Tables[0].Rows[i][language.Count].ToString();
 
-                            string recommend = ds.Tables[0].Rows[i][language.Count + 5] == null ? "" : ds.Tables[0].Rows[i][language.Count + 5].ToString();
-                            string newcolor = ds.Tables[0].Rows[i][language.Count + 6] == null ? "" : ds.Tables[0].Rows[i][language.Count + 6].ToString();
+                            string recommend = ds.Tables[0].Rows[i][language.Count + 4] == null ? "" : ds.Tables[0].Rows[i][language.Count + 4].ToString();
+                            string newcolor = ds.Tables[0].Rows[i][language.Count + 5] == null ? "" : ds.Tables[0].Rows[i][language.Count + 5].ToString();
                             string type = "";
                             if (recommend == "1") { type += "1"; }
                             if (newcolor == "1") { type += type == "" ? "2" : ",2"; }
                             productinf[2] = type;
 
-                            productinf[3] = ds.Tables[0].Rows[i][language.Count + 2] == null ? "" : ds.Tables[0].Rows[i][language.Count + 2].ToString();
-                            productinf[4] = ds.Tables[0].Rows[i][language.Count + 3] == null ? "" : ds.Tables[0].Rows[i][language.Count + 3].ToString();
+                            productinf[3] = ds.Tables[0].Rows[i][language.Count + 1] == null ? "" : ds.Tables[0].Rows[i][language.Count + 1].ToString();
+                            productinf[4] = ds.Tables[0].Rows[i][language.Count + 2] == null ? "" : ds.Tables[0].Rows[i][language.Count + 2].ToString();
                             product_edit.Insertproduct(connStr, productinf);
                             #endregion
 
@@ -162,7 +162,7 @@ namespace talrafen.office
                             #endregion
 
                             #region 添加产品图片
-                            string images = ds.Tables[0].Rows[i][language.Count + 4] == null ? "" : ds.Tables[0].Rows[i][language.Count + 4].ToString();
+                            string images = ds.Tables[0].Rows[i][language.Count + 3] == null ? "" : ds.Tables[0].Rows[i][language.Count + 3].ToString();
                             string[] imagelist = images.Split('|');
 
                             string watermarkinf = common.Getwatermarkinf(connStr);

@@ -321,7 +321,7 @@ namespace talrafen.office
                     }
                     else
                     {
-                        sqlstr += "charindex('2',state)<=0 and";
+                        sqlstr += "charindex('2',state)<=0 and ";
                     }
                 }
                 if (items[5] != "-1")

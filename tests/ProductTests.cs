@@ -1,0 +1,117 @@
+using System;
+using System.IO;
+using NPOI.HSSF.UserModel;
+using NPOI.SS.UserModel;
+using Xunit;
+
+/// <summary>后台: 产品分类, 产品, 产品批量导入</summary>
+public class ProductTests
+{
+    static string Lang(string dir) { return Site.Scalar("select [ID] from language where directory='" + dir + "'").ToString(); }
+    static string Uid() { return Guid.NewGuid().ToString("N").Substring(0, 8); }
+
+    static string Png()
+    {
+        string p = Path.Combine(Path.GetTempPath(), "p" + Uid() + ".png");
+        File.WriteAllBytes(p, Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAQAAAAECAIAAAAmkwkpAAAAEElEQVR4nGP4z8AARwzEcQCukw/x0F8jngAAAABJRU5ErkJggg=="));
+        return p;
+    }
+
+    static bool Exists(object path) { return path != null && path.ToString() != "" && File.Exists(Path.Combine(Site.Root, path.ToString())); }
+
+    /// <summary>通过 category_edit 添加带图片的分类, 返回分类ID</summary>
+    static string NewCategory(Site s, string name)
+    {
+        s.Get("/office/category_edit.aspx?action=add");
+        s.Upload("/office/category_edit.aspx?action=insert", "image", "@" + Png(), "category_" + Lang("cn"), "0", "sortOrder", "1",
+            "categoryName_" + Lang("cn"), name, "categoryName_" + Lang("en"), name + "-en");
+        Assert.EndsWith("successful.aspx", s.Last.AbsolutePath);
+        return Site.Scalar("select categoryid from category_desc where name='" + name + "'").ToString();
+    }
+
+    static string Search(Site s, string cid, string text, string tj, string nw, string show)
+    {
+        return s.Get("/office/product.aspx?action=supersearch&page=1&languageid=" + Lang("cn") + "&categoryid=" + cid + "&searchtext=" + text + "&tj=" + tj + "&new=" + nw + "&show=" + show);
+    }
+
+    [Fact]
+    public void Category_and_product_with_picture_are_found_by_search_and_recommended()
+    {
+        var s = Site.Office();
+        string cat = "分类" + Uid(), name = "产品" + Uid();
+        string cid = NewCategory(s, cat);
+        Assert.True(Exists(Site.Scalar("select picture from category where [ID]=" + cid)));
+        Assert.Contains(cat, s.Get("/office/category.aspx?action=list"));
+
+        s.Get("/office/product_edit.aspx?action=add");
+        s.Upload("/office/product_edit.aspx?action=insert", "category_" + Lang("cn"), cid, "product_type", "M1", "product_state", "",
+            "minorder", "10", "price", "5-9", "sortOrder", "1", "productName_" + Lang("cn"), name, "productName_" + Lang("en"), name + "-en", "image1", "@" + Png());
+        Assert.EndsWith("successful.aspx", s.Last.AbsolutePath);
+        string pid = Site.Scalar("select productid from product_desc where name='" + name + "'").ToString();
+        Assert.True(Exists(Site.Scalar("select smallimage from product_image where productid=" + pid)));
+        Assert.True(Exists(Site.Scalar("select bigimage from product_image where productid=" + pid)));
+
+        // 非推荐、非新品、显示中
+        Assert.Contains("product_id=" + pid + "\"", Search(s, cid, name, "0", "0", "1"));
+        s.Post("/office/product.aspx?action=featured", "productids", "", "productids", pid);
+        Assert.EndsWith("successful.aspx", s.Last.AbsolutePath);
+        Assert.Contains("1", Site.Scalar("select state from product where [ID]=" + pid).ToString());
+        Assert.Contains("product_id=" + pid + "\"", Search(s, cid, name, "1", "-1", "-1"));
+        Assert.DoesNotContain("product_id=" + pid + "\"", Search(s, cid, name, "0", "-1", "-1"));
+    }
+
+    [Fact]
+    public void Search_without_hits_counts_zero()
+    {
+        var s = Site.Office();
+        Assert.Contains("总计<strong>0</strong>", s.Get("/office/product.aspx?action=search&page=1&searchtext=" + Uid()));
+        Assert.Contains("总计<strong>0</strong>", Search(s, "0", Uid(), "-1", "0", "0"));
+    }
+
+    [Fact]
+    public void Excel_template_filled_in_is_imported_into_the_category()
+    {
+        var s = Site.Office();
+        string name = "导入" + Uid(), cid = NewCategory(s, "导入分类" + Uid());
+        string pic = Site.Scalar("select picture from category where [ID]=" + cid).ToString();
+        s.Get("/office/product_import.aspx");
+        var book = new HSSFWorkbook(new MemoryStream(s.Bytes("/office/product_import.aspx?action=downloadexcel")));
+        ISheet sheet = book.GetSheet("Table1");
+        Assert.Equal("产品型号", sheet.GetRow(0).GetCell(2).StringCellValue);
+        IRow row = sheet.CreateRow(1);
+        string[] values = { name, name + "-en", "X-9", "100", "1-2", pic, "1", "", "描述", "desc" };
+        for (int i = 0; i < values.Length; i++) row.CreateCell(i).SetCellValue(values[i]);
+        string xls = Path.Combine(Path.GetTempPath(), "i" + Uid() + ".xls");
+        using (var f = File.Create(xls)) book.Write(f);
+
+        s.Upload("/office/product_import.aspx?action=import", "category", cid, "excelfile", "@" + xls);
+        Assert.EndsWith("successful.aspx", s.Last.AbsolutePath);
+        string pid = Site.Scalar("select productid from product_desc where name='" + name + "'").ToString();
+        var r = zenvinor.sqlcomm.ExDataSet(zenvinor.sqlconn.Sqlconnect(Site.ConnStr), "select categoryid,type,minorder,price,state from product where [ID]=" + pid).Tables[0].Rows[0];
+        Assert.Equal(cid + "|X-9|100|1-2|1", string.Join("|", r.ItemArray));
+        Assert.True(Exists(Site.Scalar("select smallimage from product_image where productid=" + pid)));
+        Assert.Contains(name, s.Get("/office/product.aspx?action=list&page=1&category_id=" + cid));
+    }
+
+    [Fact]
+    public void Category_delete_needs_the_category_del_power()
+    {
+        var admin = Site.Office();
+        string user = "u" + Uid();
+        admin.Get("/office/user_edit.aspx?action=add");
+        admin.Post("/office/user_edit.aspx?action=insert", "user_name", user, "name", user, "password", "pw" + user, "tel", "", "email", user + "@example.com");
+        string uid = Site.Scalar("select [ID] from [user] where loginname='" + user + "'").ToString();
+        admin.Get("/office/user_power.aspx?user_id=" + uid);
+        admin.Post("/office/user_power.aspx?action=power", "power_list", "category_manage");
+        string cid = NewCategory(admin, "删除" + Uid());
+
+        var u = Site.Office(user, "pw" + user);
+        u.Get("/office/category.aspx?action=del&category_id=" + cid);
+        Assert.EndsWith("errmsg.aspx", u.Last.AbsolutePath);
+        Assert.Equal("1", Site.Scalar("select count(*) from category where [ID]=" + cid).ToString());
+
+        admin.Get("/office/category.aspx?action=del&category_id=" + cid);
+        Assert.EndsWith("successful.aspx", admin.Last.AbsolutePath);
+        Assert.Equal("0", Site.Scalar("select count(*) from category where [ID]=" + cid).ToString());
+    }
+}
