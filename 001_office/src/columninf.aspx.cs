@@ -227,11 +227,13 @@ public class office_columninf : System.Web.UI.Page, IRequiresSessionState
             pagenext_2.Enabled = true;
             pagelast_2.Enabled = true;
         }
-        pageback.NavigateUrl = "columninf.aspx?page=" + (pageindex - 1);
-        pagenext.NavigateUrl = "columninf.aspx?page=" + (pageindex + 1);
-        pagelast.NavigateUrl = "columninf.aspx?page=" + pagecount;
-        pageback_2.NavigateUrl = "columninf.aspx?page=" + (pageindex - 1);
-        pagenext_2.NavigateUrl = "columninf.aspx?page=" + (pageindex + 1);
-        pagelast_2.NavigateUrl = "columninf.aspx?page=" + pagecount;
+        string q = System.Text.RegularExpressions.Regex.Replace("&" + Request.Url.Query.TrimStart('?'), "&page=[^&]*", "");//翻页保留栏目和搜索条件
+        pagefirst.NavigateUrl = pagefirst_2.NavigateUrl = "columninf.aspx?page=1" + q;
+        pageback.NavigateUrl = "columninf.aspx?page=" + (pageindex - 1) + q;
+        pagenext.NavigateUrl = "columninf.aspx?page=" + (pageindex + 1) + q;
+        pagelast.NavigateUrl = "columninf.aspx?page=" + pagecount + q;
+        pageback_2.NavigateUrl = "columninf.aspx?page=" + (pageindex - 1) + q;
+        pagenext_2.NavigateUrl = "columninf.aspx?page=" + (pageindex + 1) + q;
+        pagelast_2.NavigateUrl = "columninf.aspx?page=" + pagecount + q;
     }
 }

@@ -87,7 +87,7 @@ public partial class office_seo_mark : System.Web.UI.Page
         {
                 if (success2 == true)
                 {
-                    Response.Redirect("successful.aspx?success=优化设置成功!&backurl=channel_category.aspx?action=list&otherurl=channel_category_edit.aspx?action=add&action=add&title=优化设置");
+                    Response.Redirect("successful.aspx?success=优化设置成功!&backurl=channel_category.aspx?action=list&otherurl=columncategory_edit.aspx?action=add&action=add&title=优化设置");
         
                 }
                 else

@@ -52,6 +52,7 @@ public partial class office_columncategory_edit : System.Web.UI.Page
                 but = "添加";
                 title = "添加栏目";
             }
+            cate_type = talrafen.office.seo_mark.Getcate_type(ConfigurationManager.ConnectionStrings["connStr"].ConnectionString, columnid);//系统栏目(0)保留原管理链接
             Languageinf();
             ColumnList("栏目分类");
             Languagelist();

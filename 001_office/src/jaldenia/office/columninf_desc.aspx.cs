@@ -144,7 +144,8 @@ public partial class office_columninf_desc : System.Web.UI.Page
         string[] columnsinf = new string[2];
         columnsinf[0] = Request.Form.Get("category_" + language[0]) == null ? "" : Request.Form.Get("category_" + language[0]);
         HttpPostedFile file = Request.Files.Get("file");
-        string image = "";
+        DataTable[] old = columninf_edit.Getcolumninf(constr, "0", columninfid);//不上传新文件时保留原图片
+        string image = old == null || old[0].Rows.Count == 0 ? "" : old[0].Rows[0]["picture"].ToString();
         if (file.FileName != "")
         {
             image = common.ImageUpload(file.ContentLength, file.InputStream, file.FileName, Server.MapPath("."));

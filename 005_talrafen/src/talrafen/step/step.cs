@@ -191,7 +191,7 @@ namespace talrafen.step
                                           { "产品展示","3" } ,
                                           { "Product","3" } ,
                                           { "新闻动态","4" } ,
-                                          { "About-us","4" } ,
+                                          { "News","4" } ,
                                           { "资料下载","5" } ,
                                           { "Download","5" } ,
                                           { "在线咨询","6" } ,

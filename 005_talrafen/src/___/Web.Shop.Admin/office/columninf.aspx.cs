@@ -105,11 +105,11 @@ namespace talrafen.office
                 {
                     strSql = strSql + "title like '%" + searchtxt + "%' and ";
                 }
-                if (ciids != "")
+                if (columnid != "")//栏目下没有信息时计数为0
                 {
-                    strSql = strSql + "columncategoryinfid in (" + ciids + ") and ";
+                    strSql = strSql + "columncategoryinfid in (" + (ciids == "" ? "0" : ciids) + ") and ";
                 }
-                strSql = strSql + "languageid=2";
+                strSql = strSql + "languageid=(select [ID] from language where [default]=1)";//与列表同用默认语言
                 object o = zenvinor.sqlcomm.ExObject(zenvinor.sqlconn.Sqlconnect(connStr), strSql);
                 return o == null ? "0" : o.ToString();
             }

@@ -1,0 +1,133 @@
+using System;
+using System.IO;
+using System.Linq;
+using Xunit;
+
+/// <summary>后台: 栏目、栏目内容、优化设置、新闻</summary>
+public class ColumnTests
+{
+    static string G() { return Guid.NewGuid().ToString("N").Substring(0, 8); }
+    static string Q(string sql) { var o = Site.Scalar(sql); return o == null ? null : o.ToString(); }
+    static string First { get { return Q("select [ID] from language where [default]=1"); } }
+
+    /// <summary>每种语言一个字段: prefix_语言ID = value+语言ID</summary>
+    static string[] PerLang(string[] fields, params string[] prefixValue)
+    {
+        var langs = talrafen.common.GetIds(Site.ConnStr, "select [ID] from language").Split(',');
+        return fields.Concat(langs.SelectMany(l => Enumerable.Range(0, prefixValue.Length / 2)
+            .SelectMany(i => new[] { prefixValue[2 * i] + "_" + l, prefixValue[2 * i + 1] + l }))).ToArray();
+    }
+
+    static string Gif()
+    {
+        string p = Path.Combine(Path.GetTempPath(), G() + ".gif");
+        File.WriteAllBytes(p, new byte[] { 0x47, 0x49, 0x46, 0x38, 0x39, 0x61, 1, 0, 1, 0, 0, 0, 0, 0x3B });
+        return p;
+    }
+
+    /// <summary>通过 columncategory_edit.aspx 添加栏目, 返回栏目ID</summary>
+    static string AddColumn(Site s, string name, string showtype)
+    {
+        s.Get("/office/columncategory_edit.aspx?action=add");
+        s.Post("/office/columncategory_edit.aspx?action=insert", PerLang(new[] { "category_" + First, "0", "showtype", showtype, "sort_order", "50" }, "categoryName", name));
+        Assert.EndsWith("successful.aspx", s.Last.AbsolutePath);
+        return Q("select columncategoryid from columncategory_desc where name='" + name + First + "'");
+    }
+
+    [Fact]
+    public void List_column_with_two_items_shows_them_in_columninf_with_count()
+    {
+        var s = Site.Office();
+        string g = G(), id = AddColumn(s, "列表" + g, "0");
+        Assert.Contains("columninf.aspx?action=list&flag=1&id=" + id + "'", s.Get("/office/channel_category.aspx?action=list"));
+        foreach (string t in new[] { "甲", "乙" })
+        {
+            s.Get("/office/columninf_edit.aspx?action=add&flag=1&id=" + id);
+            s.Upload("/office/columninf_edit.aspx?action=insert&flag=1", PerLang(new[] { "category_" + First, id, "file", "@" + Gif() }, "contentName", t + g, "contentDesc", "正文"));
+            Assert.EndsWith("successful.aspx", s.Last.AbsolutePath);
+        }
+        string page = s.Get("/office/columninf.aspx?action=list&flag=1&id=" + id);
+        Assert.Contains("甲" + g + First, page);
+        Assert.Contains("乙" + g + First, page);
+        Assert.Contains("总计<strong>2</strong>条记录分为<strong>1</strong>页", page);
+        Assert.Contains("columninf.aspx?page=1&amp;action=list&amp;flag=1&amp;id=" + id + "\"", page);
+        string pic = Q("select max(picture) from columncategoryinf where columncategoryid=" + id);
+        Assert.True(File.Exists(Path.Combine(Site.Root, pic)), pic);
+    }
+
+    [Fact]
+    public void Single_page_column_content_is_saved_and_shown()
+    {
+        var s = Site.Office();
+        string g = G(), id = AddColumn(s, "单页" + g, "1");
+        Assert.Equal("columndes_edit.aspx?columnid=", Q("select manage_link from columncategory where [ID]=" + id));
+        s.Get("/office/columndes_edit.aspx?columnid=" + id);
+        s.Post("/office/columndes_edit.aspx?action=update", PerLang(new string[0], "categoryName", "单页" + g, "categoryDesc", "内容" + g));
+        Assert.EndsWith("successful.aspx", s.Last.AbsolutePath);
+        Assert.Equal("内容" + g + First, Q("select description from columncategory_desc where columncategoryid=" + id + " and languageid=" + First));
+        Assert.Contains("内容" + g + First, s.Get("/office/columndes_edit.aspx?columnid=" + id));
+    }
+
+    [Fact]
+    public void Seo_marks_and_flag_are_saved_and_shown()
+    {
+        var s = Site.Office();
+        string g = G(), id = AddColumn(s, "优化" + g, "1");
+        s.Get("/office/seo_mark.aspx?id=" + id);
+        s.Post("/office/seo_mark.aspx?action=update", PerLang(new[] { "flag", g + ".html" }, "metaTitle", "标题" + g, "metaKeywords", "关键字", "metaDescription", "描述"));
+        Assert.Contains("columncategory_edit.aspx?action=add", s.Last.Query);
+        Assert.Equal("标题" + g + First, Q("select titlemark from columncategory_desc where columncategoryid=" + id + " and languageid=" + First));
+        Assert.Equal(g + ".html", Q("select flag from columncategory where [ID]=" + id));
+        string page = s.Get("/office/seo_mark.aspx?id=" + id);
+        Assert.Contains("标题" + g + First, page);
+        Assert.Contains("value=\"" + g + ".html\"", page);
+    }
+
+    [Fact]
+    public void News_is_added_edited_and_deleted()
+    {
+        var s = Site.Office();
+        string g = G();
+        s.Get("/office/news_edit.aspx?action=add");
+        s.Upload("/office/news_edit.aspx?action=insert", PerLang(new[] { "file", "@" + Gif() }, "newsTitle", "新闻" + g, "description", "正文"));
+        Assert.EndsWith("successful.aspx", s.Last.AbsolutePath);
+        string id = Q("select newsid from news_desc where title='新闻" + g + First + "'");
+        Assert.Contains("news_edit.aspx?action=edit&content_id=" + id + "'", s.Get("/office/news.aspx?action=search&searchtxt=" + g));
+        Assert.Contains("新闻" + g + First, s.Get("/office/news_edit.aspx?action=edit&content_id=" + id));
+        string pic = Q("select picture from news where [ID]=" + id);
+        s.Post("/office/news_edit.aspx?action=update&content_id=" + id, PerLang(new string[0], "newsTitle", "改" + g));
+        Assert.EndsWith("successful.aspx", s.Last.AbsolutePath);
+        Assert.Equal("改" + g + First, Q("select title from news_desc where newsid=" + id + " and languageid=" + First));
+        Assert.Equal(pic, Q("select picture from news where [ID]=" + id));
+        s.Get("/office/news.aspx?action=del&content_id=" + id);
+        Assert.EndsWith("successful.aspx", s.Last.AbsolutePath);
+        Assert.Equal("0", Q("select count(*) from news_desc where newsid=" + id));
+    }
+
+    [Fact]
+    public void Rules_system_link_kept_empty_count_duplicates_refused_session_required()
+    {
+        var s = Site.Office();
+        // 编辑系统栏目(联系我们)不改变它的管理链接
+        string cid = Q("select [ID] from columncategory where flag='contact-us.html'");
+        string link = System.Text.RegularExpressions.Regex.Match(s.Get("/office/columncategory_edit.aspx?columnid=" + cid), "name=\"manage_link\" value=\"([^\"]*)\"").Groups[1].Value;
+        var names = talrafen.common.GetIds(Site.ConnStr, "select languageid from columncategory_desc where columncategoryid=" + cid).Split(',')
+            .SelectMany(l => new[] { "categoryName_" + l, Q("select name from columncategory_desc where columncategoryid=" + cid + " and languageid=" + l) });
+        s.Post("/office/columncategory_edit.aspx?action=update", names.Concat(new[] { "category_" + First, "0", "showtype", "0", "manage_link", link, "sort_order", "7" }).ToArray());
+        Assert.EndsWith("successful.aspx", s.Last.AbsolutePath);
+        Assert.Equal("contact.aspx", Q("select manage_link from columncategory where [ID]=" + cid));
+        // 没有信息的栏目计数为0; 重名的栏目不能添加; 已被占用的静态文件名不能设置
+        string g = G(), id = AddColumn(s, "重名" + g, "0");
+        Assert.Contains("总计<strong>0</strong>", s.Get("/office/columninf.aspx?action=list&flag=1&id=" + id));
+        s.Get("/office/columncategory_edit.aspx?action=add");
+        s.Post("/office/columncategory_edit.aspx?action=insert", PerLang(new[] { "showtype", "0" }, "categoryName", "重名" + g));
+        Assert.EndsWith("errmsg.aspx", s.Last.AbsolutePath);
+        s.Get("/office/seo_mark.aspx?id=" + id);
+        s.Post("/office/seo_mark.aspx?action=update", "flag", "contact-us.html");
+        Assert.EndsWith("errmsg.aspx", s.Last.AbsolutePath);
+        // 未登录时转到登录页
+        var anon = new Site();
+        anon.Get("/office/channel_category.aspx?action=list");
+        Assert.EndsWith("index.aspx", anon.Last.AbsolutePath);
+    }
+}
