@@ -122,7 +122,7 @@ public partial class office_user_edit : System.Web.UI.Page
             user[4] = Request.Form.Get("email");
 
         user[5] = Request.UserHostAddress;
-        if (!talrafen.office.user_edit.Checkusername(connectionstr, user[1]))
+        if (!talrafen.office.user_edit.Checkusername(connectionstr, user[0]))
         {
             Response.Redirect("errmsg.aspx?err=该用户名已存在!");
             return;

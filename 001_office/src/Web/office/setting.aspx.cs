@@ -87,7 +87,7 @@ public partial class office_setting : System.Web.UI.Page
         structinf[2] = Request.Form.Get("new_product_cnt") == null ? "5" : Request.Form.Get("new_product_cnt");
         structinf[3] = Request.Form.Get("other_product_cnt") == null ? "8" : Request.Form.Get("other_product_cnt");
         structinf[4] = Request.Form.Get("view_style") == null ? "1" : Request.Form.Get("view_style");
-        structinf[5] = "";
+        structinf[5] = Request.Form.Get("watermark_pic") ?? "";
         HttpPostedFile image = Request.Files.Get("watermark_value");
         if (image.FileName != "")
         {

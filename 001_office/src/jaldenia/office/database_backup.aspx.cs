@@ -61,7 +61,7 @@ public partial class office_database_backup : System.Web.UI.Page
         bool result = database_backup.Backupdatabase(constr, Pathsentence + path, database_name);
         if (result)
         {
-            Response.Redirect("successful.aspx?success=备份成功!&backurl=database_backup.aspx=list&action=return");
+            Response.Redirect("successful.aspx?success=备份成功!&backurl=database_backup.aspx?action=list&action=return");
             return;
         }
         Response.Redirect("errmsg.aspx?err=备份失败!");

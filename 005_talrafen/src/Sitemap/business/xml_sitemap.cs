@@ -26,8 +26,6 @@ namespace talrafen.office
                 xmldoc.WriteStartDocument();
                 xmldoc.WriteStartElement("urlset");
                 xmldoc.WriteAttributeString("xmlns", "http://www.sitemaps.org/schemas/sitemap/0.9");
-                xmldoc.WriteStartElement("url");
-                xmldoc.WriteEndElement();
                 xmldoc.WriteEndElement();
                 xmldoc.WriteEndDocument();
                 xmldoc.Close();
@@ -39,7 +37,7 @@ namespace talrafen.office
                 XmlElement root = document.DocumentElement;
                 XmlElement luserelement = document.CreateElement("url");
                 XmlElement locelement = document.CreateElement("loc");
-                locelement.InnerText = items[0];
+                locelement.InnerText = items[0] + filelocation1;
                 luserelement.AppendChild(locelement);
                 XmlElement lastmodelement = document.CreateElement("lastmod");
                 lastmodelement.InnerText = DateTime.Now.ToString("yyyy-MM-dd");
@@ -104,6 +102,8 @@ namespace talrafen.office
                         }
                     }
                 }
+                //新建的元素不带命名空间,去掉保存时产生的 xmlns=""
+                document.LoadXml(document.OuterXml.Replace(" xmlns=\"\"", ""));
                 document.Save(path);
                 return true;
             }

@@ -47,8 +47,8 @@ namespace talrafen.office
             try
             {
                 string commandstr = "backup database [" + (database ?? "").Replace("]", "]]") + "] to disk='" + (path ?? "").Replace("'", "''") + "'";
-                zenvinor.sqlcomm.ExBackup(zenvinor.sqlconn.Sqlconnect(connStr), commandstr);
-                return true;
+                //ExBackup 出错时返回0 (成功时 ExecuteNonQuery 返回 -1)
+                return zenvinor.sqlcomm.ExBackup(zenvinor.sqlconn.Sqlconnect(connStr), commandstr) != 0;
             }
             catch (Exception e)
             {
