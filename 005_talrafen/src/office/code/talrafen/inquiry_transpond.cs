@@ -75,7 +75,7 @@ namespace talrafen.office
                     mailstr = mailstr.Replace("{$email}", ds.Tables[0].Rows[0]["email"] == null ? "" : ds.Tables[0].Rows[0]["email"].ToString());
                     mailstr = mailstr.Replace("{$tel}", ds.Tables[0].Rows[0]["phone"] == null ? "" : ds.Tables[0].Rows[0]["phone"].ToString());
                     mailstr = mailstr.Replace("{$fax}", ds.Tables[0].Rows[0]["fox"] == null ? "" : ds.Tables[0].Rows[0]["fox"].ToString());
-                    mailstr = mailstr.Replace("{$adderss}", ds.Tables[0].Rows[0]["address"] == null ? "" : ds.Tables[0].Rows[0]["address"].ToString());
+                    mailstr = mailstr.Replace("{$address}", ds.Tables[0].Rows[0]["address"] == null ? "" : ds.Tables[0].Rows[0]["address"].ToString());
                     string countryid = ds.Tables[0].Rows[0]["countryid"] == null ? "-1" : ds.Tables[0].Rows[0]["countryid"].ToString();
                     sqlstr = "select [name] from country where [ID]=" + countryid;
                     object countryObject=sqlcomm.ExObject(sqlconn.Sqlconnect(connStr),sqlstr);

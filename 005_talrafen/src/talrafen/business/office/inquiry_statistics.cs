@@ -33,7 +33,7 @@ namespace talrafen.office
                 ele.RemoveAll();
                 string strSql = "select count(*) from consult where updatatime between ";
                 if (month != "0")
-                    strSql += "'" + year + "-" + month + "-1' and '" + year + "-" + month + "-31'";
+                    strSql += "'" + year + "-" + month + "-1' and '" + year + "-" + month + "-" + DateTime.DaysInMonth(y, m) + "'";
                 else
                     strSql += "'" + year + "-1-1' and '" + year + "-12-31'";
                 object cou = sqlcomm.ExObject(sqlconn.Sqlconnect(connStr), strSql);
@@ -51,7 +51,7 @@ namespace talrafen.office
                         chil.SetAttribute("label", i.ToString());
                         strSql = "select count(*) from consult where updatatime between";
                         strSql += " '" + year + "-" + i.ToString() + "-1' and ";
-                        strSql += "'" + year + "-" + i.ToString() + "-31'";
+                        strSql += "'" + year + "-" + i.ToString() + "-" + DateTime.DaysInMonth(y, i) + "'";
                         object obj = sqlcomm.ExObject(sqlconn.Sqlconnect(connStr), strSql);
                         chil.SetAttribute("value", obj == null ? "0" : obj.ToString());
                         ele.AppendChild(chil);
@@ -118,7 +118,7 @@ namespace talrafen.office
                         {
                             strSql = "select count(*)as count,countryid from consult where updatatime between";
                             strSql += " '" + year + "-" + i.ToString() + "-1' and ";
-                            strSql += "'" + year + "-" + i.ToString() + "-31'";
+                            strSql += "'" + year + "-" + i.ToString() + "-" + DateTime.DaysInMonth(y, i) + "'";
                             strSql += " group by countryid";
                             DataSet ds = sqlcomm.ExDataSet(sqlconn.Sqlconnect(connStr), strSql);
                             if (ds != null)
@@ -141,7 +141,7 @@ namespace talrafen.office
                     {
                         strSql = "select count(*)as count,countryid from consult where updatatime between";
                         strSql += " '" + year + "-" + month.ToString() + "-1' and ";
-                        strSql += "'" + year + "-" + month.ToString() + "-31'";
+                        strSql += "'" + year + "-" + month.ToString() + "-" + DateTime.DaysInMonth(y, m) + "'";
                         strSql += " group by countryid";
                         DataSet ds = sqlcomm.ExDataSet(sqlconn.Sqlconnect(connStr), strSql);
                         if (ds != null)
