@@ -21,7 +21,7 @@ else
     mkdir -p "$data"
     root=$top/web
 fi
-mkdir -p "$data/db" "$data/mail"
+mkdir -p "$data/db"
 
 pids=()
 stop() { for p in "${pids[@]}"; do kill "$p" 2>/dev/null || true; done; wait 2>/dev/null || true; }

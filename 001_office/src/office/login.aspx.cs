@@ -72,7 +72,7 @@ public partial class office_login : System.Web.UI.Page
         {
             //取得服务器配置的email正确与否
             string serveremail = talrafen.office.login.GetServerEmail(connStr);
-            if (serveremail != "")
+            if (serveremail.Split(',')[0] != "") //未设置网站邮箱时为 ",,"
             {
                 string[] serveremailarr = serveremail.Split(',');
                 //解密密码
