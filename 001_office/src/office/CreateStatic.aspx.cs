@@ -132,7 +132,7 @@ public partial class office_createstatic : System.Web.UI.Page
                         else
                         {
                             string columninf_count = talrafen.column.Getcolumninfcount(DataConnStr, columnstrid);
-                            string[] columninfid = columninf_count.Split(',');
+                            string[] columninfid = new string[Math.Max(1, Convert.ToInt32(columninf_count))]; //按信息条数分页,至少一页
                             int Pagingcount;
                             if (columninfid.Length % 20 > 0)
                             {
@@ -142,10 +142,12 @@ public partial class office_createstatic : System.Web.UI.Page
                             {
                                 Pagingcount = Convert.ToInt32(columninfid.Length / 20);
                             }
-                            for (int i = 1; i <= Pagingcount; i++)
+                            for (int i = 0; i <= Pagingcount; i++)
                             {
-                                string sourceColumnlist = Domain_Name + "model/" + strtemplate + "/column.aspx?page=" + columnIndex + "&languageid=" + languageInf[k].ToString().Split(',')[0] + "&columnid=" + columnstrid;
-                                string targetColumnlist = Server.MapPath("~") + languageInf[k].ToString().Split(',')[1] + "/" + flag;
+                                //第0次生成栏目首页 flag, 其后第 i 页生成 column-<id>-<i>.html (column.aspx 的翻页链接)
+                                string pagename = i == 0 ? flag : "column-" + columnstrid + "-" + i + ".html";
+                                string sourceColumnlist = Domain_Name + "model/" + strtemplate + "/column.aspx?page=" + Math.Max(i, 1) + "&languageid=" + languageInf[k].ToString().Split(',')[0] + "&columnid=" + columnstrid;
+                                string targetColumnlist = Server.MapPath("~") + languageInf[k].ToString().Split(',')[1] + "/" + pagename;
                                 string createMarkColumnlist = "";
                                 if (Create(sourceColumnlist, targetColumnlist))
                                 {
@@ -155,7 +157,7 @@ public partial class office_createstatic : System.Web.UI.Page
                                 {
                                     createMarkColumnlist = "生成失败 ";
                                 }
-                                pagesinf = pagesinf + createMarkColumnlist + languageInf[k].ToString().Split(',')[1] + "/" + flag + "<br />";
+                                pagesinf = pagesinf + createMarkColumnlist + languageInf[k].ToString().Split(',')[1] + "/" + pagename + "<br />";
                             }
                         }
                         columnIndex++;
@@ -253,7 +255,7 @@ public partial class office_createstatic : System.Web.UI.Page
                     {
                         string Productsnumber = talrafen.productlist.Productcount(DataConnStr, categoryid);
                         int total = Productsnumber == "" ? 0 : Convert.ToInt32(Productsnumber);
-                        int url3Size = total % 8 > 0 ? total / 8 + 1 : total / 8;
+                        int url3Size = Math.Max(1, total % 8 > 0 ? total / 8 + 1 : total / 8); //没有产品的分类也生成第一页 (左侧菜单链接到它)
                         for (int y = 1; y <= url3Size; y++)
                         {
                             string sourceproductlist = Domain_Name + "model/" + strtemplate + "/productlist.aspx?categoryid=" + categoryid + "&page=" + y + "&languageid=" + languageInf[k].ToString().Split(',')[0];
@@ -292,6 +294,7 @@ public partial class office_createstatic : System.Web.UI.Page
         HttpWebResponse wResp = (HttpWebResponse)wReq.GetResponse();
         sr = new StreamReader(wResp.GetResponseStream(), encode);
         recStr = sr.ReadToEnd();
+        wResp.Close(); //释放连接, 否则同一主机的连接数用完后后面的请求超时
         try
         {
             sw = new StreamWriter(fna, false, encode);

@@ -50,7 +50,7 @@ namespace talrafen
                     comstatus += (companyset.Tables[0].Rows[0]["products"] == null) ? "" : companyset.Tables[0].Rows[0]["products"].ToString();
                     comstatus += "^";
 
-                    commandstr = "select registrationtime from company where ID=2";
+                    commandstr = "select registrationtime from company";
                     object obj = zenvinor.sqlcomm.ExObject(zenvinor.sqlconn.Sqlconnect(connStr), commandstr);
                     comstatus += (obj == null) ? "" : obj.ToString();
                     comstatus += "^";
@@ -74,7 +74,7 @@ namespace talrafen
                     comstatus += (companyset.Tables[0].Rows[0]["certificate"] == null) ? "" : companyset.Tables[0].Rows[0]["certificate"].ToString();
                     comstatus += "^";
 
-                    commandstr = "select website from company where ID=2";
+                    commandstr = "select website from company";
                     obj = zenvinor.sqlcomm.ExObject(zenvinor.sqlconn.Sqlconnect(connStr), commandstr);
                     comstatus += (obj == null) ? "" : obj.ToString();
                 }

@@ -20,7 +20,7 @@ namespace talrafen
             try
             {
                 string result = "";
-                string sqlstr = "select top 5(ID) from columncategoryinf where columncategoryid=" + Convert.ToInt32(columnid) + " order by updatatime";
+                string sqlstr = "select top 5(ID) from columncategoryinf where columncategoryid=" + Convert.ToInt32(columnid) + " order by updatatime desc";
                 string ids = common.GetIds(connStr, sqlstr);
                 sqlstr = "select columncategoryinfid,title from columncategoryinf_desc where languageid=" + Convert.ToInt32(languageid) + " and columncategoryinfid in (" + ids + ")";
                 DataSet ds = sqlcomm.ExDataSet(sqlconn.Sqlconnect(connStr), sqlstr);
@@ -78,7 +78,7 @@ namespace talrafen
             {
                 ArrayList result = new ArrayList();
                 string temp = "";
-                string sqlstr = "select top " + Convert.ToInt32(count) + "(ID) from product where charindex('" + (type ?? "").Replace("'", "''") + "',state)>=1";
+                string sqlstr = "select top " + Convert.ToInt32(count) + "(ID) from product where charindex('" + (type ?? "").Replace("'", "''") + "',state)>=1 order by [ID] desc";
                 string ids = common.GetIds(connStr, sqlstr);
                 sqlstr = "select productid,name from product_desc where languageid=" + Convert.ToInt32(languageid) + " and productid in (" + ids + ") order by ordernumber desc";
                 DataSet ds = sqlcomm.ExDataSet(sqlconn.Sqlconnect(connStr), sqlstr);

@@ -29,7 +29,7 @@ namespace talrafen
                     {
                         result += "<li><a href='Category-";
                         result += ds.Tables[0].Rows[i]["categoryid"] == null ? "-1" : ds.Tables[0].Rows[i]["categoryid"].ToString();
-                        result += ".html'>";
+                        result += "-1.html'>";
                         result += ds.Tables[0].Rows[i]["name"] == null ? "" : WebUtility.HtmlEncode(ds.Tables[0].Rows[i]["name"].ToString());
                         result += "</a>";
 
@@ -45,7 +45,7 @@ namespace talrafen
                             {
                                 result += "<li><a href='Category-";
                                 result += ds1.Tables[0].Rows[k]["categoryid"] == null ? "-1" : ds1.Tables[0].Rows[k]["categoryid"].ToString();
-                                result += ".html'>";
+                                result += "-1.html'>";
                                 result += ds1.Tables[0].Rows[k]["name"] == null ? "" : WebUtility.HtmlEncode(ds1.Tables[0].Rows[k]["name"].ToString());
                                 result += "</a></li>";
                             }

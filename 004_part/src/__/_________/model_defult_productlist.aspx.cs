@@ -182,9 +182,9 @@ public partial class model_defult_productlist : System.Web.UI.Page
             pagelast.Enabled = true;
         }
 
-        pageback.NavigateUrl = "category-" + categoryid + "-" + (pageindex - 1).ToString() + ".html";
-        pagenext.NavigateUrl = "category-" + categoryid + "-" + (pageindex + 1).ToString() + ".html";
-        pagelast.NavigateUrl = "category-" + categoryid + "-" + pagecount.ToString() + ".html";
+        pageback.NavigateUrl = "Category-" + categoryid + "-" + (pageindex - 1).ToString() + ".html";
+        pagenext.NavigateUrl = "Category-" + categoryid + "-" + (pageindex + 1).ToString() + ".html";
+        pagelast.NavigateUrl = "Category-" + categoryid + "-" + pagecount.ToString() + ".html";
     }
     /// <summary>
     /// 获取多语言配置

@@ -50,6 +50,7 @@ public class model_defult_search : System.Web.UI.Page, System.Web.SessionState.I
                 {
                     pageindex = Convert.ToInt32(Request.QueryString["page"].ToString());
                 }
+                else pageindex = 1; //新的搜索从第一页开始
                 searchtxt = Request.QueryString["searchtxt"].ToString();
                 category = Request.QueryString["category"].ToString();
 
@@ -136,10 +137,10 @@ public class model_defult_search : System.Web.UI.Page, System.Web.SessionState.I
             pagenext.Enabled = true;
             pagelast.Enabled = true;
         }
-        pagefirst.NavigateUrl = "search.aspx?language=" + language + "&searchtxt=" + searchtxt + "&category=" + category + "&page=1";
-        pageback.NavigateUrl = "search.aspx?language=" + language + "&searchtxt=" + searchtxt + "&category=" + category + "&page=" + (pageindex - 1);
-        pagenext.NavigateUrl = "search.aspx?language=" + language + "&searchtxt=" + searchtxt + "&category=" + category + "&page=" + (pageindex + 1);
-        pagelast.NavigateUrl = "search.aspx?language=" + language + "&searchtxt=" + searchtxt + "&category=" + category + "&page=" + pagecount;
+        pagefirst.NavigateUrl = "search.aspx?languageid=" + language_ID + "&searchtxt=" + HttpUtility.UrlEncode(searchtxt) + "&category=" + category + "&page=1";
+        pageback.NavigateUrl = "search.aspx?languageid=" + language_ID + "&searchtxt=" + HttpUtility.UrlEncode(searchtxt) + "&category=" + category + "&page=" + (pageindex - 1);
+        pagenext.NavigateUrl = "search.aspx?languageid=" + language_ID + "&searchtxt=" + HttpUtility.UrlEncode(searchtxt) + "&category=" + category + "&page=" + (pageindex + 1);
+        pagelast.NavigateUrl = "search.aspx?languageid=" + language_ID + "&searchtxt=" + HttpUtility.UrlEncode(searchtxt) + "&category=" + category + "&page=" + pagecount;
     }
 
     protected System.Web.Profile.DefaultProfile Profile

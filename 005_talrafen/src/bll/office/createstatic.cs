@@ -63,7 +63,7 @@ namespace talrafen.office
         {
             try
             {
-                string commandstr = "select [ID] from news";
+                string commandstr = "select [ID] from columncategoryinf where columncategoryid in (select [ID] from columncategory where flag='news1.html')";
                 string ids = common.GetIds(connStr, commandstr);
                 return ids;
             }
@@ -81,7 +81,7 @@ namespace talrafen.office
         {
             try
             {
-                string commandstr = "select [ID] from download";
+                string commandstr = "select [ID] from columncategoryinf where columncategoryid in (select [ID] from columncategory where flag='download1.html')";
                 string ids = common.GetIds(connStr, commandstr);
                 return ids;
             }

@@ -132,7 +132,7 @@ namespace talrafen.office
             try
             {
                 string resultStr = "";
-                string sql = "select [ID] from columncategory where state=1 and parentid=0 and flag not in('index.html','products-1','inquiry.aspx')";
+                string sql = "select [ID] from columncategory where state=1 and parentid=0 and flag not in('index.html','products-1.html','inquiry.aspx')";
                 string ids = common.GetIds(connStr, sql);
                 sql = "select name,columncategoryid from columncategory_desc where languageid=" + Convert.ToInt32(languageid) + " and columncategoryid in (" + ids + ")";
                 DataSet ds = sqlcomm.ExDataSet(sqlconn.Sqlconnect(connStr), sql);

@@ -27,10 +27,10 @@ namespace talrafen
                 {
                     ids = category + "," + ids;
                 }
-                sql = "select [ID] from product ";
+                sql = "select [ID] from product where [ID] in (select productid from product_desc where languageid=" + Convert.ToInt32(languageid) + " and [name] like '%" + (searchStr ?? "").Replace("'", "''") + "%') ";
                 if (category != "0")
                 {
-                    sql = sql + "where categoryid in (" + ids + ")";
+                    sql = sql + "and categoryid in (" + ids + ")";
                 }
                 sql = sql + "order by updatatime";
                 sql = common.GetPagedIds(connStr, sql, "ID", size, page);

@@ -35,14 +35,6 @@ public partial class model_defult_inquiry : System.Web.UI.Page
                 left.language = language_ID;
                 foot.language = language_ID;
             }
-            if (Request.QueryString["action"] == "insert")
-            {
-                Insert();
-            }
-            else if (Request.QueryString["action"] == "inf")
-            {
-                Informaiton();
-            }
             if (!string.IsNullOrEmpty(Request.QueryString["id"]))
             {
                 msg = "";
@@ -65,9 +57,17 @@ public partial class model_defult_inquiry : System.Web.UI.Page
                     CheckaddSession(prolist[i]);
                 }
             }
+            ReadXml(); //提交前先读语言文件,先把 id 产品加入询盘再提交
+            if (Request.QueryString["action"] == "insert")
+            {
+                Insert();
+            }
+            else if (Request.QueryString["action"] == "inf")
+            {
+                Informaiton();
+            }
             ProductList();
             Country();
-            ReadXml();
             ErrMsg();
 
         }
@@ -255,7 +255,7 @@ public partial class model_defult_inquiry : System.Web.UI.Page
     private bool CheckSecurityCode(string input)
     {
         string cookieCode = Request.Cookies["CheckCode"] != null ? Request.Cookies["CheckCode"].Value : "";
-        if (input.ToLower() == cookieCode.ToLower())
+        if (input != "" && input.ToLower() == cookieCode.ToLower())
         {
             msg = "";
             return true;

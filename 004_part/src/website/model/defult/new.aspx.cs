@@ -31,6 +31,7 @@ public partial class model_defult_new : System.Web.UI.Page
                 left.language = language_ID;
                 foot.language = language_ID;
             }
+            if (!string.IsNullOrEmpty(Request.QueryString["page"])) pageindex = Convert.ToInt32(Request.QueryString["page"]); //生成 news<页>.html 时按页取
             newslist();
             Datapage();
             Pagebutton();

@@ -1,0 +1,148 @@
+#pragma warning disable xUnit1031 // 测试按顺序同步地访问站点
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Http;
+using System.Text.RegularExpressions;
+using System.Xml;
+using Xunit;
+
+/// <summary>前台: 模板页面生成静态网站, 询盘 (验证码, 保存, 转发邮件), 产品搜索</summary>
+public class FrontTests
+{
+    static string Q(string sql) { object o = Site.Scalar(sql); return o == null ? null : o.ToString(); }
+    static string Lang(string dir) { return Q("select [ID] from language where directory='" + dir + "'"); }
+    static string Temp(string name, string base64)
+    {
+        string p = Path.Combine(Path.GetTempPath(), name);
+        File.WriteAllBytes(p, Convert.FromBase64String(base64));
+        return p;
+    }
+
+    /// <summary>登录后台并通过设置页设好网站地址与 SMTP</summary>
+    static Site Office()
+    {
+        var o = Site.Office();
+        o.Upload("/office/setting.aspx?action=update", "weburl", Site.Url + "/", "company_name", "nitc", "featured_product_cnt", "5",
+            "new_product_cnt", "5", "other_product_cnt", "8", "view_style", "1", "small_img_thumb_width", "100", "small_img_thumb_height", "100",
+            "middle_img_thumb_width", "300", "middle_img_thumb_height", "300", "watermark_value", "@" + Temp("empty.gif", ""),
+            "watermark_location", "0", "watermark_transparency", "0", "flow_code", "", "beian", "", "version", "1.0", "cache_time", "5000",
+            "smtp_host", "127.0.0.1", "smtp_user_name", "", "smtp_email", "webmaster@localhost", "smtp_password", "");
+        Assert.EndsWith("successful.aspx", o.Last.AbsolutePath);
+        return o;
+    }
+
+    /// <summary>后台添加的分类和其中的推荐新产品 (带图片): {标记, 产品ID, 分类ID}</summary>
+    static readonly Lazy<string[]> Made = new Lazy<string[]>(() =>
+    {
+        var o = Site.Office();
+        string t = Guid.NewGuid().ToString("N").Substring(0, 8), cn = Lang("cn"), en = Lang("en");
+        o.Get("/office/category_edit.aspx?action=add");
+        o.Upload("/office/category_edit.aspx?action=insert", "image", "@" + Temp("empty.gif", ""), "category_" + cn, "0", "sortOrder", "1",
+            "categoryName_" + cn, "Cc" + t, "categoryName_" + en, "Ce" + t);
+        string cat = Q("select categoryid from category_desc where name='Cc" + t + "'");
+        o.Get("/office/product_edit.aspx?action=add");
+        o.Upload("/office/product_edit.aspx?action=insert", "category_" + cn, cat, "product_type", "T" + t, "product_state", "1", "product_state", "2",
+            "minorder", "1", "price", "1", "sortOrder", "1", "productName_" + cn, "Pc" + t, "productName_" + en, "Pe" + t,
+            "image1", "@" + Temp("p.png", "iVBORw0KGgoAAAANSUhEUgAAAAQAAAAECAIAAAAmkwkpAAAAEElEQVR4nGP4z8AARwzEcQCukw/x0F8jngAAAABJRU5ErkJggg=="));
+        return new[] { t, Q("select productid from product_desc where name='Pc" + t + "'"), cat };
+    });
+
+    /// <summary>带 Cookie 的浏览器: 先取验证码图片, 返回 Cookie 中的验证码</summary>
+    static string Code(HttpClient h, CookieContainer jar)
+    {
+        var img = h.GetAsync(Site.Url + "/model/defult/securitycode.aspx").Result;
+        Assert.Equal("image/png", img.Content.Headers.ContentType.MediaType);
+        return jar.GetCookies(new Uri(Site.Url))["CheckCode"].Value;
+    }
+
+    static string Read(string file) { return File.ReadAllText(Path.Combine(Site.Root, file)); }
+
+    [Fact]
+    public void Generating_the_static_site_writes_the_newest_products_and_news_per_language()
+    {
+        var o = Office();
+        string t = Made.Value[0], pid = Made.Value[1], cn = Lang("cn"), news = Q("select [ID] from columncategory where flag='news1.html'");
+        o.Get("/office/columninf_edit.aspx?action=add&flag=1&id=" + news);
+        o.Upload("/office/columninf_edit.aspx?action=insert&flag=1", "category_" + cn, news, "file", "@" + Temp("empty.gif", ""),
+            "contentName_" + cn, "Nc" + t, "contentName_" + Lang("en"), "Ne" + t);
+        Assert.Contains("Product-" + pid + ".html", o.Get("/office/createstatic.aspx"));
+
+        string index = Read("index.html"), en = Read("en/index.html"), product = Read("Product-" + pid + ".html");
+        Assert.Contains("<a href=\"Product-" + pid + ".html\">", index);
+        Assert.Contains("Pc" + t, index);
+        Assert.Contains("Nc" + t, index);
+        Assert.Contains("Pe" + t, en);
+        Assert.Contains("Ne" + t, en);
+        Assert.Contains("<h2>Pc" + t + "</h2>", product);
+        Assert.Contains(Q("select bigimage from product_image where productid=" + pid), product);
+        Assert.Contains("<h2>Pe" + t + "</h2>", Read("en/Product-" + pid + ".html"));
+        Assert.Contains("Pe" + t, Read("en/Category-" + Made.Value[2] + "-1.html"));
+        Assert.True(File.Exists(Path.Combine(Site.Root, "inquiry.aspx")) && File.Exists(Path.Combine(Site.Root, "search.aspx")));
+    }
+
+    [Fact]
+    public void Inquiry_with_the_right_code_is_stored_with_its_product_and_mailed_to_the_forwarding_contact()
+    {
+        var o = Office();
+        string t = Made.Value[0], pid = Made.Value[1], cn = Lang("cn");
+        o.Get("/office/contact_edit.aspx?action=add");
+        o.Post("/office/contact_edit.aspx?action=insert", "language", cn, "contact_person", "L" + t, "email", "s" + t + "@localhost", "state", "1",
+            "sort_order", ((int)(DateTime.UtcNow - new DateTime(2020, 1, 1)).TotalSeconds).ToString());   // 排在最前的自动转发联系人
+
+        var jar = new CookieContainer();
+        var h = new HttpClient(new HttpClientHandler { CookieContainer = jar });
+        string page = Site.Url + "/model/defult/inquiry.aspx?languageid=" + cn;
+        Assert.Contains("name=\"quantity_" + pid + "\"", h.GetStringAsync(page + "&id=" + pid).Result);
+        var form = new Dictionary<string, string> { { "subject", "S" + t }, { "content", "M" + t }, { "email", "b" + t + "@localhost" },
+            { "quantity_" + pid, "3" }, { "confirmText", Code(h, jar) } };
+        int before = Site.Mails().Length;
+        Assert.Contains("successA", h.PostAsync(page + "&action=insert", new FormUrlEncodedContent(form)).Result.Content.ReadAsStringAsync().Result);
+
+        string id = Q("select [ID] from consult where theme='S" + t + "'");
+        Assert.Equal("3", Q("select number from consult_product where inquiryid=" + id + " and productid=" + pid));
+        string mail = Regex.Replace(Site.Mails().Skip(before).Single(), "=\r?\n", "");   // 邮件模板 2, quoted-printable
+        Assert.Contains("To: s" + t + "@localhost", mail);
+        Assert.Contains("S" + t, mail);
+        Assert.Contains("b" + t + "@localhost", mail);
+    }
+
+    [Fact]
+    public void Quick_inquiry_from_the_product_page_stores_that_product()
+    {
+        string t = Guid.NewGuid().ToString("N").Substring(0, 8), pid = Made.Value[1];
+        var jar = new CookieContainer();
+        var h = new HttpClient(new HttpClientHandler { CookieContainer = jar });
+        string code = Code(h, jar);
+        Assert.Contains("successA", h.GetStringAsync(Site.Url + "/model/defult/inquiry.aspx?action=inf&languageid=" + Lang("en") + "&id=" + pid
+            + "&subject=F" + t + "&content=x&email=f@localhost&tel=1&confirm=" + code).Result);
+        Assert.Equal(pid, Q("select productid from consult_product where inquiryid=(select [ID] from consult where theme='F" + t + "')"));
+    }
+
+    [Fact]
+    public void Inquiry_with_a_wrong_or_missing_code_is_refused_with_the_language_file_message()
+    {
+        string t = Guid.NewGuid().ToString("N").Substring(0, 8), url = "/model/defult/inquiry.aspx?action=insert&languageid=" + Lang("en");
+        var xml = new XmlDocument();
+        xml.Load(Path.Combine(Site.Root, "language/en/language.xml"));
+        string err = xml.GetElementsByTagName("errcode")[0].Attributes[0].Value;
+        var s = new Site();
+        s.Bytes("/model/defult/securitycode.aspx");
+        Assert.Contains(err, s.Post(url, "subject", "W" + t, "content", "x", "confirmText", "-"));
+        Assert.Contains(err, new Site().Post(url, "subject", "W" + t, "content", "x", "confirmText", ""));   // 没取过验证码时空码也不通过
+        Assert.Equal("0", Q("select count(*) from consult where theme='W" + t + "'"));
+    }
+
+    [Fact]
+    public void Search_finds_the_product_by_name_in_its_category_or_all_but_not_in_another()
+    {
+        string t = Made.Value[0], link = "Product-" + Made.Value[1] + ".html";
+        var s = new Site();
+        string url = "/model/defult/search.aspx?languageid=" + Lang("en") + "&searchtxt=Pe" + t + "&category=";
+        Assert.Contains(link, s.Get(url + Made.Value[2]));
+        Assert.Contains(link, s.Get(url + "0"));
+        Assert.DoesNotContain(link, s.Get(url + "999999"));
+    }
+}
