@@ -45,7 +45,7 @@ public class FrontTests
         string cat = Q("select categoryid from category_desc where name='Cc" + t + "'");
         o.Get("/office/product_edit.aspx?action=add");
         o.Upload("/office/product_edit.aspx?action=insert", "category_" + cn, cat, "product_type", "T" + t, "product_state", "1", "product_state", "2",
-            "minorder", "1", "price", "1", "sortOrder", "1", "productName_" + cn, "Pc" + t, "productName_" + en, "Pe" + t,
+            "minorder", "1", "price", "4321", "sortOrder", "1", "productName_" + cn, "Pc" + t, "productName_" + en, "Pe" + t,
             "image1", "@" + Temp("p.png", "iVBORw0KGgoAAAANSUhEUgAAAAQAAAAECAIAAAAmkwkpAAAAEElEQVR4nGP4z8AARwzEcQCukw/x0F8jngAAAABJRU5ErkJggg=="));
         return new[] { t, Q("select productid from product_desc where name='Pc" + t + "'"), cat };
     });
@@ -78,6 +78,7 @@ public class FrontTests
         Assert.Contains("Ne" + t, en);
         Assert.Contains("<h2>Pc" + t + "</h2>", product);
         Assert.Contains(Q("select bigimage from product_image where productid=" + pid), product);
+        Assert.Contains("<td>4321</td>", product);
         Assert.Contains("<h2>Pe" + t + "</h2>", Read("en/Product-" + pid + ".html"));
         Assert.Contains("Pe" + t, Read("en/Category-" + Made.Value[2] + "-1.html"));
         Assert.True(File.Exists(Path.Combine(Site.Root, "inquiry.aspx")) && File.Exists(Path.Combine(Site.Root, "search.aspx")));

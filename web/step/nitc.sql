@@ -293,7 +293,6 @@ CREATE TABLE [product_desc] (
   [name] varchar(255) NULL,
   [summary] text NULL,
   [description] text NULL,
-  [price] varchar(255) NULL,
   [ordernumber] int NULL,
   [titlemark] varchar(1000) NULL,
   [keywordsmark] varchar(1000) NULL,

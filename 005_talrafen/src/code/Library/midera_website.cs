@@ -11,7 +11,7 @@ namespace talrafen
             try
             {
                 string sres = "^^^^^^";
-                string sql = "select * from product_desc where productid=" + Convert.ToInt32(productid) + " and languageid=" + Convert.ToInt32(languageid);
+                string sql = "select product_desc.*,product.price from product_desc,product where product.ID=product_desc.productid and productid=" + Convert.ToInt32(productid) + " and languageid=" + Convert.ToInt32(languageid);
                 DataSet dataset = zenvinor.sqlcomm.ExDataSet(zenvinor.sqlconn.Sqlconnect(connStr), sql);
 
                 if (dataset != null)
