@@ -37,7 +37,7 @@ nginx -p "$data" -c "$data/nginx.conf" & pids+=($!)
 wait_port 1433; wait_port 25; wait_port 9000; wait_port 8080
 
 if [ "$mode" = test ]; then
-    SITE_DATA=$data SITE_ROOT=$root dotnet test tests/tests.csproj
+    PATH=$top/stubs/osql:$PATH SITE_DATA=$data SITE_ROOT=$root dotnet test tests/tests.csproj
 else
     echo "安装:     http://127.0.0.1:8080/step/step_1.aspx"
     echo "后台:     http://127.0.0.1:8080/office/index.aspx"
