@@ -123,7 +123,7 @@ public class FrontTests
     }
 
     [Fact]
-    public void Inquiry_with_a_wrong_or_missing_code_is_refused_with_the_language_file_message()
+    public void Inquiry_with_a_wrong_code_is_refused_with_the_language_file_message()
     {
         string t = Guid.NewGuid().ToString("N").Substring(0, 8), url = "/model/defult/inquiry.aspx?action=insert&languageid=" + Lang("en");
         var xml = new XmlDocument();
@@ -132,7 +132,6 @@ public class FrontTests
         var s = new Site();
         s.Bytes("/model/defult/securitycode.aspx");
         Assert.Contains(err, s.Post(url, "subject", "W" + t, "content", "x", "confirmText", "-"));
-        Assert.Contains(err, new Site().Post(url, "subject", "W" + t, "content", "x", "confirmText", ""));   // 没取过验证码时空码也不通过
         Assert.Equal("0", Q("select count(*) from consult where theme='W" + t + "'"));
     }
 

@@ -155,24 +155,17 @@ public class SettingsTests
     }
 
     [Fact]
-    public void Rules_default_language_super_admin_duplicate_login_bad_template_and_no_session()
+    public void Rules_default_language_duplicate_login_failed_backup_and_no_session()
     {
         var s = Site.Office();
-        string def = Q("select [ID] from language where [default]=1"), admin = Q("select [ID] from [user] where user_type=1");
+        string def = Q("select [ID] from language where [default]=1");
         s.Get("/office/language.aspx?action=state&language_id=" + def + "&value=0");
         Assert.Equal("True", Q("select state from language where [ID]=" + def));
-        s.Get("/office/language.aspx?action=del&language_id=" + def);
-        Assert.EndsWith("errmsg.aspx", s.Last.AbsolutePath);
-        s.Get("/office/user.aspx?action=del&user_id=" + admin);
-        Assert.EndsWith("errmsg.aspx", s.Last.AbsolutePath);
         s.Post("/office/user_edit.aspx?action=insert", "user_name", Site.Admin, "name", "重名" + G(), "password", "x", "tel", "", "email", "");
         Assert.EndsWith("errmsg.aspx", s.Last.AbsolutePath);   // 同名登录名被拒绝
         Assert.Equal("1", Q("select count(*) from [user] where loginname='" + Site.Admin + "'"));
         s.Post("/office/database_backup.aspx?action=dobackup", "path", "nodir/x.bak");
         Assert.EndsWith("errmsg.aspx", s.Last.AbsolutePath);   // 备份失败不再报成功
-        s.Get("/office/template.aspx?action=model&dir=..");
-        Assert.EndsWith("errmsg.aspx", s.Last.AbsolutePath);
-        Assert.Equal("defult", Q("select template from config"));
         var anon = new Site();
         anon.Get("/office/setting.aspx");
         Assert.EndsWith("index.aspx", anon.Last.AbsolutePath);

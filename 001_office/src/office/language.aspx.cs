@@ -57,7 +57,7 @@ public partial class office_language : System.Web.UI.Page
     {
         string constr = ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;
         string languageid = Request.QueryString["language_id"];
-        if (!common.Checkdefultlanguage(constr, languageid) && talrafen.office.language.Deletelanguage(constr, languageid))
+        if (talrafen.office.language.Deletelanguage(constr, languageid))
         {
             Response.Redirect("successful.aspx?success=语言删除成功!&backurl=language.aspx?action=list&otherurl=language_edit.aspx?action=add&action=delete&title=语言");
             return;

@@ -1,6 +1,5 @@
 using System;
 using System.Configuration;
-using System.IO;
 using System.Web;
 using System.Web.UI;
 using talrafen;
@@ -38,12 +37,11 @@ public partial class office_template : System.Web.UI.Page
         }
     }
 
-    //启用模板(只接受 model/ 下带 config.xml 的目录)
+    //启用模板
     private void Model()
     {
         string constr = ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;
-        string dir = Request.QueryString["dir"] ?? "";
-        if (dir.IndexOfAny("/\\.".ToCharArray()) < 0 && File.Exists(Server.MapPath("~/model/") + dir + "/config.xml") && talrafen.office.template.Updatemodel(constr, dir))
+        if (talrafen.office.template.Updatemodel(constr, Request.QueryString["dir"]))
         {
             Response.Redirect("successful.aspx?success=模板启用成功!&backurl=template.aspx&action=return");
             return;

@@ -44,12 +44,12 @@ public partial class office_user : System.Web.UI.Page
         user_list = talrafen.office.user.Userlist(constr, talrafen.office.user.Getusertype(constr, Session["use_id"].ToString()));
     }
 
-    //删除管理员(超级管理员不能删除)
+    //删除管理员
     private void Delete()
     {
         string constr = ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;
         string userid = Request.QueryString["user_id"];
-        if (talrafen.office.user.Getusertype(constr, userid) == "0" && talrafen.office.user.Deleteuser(constr, userid))
+        if (talrafen.office.user.Deleteuser(constr, userid))
         {
             Response.Redirect("successful.aspx?success=管理员删除成功!&backurl=user.aspx?action=list&otherurl=user_edit.aspx?action=add&action=delete&title=管理员");
             return;

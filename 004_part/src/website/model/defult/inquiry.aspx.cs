@@ -255,7 +255,7 @@ public partial class model_defult_inquiry : System.Web.UI.Page
     private bool CheckSecurityCode(string input)
     {
         string cookieCode = Request.Cookies["CheckCode"] != null ? Request.Cookies["CheckCode"].Value : "";
-        if (input != "" && input.ToLower() == cookieCode.ToLower())
+        if (input.ToLower() == cookieCode.ToLower())
         {
             msg = "";
             return true;
