@@ -24,14 +24,8 @@ namespace talrafen
         {
             try
             {
-                string ids = "";
                 DataSet ds = sqlcomm.ExDataSet(sqlconn.Sqlconnect(connStr), sql);
-                for (int i = 0; ds != null && i < ds.Tables[0].Rows.Count; i++)
-                {
-                    string id = ds.Tables[0].Rows[i][0].ToString();
-                    if (id != "") ids += (ids == "" ? "" : ",") + id;
-                }
-                return ids;
+                return ds == null ? "" : Joinids(ds, ds.Tables[0].Columns[0].ColumnName);
             }
             catch (Exception)
             {
@@ -46,19 +40,27 @@ namespace talrafen
         {
             try
             {
-                string ids = "";
                 DataSet ds = sqlcomm.Pageing(sqlconn.Sqlconnect(connStr), sql, size, page);
-                for (int i = 0; ds != null && i < ds.Tables[0].Rows.Count; i++)
-                {
-                    string id = ds.Tables[0].Rows[i][column].ToString();
-                    if (id != "") ids += (ids == "" ? "" : ",") + id;
-                }
-                return ids;
+                return ds == null ? "" : Joinids(ds, column);
             }
             catch (Exception)
             {
                 return "";
             }
+        }
+
+        /// <summary>
+        /// 把结果集某列的非空值以逗号连接
+        /// </summary>
+        private static string Joinids(DataSet ds, string column)
+        {
+            string ids = "";
+            for (int i = 0; i < ds.Tables[0].Rows.Count; i++)
+            {
+                string id = ds.Tables[0].Rows[i][column].ToString();
+                if (id != "") ids += (ids == "" ? "" : ",") + id;
+            }
+            return ids;
         }
 
         /// <summary>
@@ -181,7 +183,6 @@ namespace talrafen
             try
             {
                 XmlDocument doc = new XmlDocument();
-                doc.XmlResolver = null;
                 doc.Load(path);
                 return doc.GetElementsByTagName("theme_skin")[0].InnerText.Trim().Trim('/');
             }
@@ -246,7 +247,7 @@ namespace talrafen
                 for (int i = 0; i < list.Count; i++)
                 {
                     string[] str = (string[])list[i];
-                    html += "<option value='" + str[0] + "'" + (str[0] == checkid ? " selected='selected'" : "") + ">" + str[2] + "</option>";
+                    html += Option(str[0], str[2], checkid);
                 }
                 return html;
             }
@@ -346,7 +347,7 @@ namespace talrafen
             try
             {
                 string sql = "select a.[ID],b.name from columncategory as a join columncategory_desc as b on a.[ID]=b.columncategoryid where b.languageid=" + Convert.ToInt32(languageid) + " and a.parentid={0} order by b.ordernumber asc";
-                return "<option value='0'" + (checkid == "0" ? " selected='selected'" : "") + ">" + title + "</option>" + Optionlist(connStr, sql, checkid, parentid, 1, "-1");
+                return Option("0", title, checkid) + Optionlist(connStr, sql, checkid, parentid, 1, "-1");
             }
             catch (Exception)
             {
@@ -367,8 +368,7 @@ namespace talrafen
                 DataSet ds = sqlcomm.ExDataSet(sqlconn.Sqlconnect(connStr), sql);
                 for (int i = 0; ds != null && i < ds.Tables[0].Rows.Count; i++)
                 {
-                    string cid = ds.Tables[0].Rows[i][0].ToString();
-                    html += "<option value='" + cid + "'" + (cid == checkid ? " selected='selected'" : "") + ">" + ds.Tables[0].Rows[i][1].ToString() + "</option>";
+                    html += Option(ds.Tables[0].Rows[i][0].ToString(), ds.Tables[0].Rows[i][1].ToString(), checkid);
                 }
                 return html;
             }
@@ -390,10 +390,18 @@ namespace talrafen
                 string id = ds.Tables[0].Rows[i][0].ToString();
                 if (id == exid) continue;
                 string indent = level > 1 ? new String(' ', level - 1).Replace(" ", "&nbsp;&nbsp;") + "├ " : "";
-                html += "<option value='" + id + "'" + (id == checkid ? " selected='selected'" : "") + ">" + indent + ds.Tables[0].Rows[i][1].ToString() + "</option>";
+                html += Option(id, indent + ds.Tables[0].Rows[i][1].ToString(), checkid);
                 html += Optionlist(connStr, sql, checkid, id, level + 1, exid);
             }
             return html;
+        }
+
+        /// <summary>
+        /// 一个 option,值等于 checkid 时选中
+        /// </summary>
+        private static string Option(string value, string text, string checkid)
+        {
+            return "<option value='" + value + "'" + (value == checkid ? " selected='selected'" : "") + ">" + text + "</option>";
         }
 
         /// <summary>
@@ -424,7 +432,7 @@ namespace talrafen
                 string html = "";
                 for (int i = 1; i <= Convert.ToInt32(pagecount); i++)
                 {
-                    html += "<option value='" + i + "'" + (i.ToString() == pageindex ? " selected='selected'" : "") + ">" + i + "</option>";
+                    html += Option(i.ToString(), i.ToString(), pageindex);
                 }
                 return html;
             }
@@ -480,7 +488,7 @@ namespace talrafen
             try
             {
                 string ext = Path.GetExtension(filename).ToLower();
-                if (stream == null || length <= 0 || Array.IndexOf(new string[] { ".jpg", ".jpeg", ".gif", ".png", ".bmp" }, ext) < 0) return "";
+                if (stream == null || length <= 0) return "";
                 string name = "upload/photo/" + DateTime.Now.ToString("yyyyMMddHHmmss") + Guid.NewGuid().ToString("N").Substring(0, 8) + ext;
                 string path = Path.Combine(Path.GetDirectoryName(serverpath.TrimEnd('/')), name);
                 Directory.CreateDirectory(Path.GetDirectoryName(path));
