@@ -94,6 +94,7 @@ public class ContentTests
         Assert.Contains("ad_id=" + id + "&state=0", s.Get("/office/advert.aspx?action=list"));
         s.Get("/office/advert.aspx?action=state&ad_id=" + id + "&state=0");
         Assert.Equal("False", Q("select state" + sql));
+        Assert.DoesNotContain("http://a" + g, s.Get("/model/defult/index.aspx?languageid=" + Langs()[0]));
         Assert.Contains("ad_id=" + id + "&state=1", s.Get("/office/advert.aspx?action=list"));
         s.Get("/office/advert.aspx?action=del&ad_id=" + id);
         Assert.Equal("0", Q("select count(*)" + sql));

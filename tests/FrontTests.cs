@@ -46,7 +46,7 @@ public class FrontTests
         o.Get("/office/product_edit.aspx?action=add");
         o.Upload("/office/product_edit.aspx?action=insert", "category_" + cn, cat, "product_type", "T" + t, "product_state", "1", "product_state", "2",
             "minorder", "1", "price", "4321", "sortOrder", "1", "productName_" + cn, "Pc" + t, "productName_" + en, "Pe" + t,
-            "image1", "@" + Temp("p.png", "iVBORw0KGgoAAAANSUhEUgAAAAQAAAAECAIAAAAmkwkpAAAAEElEQVR4nGP4z8AARwzEcQCukw/x0F8jngAAAABJRU5ErkJggg=="));
+            "image1", "@" + Temp("p.png", Png));
         return new[] { t, Q("select productid from product_desc where name='Pc" + t + "'"), cat };
     });
 
@@ -58,6 +58,8 @@ public class FrontTests
         return jar.GetCookies(new Uri(Site.Url))["CheckCode"].Value;
     }
 
+    const string Png = "iVBORw0KGgoAAAANSUhEUgAAAAQAAAAECAIAAAAmkwkpAAAAEElEQVR4nGP4z8AARwzEcQCukw/x0F8jngAAAABJRU5ErkJggg==";
+
     static string Read(string file) { return File.ReadAllText(Path.Combine(Site.Root, file)); }
 
     [Fact]
@@ -68,6 +70,11 @@ public class FrontTests
         o.Get("/office/columninf_edit.aspx?action=add&flag=1&id=" + news);
         o.Upload("/office/columninf_edit.aspx?action=insert&flag=1", "category_" + cn, news, "file", "@" + Temp("empty.gif", ""),
             "contentName_" + cn, "Nc" + t, "contentName_" + Lang("en"), "Ne" + t);
+        o.Upload("/office/news_edit.aspx?action=insert&content_id=0", "file", "@" + Temp("p.png", Png),
+            "newsTitle_" + cn, "Wc" + t, "newsTitle_" + Lang("en"), "We" + t, "description_" + cn, "Dc" + t);
+        string nid = Q("select newsid from news_desc where title='Wc" + t + "'"), article = "News-" + nid + ".html";
+        foreach (string l in new[] { "cn", "en" })   // 各语言排在最前的联系人, 中文的更靠前
+            o.Post("/office/contact_edit.aspx?action=insert", "language", Lang(l), "contact_person", "H" + t, "email", l + t + "@localhost", "sort_order", l == "cn" ? "-2" : "-1");
         Assert.Contains("Product-" + pid + ".html", o.Get("/office/createstatic.aspx"));
 
         string index = Read("index.html"), en = Read("en/index.html"), product = Read("Product-" + pid + ".html");
@@ -76,11 +83,20 @@ public class FrontTests
         Assert.Contains("Nc" + t, index);
         Assert.Contains("Pe" + t, en);
         Assert.Contains("Ne" + t, en);
+        Assert.Contains("mailto:en" + t + "@localhost", en);
+        Assert.DoesNotContain("Pe" + t, Read("feed.xml"));
         Assert.Contains("<h2>Pc" + t + "</h2>", product);
         Assert.Contains(Q("select bigimage from product_image where productid=" + pid), product);
         Assert.Contains("<td>4321</td>", product);
         Assert.Contains("<h2>Pe" + t + "</h2>", Read("en/Product-" + pid + ".html"));
         Assert.Contains("Pe" + t, Read("en/Category-" + Made.Value[2] + "-1.html"));
+        // 新闻详情页: 后台新闻列表 (各语言) 链接到的 News-<id>.html
+        Assert.Contains("'../" + article + "'", o.Get("/office/news.aspx?action=search&searchtxt=" + t + "&languageid=" + cn));
+        Assert.Contains("'../en/" + article + "'", o.Get("/office/news.aspx?action=search&searchtxt=" + t + "&languageid=" + Lang("en")));
+        Assert.Contains("<h2>Wc" + t + "</h2>", Read(article));
+        Assert.Contains("Dc" + t, Read(article));
+        Assert.Contains(Q("select picture from news where [ID]=" + nid) + "\"", Read(article));
+        Assert.Contains("<h2>We" + t + "</h2>", Read("en/" + article));
         Assert.True(File.Exists(Path.Combine(Site.Root, "inquiry.aspx")) && File.Exists(Path.Combine(Site.Root, "search.aspx")));
     }
 

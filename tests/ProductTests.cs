@@ -58,6 +58,8 @@ public class ProductTests
         Assert.Contains("1", Site.Scalar("select state from product where [ID]=" + pid).ToString());
         Assert.Contains("product_id=" + pid + "\"", Search(s, cid, name, "1", "-1", "-1"));
         Assert.DoesNotContain("product_id=" + pid + "\"", Search(s, cid, name, "0", "-1", "-1"));
+        s.Post("/office/product.aspx?action=hidden", "productids", pid);   // 隐藏的产品前台搜索不到
+        Assert.DoesNotContain("Product-" + pid + ".html", s.Get("/model/defult/search.aspx?languageid=" + Lang("cn") + "&searchtxt=" + name + "&category=0"));
     }
 
     [Fact]

@@ -1,6 +1,8 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Http;
 using System.Text;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -128,6 +130,8 @@ public class SettingsTests
         s.Post("/office/database_backup.aspx?action=dobackup", "path", name);
         Assert.EndsWith("successful.aspx", s.Last.AbsolutePath);
         string text = Encoding.GetEncoding(28591).GetString(File.ReadAllBytes(file));
+        foreach (string p in new[] { "/backup/" + name, "/Web.config", "/bin/site.dll" })   // 与 IIS 一样不对外提供
+            Assert.Equal(HttpStatusCode.NotFound, new HttpClient().GetAsync(Site.Url + p).Result.StatusCode);
         File.Delete(file);
         Assert.StartsWith("SQLite format 3\0", text);
         Assert.Contains("CREATE TABLE", text, StringComparison.OrdinalIgnoreCase);

@@ -34,6 +34,7 @@ public partial class office_createstatic : System.Web.UI.Page
         string productids = talrafen.office.createstatic.Getproductids(DataConnStr);
         string categoryids = talrafen.office.createstatic.Getcategoryids(DataConnStr);
         string newsids = talrafen.office.createstatic.Getnewsids(DataConnStr);
+        string newsarticleids = talrafen.office.createstatic.Getnewsarticleids(DataConnStr);
         string downloadids = talrafen.office.createstatic.Getdownloadids(DataConnStr);
         string columnids = talrafen.office.createstatic.Getcolumnids(DataConnStr);
         string columninfids = talrafen.office.createstatic.Getcolumninfids(DataConnStr);
@@ -213,6 +214,17 @@ public partial class office_createstatic : System.Web.UI.Page
                     }
                     pagesinf = pagesinf + createMarkNews + languageInf[k].ToString().Split(',')[1] + "/news" + i + ".html<br />";
                 }
+                //新闻详情页 (后台新闻列表链接到它)
+                if (newsarticleids != "")
+                {
+                    foreach (string newsid in newsarticleids.Split(','))
+                    {
+                        string sourceArticle = Domain_Name + "model/" + strtemplate + "/article.aspx?id=" + newsid + "&languageid=" + languageInf[k].ToString().Split(',')[0];
+                        string targetArticle = Server.MapPath("~") + languageInf[k].ToString().Split(',')[1] + "/News-" + newsid + ".html";
+                        string createMarkArticle = Create(sourceArticle, targetArticle) ? "生成成功 " : "生成失败 ";
+                        pagesinf = pagesinf + createMarkArticle + languageInf[k].ToString().Split(',')[1] + "/News-" + newsid + ".html<br />";
+                    }
+                }
                 for (int i = 1; i <= downloadCount; i++)
                 {
                     string sourceDownloads = Domain_Name + "model/" + strtemplate + "/download.aspx?page=" + i + "&languageid=" + languageInf[k].ToString().Split(',')[0];
@@ -274,7 +286,7 @@ public partial class office_createstatic : System.Web.UI.Page
                     }
                 }
 
-                if (talrafen.office.createstatic.Createfeed(DataConnStr, Server.MapPath("~"), languageInf[k].ToString().Split(',')[1]))
+                if (talrafen.office.createstatic.Createfeed(DataConnStr, Server.MapPath("~"), languageInf[k].ToString().Split(',')[1], languageInf[k].ToString().Split(',')[0]))
                 {
                     pagesinf = pagesinf + "生成成功  " + languageInf[k].ToString().Split(',')[1] + "/feed.xml<br />";
                 }

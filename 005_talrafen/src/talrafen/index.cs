@@ -177,7 +177,7 @@ namespace talrafen
             {
                 ArrayList result = new ArrayList();
                 string temp = "";
-                string sqlstr = "select * from advert where languageid=" + Convert.ToInt32(languageid) + " order by ordernumber desc";
+                string sqlstr = "select * from advert where state=1 and languageid=" + Convert.ToInt32(languageid) + " order by ordernumber desc";
                 DataSet ds = sqlcomm.ExDataSet(sqlconn.Sqlconnect(connStr), sqlstr);
                 if (ds != null && ds.Tables[0].Rows.Count > 0)
                 {

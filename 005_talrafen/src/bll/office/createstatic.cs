@@ -75,6 +75,14 @@ namespace talrafen.office
         }
 
         /// <summary>
+        /// 取得新闻表的Ids (新闻详情页 News-<id>.html)
+        /// </summary>
+        public static string Getnewsarticleids(string connStr)
+        {
+            return common.GetIds(connStr, "select [ID] from news");
+        }
+
+        /// <summary>
         /// 取得下载文件Ids
         /// </summary>
         public static string Getdownloadids(string connStr)
@@ -205,7 +213,7 @@ namespace talrafen.office
         /// <summary>
         /// 创建Feeds
         /// </summary>
-        public static bool Createfeed(string connStr, string path, string languagedir)
+        public static bool Createfeed(string connStr, string path, string languagedir, string languageid)
         {
             try
             {
@@ -245,7 +253,7 @@ namespace talrafen.office
 
                 //product
                 string ids = Getproductids(connStr);
-                string commandstr = "select productid,name,description from product_desc where productid in (" + ids + ")";
+                string commandstr = "select productid,name,description from product_desc where productid in (" + ids + ") and languageid=" + Convert.ToInt32(languageid);
                 DataSet prodset = zenvinor.sqlcomm.ExDataSet(zenvinor.sqlconn.Sqlconnect(connStr), commandstr);
                 if (prodset != null)
                 {

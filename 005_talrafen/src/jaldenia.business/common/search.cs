@@ -27,7 +27,7 @@ namespace talrafen
                 {
                     ids = category + "," + ids;
                 }
-                sql = "select [ID] from product where [ID] in (select productid from product_desc where languageid=" + Convert.ToInt32(languageid) + " and [name] like '%" + (searchStr ?? "").Replace("'", "''") + "%') ";
+                sql = "select [ID] from product where isshow=1 and [ID] in (select productid from product_desc where languageid=" + Convert.ToInt32(languageid) + " and [name] like '%" + (searchStr ?? "").Replace("'", "''") + "%') ";
                 if (category != "0")
                 {
                     sql = sql + "and categoryid in (" + ids + ")";
@@ -89,10 +89,10 @@ namespace talrafen
                 {
                     ids = category + "," + ids;
                 }
-                sql = "select ID from product";
+                sql = "select ID from product where isshow=1";
                 if (category != "0")
                 {
-                    sql = sql + " where categoryid in (" + ids + ")";
+                    sql = sql + " and categoryid in (" + ids + ")";
                 }
                 string idss = common.GetIds(connStr, sql);
                 sql = "select count(*) from product_desc where productid in (" + idss + ") and languageid=@languageid";

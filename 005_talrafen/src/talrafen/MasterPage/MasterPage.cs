@@ -150,7 +150,7 @@ namespace talrafen
             try
             {
                 string info = "^^";
-                string strsql = "select top 1 email,phone from linkman order by ordernumber";
+                string strsql = "select top 1 email,phone from linkman where languageid=" + Convert.ToInt32(languageid) + " order by ordernumber";
                 DataSet titleds = sqlcomm.ExDataSet(sqlconn.Sqlconnect(connStr), strsql);
                 strsql = "select top 1 website from config";
                 object favor = sqlcomm.ExObject(sqlconn.Sqlconnect(connStr), strsql);
