@@ -389,7 +389,7 @@ namespace talrafen
             {
                 string id = ds.Tables[0].Rows[i][0].ToString();
                 if (id == exid) continue;
-                string indent = level > 1 ? new String(' ', level - 1).Replace(" ", "&nbsp;&nbsp;") + "├ " : "";
+                string indent = level > 1 ? new String(' ', level - 1).Replace(" ", "\u00A0\u00A0") + "├ " : "";
                 html += Option(id, indent + ds.Tables[0].Rows[i][1].ToString(), checkid);
                 html += Optionlist(connStr, sql, checkid, id, level + 1, exid);
             }
@@ -397,11 +397,11 @@ namespace talrafen
         }
 
         /// <summary>
-        /// 一个 option,值等于 checkid 时选中
+        /// 一个 option,值等于 checkid 时选中;文字经 HTML 编码
         /// </summary>
         private static string Option(string value, string text, string checkid)
         {
-            return "<option value='" + value + "'" + (value == checkid ? " selected='selected'" : "") + ">" + text + "</option>";
+            return "<option value='" + value + "'" + (value == checkid ? " selected='selected'" : "") + ">" + WebUtility.HtmlEncode(text) + "</option>";
         }
 
         /// <summary>
@@ -479,7 +479,16 @@ namespace talrafen
         }
 
         /// <summary>
-        /// 上传图片,原样保存到网站根目录的 upload/photo/ 下
+        /// 允许上传的文件类型 (按扩展名): 图片, Flash, 文档, 压缩包;aspx 等服务器会执行的类型不在其中
+        /// </summary>
+        public static bool CheckUploadType(string filename)
+        {
+            string ext = Path.GetExtension(filename ?? "").ToLower();
+            return Array.IndexOf(new string[] { ".jpg", ".jpeg", ".gif", ".png", ".bmp", ".swf", ".flv", ".doc", ".docx", ".xls", ".xlsx", ".ppt", ".pptx", ".pdf", ".txt", ".rar", ".zip" }, ext) >= 0;
+        }
+
+        /// <summary>
+        /// 上传图片,原样保存到网站根目录的 upload/photo/ 下;不允许的类型 (CheckUploadType) 不保存
         /// </summary>
         /// <param name="serverpath">后台目录的物理路径 (网站根目录的子目录)</param>
         /// <returns>相对网站根目录的路径,失败返回空</returns>
@@ -488,7 +497,7 @@ namespace talrafen
             try
             {
                 string ext = Path.GetExtension(filename).ToLower();
-                if (stream == null || length <= 0) return "";
+                if (stream == null || length <= 0 || !CheckUploadType(filename)) return "";
                 string name = "upload/photo/" + DateTime.Now.ToString("yyyyMMddHHmmss") + Guid.NewGuid().ToString("N").Substring(0, 8) + ext;
                 string path = Path.Combine(Path.GetDirectoryName(serverpath.TrimEnd('/')), name);
                 Directory.CreateDirectory(Path.GetDirectoryName(path));
@@ -576,6 +585,7 @@ namespace talrafen
                                 int x = position == "1" || position == "4" ? 0 : position == "3" ? (img.Width - water.Width) / 2 : img.Width - water.Width;
                                 int y = position == "1" || position == "2" ? 0 : position == "3" ? (img.Height - water.Height) / 2 : img.Height - water.Height;
                                 g.DrawImage(water, new Rectangle(x, y, water.Width, water.Height), 0, 0, water.Width, water.Height, GraphicsUnit.Pixel, attr);
+                                attr.Dispose();
                             }
                         }
                     }

@@ -98,7 +98,7 @@ public partial class office_columninf_desc : System.Web.UI.Page
             {
                 image = common.ImageUpload(file.ContentLength, file.InputStream, file.FileName, Server.MapPath("."));
             }
-            else
+            else if (common.CheckUploadType(file.FileName))
             {
                 string filepub = file.FileName;
                 string[] parts = filepub.Split('.');

@@ -235,7 +235,7 @@ public partial class office_advert_edit : System.Web.UI.Page
     {
         string url = "";
         HttpPostedFile fdata = Request.Files.Get("file");
-        if (fdata != null && fdata.FileName != "")
+        if (fdata != null && fdata.FileName != "" && common.CheckUploadType(fdata.FileName))
         {
             string filename = fdata.FileName.ToString();
             string[] arr = filename.Split('.');
