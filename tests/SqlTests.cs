@@ -37,13 +37,15 @@ public class SqlTests
     }
 
     [Fact]
-    public void Parameters_and_transaction_write_and_failing_statements_give_null_or_zero()
+    public void Parameters_and_transaction_write_and_failing_statements_give_null_or_minus_one()
     {
         var p = new[] { new SqlParameter("@name", SqlDbType.VarChar) { Value = "中文名称" }, new SqlParameter("@t", SqlDbType.DateTime) { Value = new DateTime(2024, 5, 1, 8, 30, 0) } };
         Assert.Equal(2, sqlcomm.ExNonQuery(Conn(), "insert into country([name],countrynum,value) values(@name,'1','x');update [user] set updatatime=@t", p));
         Assert.Equal(1, Convert.ToInt32(sqlcomm.ExObject(Conn(), "select count(*) from country where [name]='中文名称'")));
         Assert.Equal(new DateTime(2024, 5, 1, 8, 30, 0), sqlcomm.ExObject(Conn(), "select updatatime from [user]"));
-        Assert.Equal(0, sqlcomm.ExNonQuery(Conn(), "insert into nosuchtable values(1)"));
+        Assert.Equal(0, sqlcomm.ExNonQuery(Conn(), "update country set value='y' where [ID]=-5"));
+        Assert.Equal(-1, sqlcomm.ExNonQuery(Conn(), "insert into nosuchtable values(1)"));
+        Assert.Equal(-1, sqlcomm.ExNonQuery(Conn(), "insert into nosuchtable values(@name)", new[] { new SqlParameter("@name", SqlDbType.VarChar) { Value = "x" } }));
         Assert.Null(sqlcomm.ExObject(Conn(), "select nosuchcolumn from country"));
         Assert.Null(sqlcomm.ExDataSet(Conn(), "select * from country where [ID] in ()"));
     }

@@ -158,7 +158,7 @@ namespace zenvinor
         /// </summary>
         /// <param name="conn">连接对象</param>
         /// <param name="sqlStr">sql语句</param>
-        /// <returns>返回int行数</returns>
+        /// <returns>返回int行数,执行失败返回-1</returns>
         public static int ExNonQuery(SqlConnection conn, string sqlStr)
         {
             SqlTransaction tran = null;
@@ -183,12 +183,12 @@ namespace zenvinor
             }
             catch (Exception)
             {
-                //如果执行失败回滚
+                //如果执行失败回滚,返回-1 (与影响0行区分)
                 if (tran != null)
                 {
                     tran.Rollback();
                 }
-                return 0;
+                return -1;
             }
             finally
             {
@@ -205,7 +205,7 @@ namespace zenvinor
         /// <param name="conn">连接对象</param>
         /// <param name="sqlStr">sql语句</param>
         /// <param name="param">数据库参数化</param>
-        /// <returns>返回int行数</returns>
+        /// <returns>返回int行数,执行失败返回-1</returns>
         public static int ExNonQuery(SqlConnection conn, string sqlStr, SqlParameter[] param)
         {
             SqlTransaction tran = null;
@@ -231,12 +231,12 @@ namespace zenvinor
             }
             catch (Exception)
             {
-                //如果执行失败回滚
+                //如果执行失败回滚,返回-1 (与影响0行区分)
                 if (tran != null)
                 {
                     tran.Rollback();
                 }
-                return 0;
+                return -1;
             }
             finally
             {
