@@ -1,6 +1,7 @@
 #pragma warning disable xUnit1031 // 测试按顺序同步地访问站点
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -50,12 +51,35 @@ public class FrontTests
         return new[] { t, Q("select productid from product_desc where name='Pc" + t + "'"), cat };
     });
 
-    /// <summary>带 Cookie 的浏览器: 先取验证码图片, 返回 Cookie 中的验证码</summary>
-    static string Code(HttpClient h, CookieContainer jar)
+    /// <summary>像人一样读验证码图片: 按 securitycode.aspx 的字体、位置和颜色逐个画出候选字符, 取深蓝色像素最吻合的</summary>
+    static string Code(HttpClient h)
     {
         var img = h.GetAsync(Site.Url + "/model/defult/securitycode.aspx").Result;
         Assert.Equal("image/png", img.Content.Headers.ContentType.MediaType);
-        return jar.GetCookies(new Uri(Site.Url))["CheckCode"].Value;
+        using (var shot = new Bitmap(img.Content.ReadAsStreamAsync().Result))
+        {
+            string code = "";
+            for (int i = 0; i < 4; i++)
+                code += "0123456789ABCDEFGHIJKLMNOPQRSTUWXYZ".OrderBy(c => Misfit(shot, code + c)).First();
+            return code;
+        }
+    }
+
+    /// <summary>画出 text, 它的每个深蓝像素在图中也是深蓝记 -1, 否则记 1000</summary>
+    static int Misfit(Bitmap shot, string text)
+    {
+        using (var b = new Bitmap(64, 24))
+        using (var g = Graphics.FromImage(b))
+        using (var font = new Font(FontFamily.GenericSansSerif, 13, FontStyle.Bold, GraphicsUnit.Pixel))
+        {
+            g.Clear(Color.White);
+            g.DrawString(text, font, Brushes.DarkBlue, 6, 4);
+            int score = 0, blue = Color.DarkBlue.ToArgb();
+            for (int x = 0; x < 64; x++)
+                for (int y = 0; y < 24; y++)
+                    if (b.GetPixel(x, y).ToArgb() == blue) score += shot.GetPixel(x, y).ToArgb() == blue ? -1 : 1000;
+            return score;
+        }
     }
 
     const string Png = "iVBORw0KGgoAAAANSUhEUgAAAAQAAAAECAIAAAAmkwkpAAAAEElEQVR4nGP4z8AARwzEcQCukw/x0F8jngAAAABJRU5ErkJggg==";
@@ -114,7 +138,7 @@ public class FrontTests
         string page = Site.Url + "/model/defult/inquiry.aspx?languageid=" + cn;
         Assert.Contains("name=\"quantity_" + pid + "\"", h.GetStringAsync(page + "&id=" + pid).Result);
         var form = new Dictionary<string, string> { { "subject", "S" + t }, { "content", "M" + t }, { "email", "b" + t + "@localhost" },
-            { "quantity_" + pid, "3" }, { "confirmText", Code(h, jar) } };
+            { "quantity_" + pid, "3" }, { "confirmText", Code(h) } };
         int before = Site.Mails().Length;
         Assert.Contains("successA", h.PostAsync(page + "&action=insert", new FormUrlEncodedContent(form)).Result.Content.ReadAsStringAsync().Result);
 
@@ -132,7 +156,7 @@ public class FrontTests
         string t = Guid.NewGuid().ToString("N").Substring(0, 8), pid = Made.Value[1];
         var jar = new CookieContainer();
         var h = new HttpClient(new HttpClientHandler { CookieContainer = jar });
-        string code = Code(h, jar);
+        string code = Code(h);
         Assert.Contains("successA", h.GetStringAsync(Site.Url + "/model/defult/inquiry.aspx?action=inf&languageid=" + Lang("en") + "&id=" + pid
             + "&subject=F" + t + "&content=x&email=f@localhost&tel=1&confirm=" + code).Result);
         Assert.Equal(pid, Q("select productid from consult_product where inquiryid=(select [ID] from consult where theme='F" + t + "')"));
@@ -149,6 +173,41 @@ public class FrontTests
         s.Bytes("/model/defult/securitycode.aspx");
         Assert.Contains(err, s.Post(url, "subject", "W" + t, "content", "x", "confirmText", "-"));
         Assert.Equal("0", Q("select count(*) from consult where theme='W" + t + "'"));
+    }
+
+    [Fact]
+    public void Inquiry_without_a_code_or_with_a_used_code_is_refused()
+    {
+        Site.Install();
+        string t = Guid.NewGuid().ToString("N").Substring(0, 8), page = Site.Url + "/model/defult/inquiry.aspx?action=insert&languageid=" + Lang("en");
+        var xml = new XmlDocument();
+        xml.Load(Path.Combine(Site.Root, "language/en/language.xml"));
+        string err = xml.GetElementsByTagName("errcode")[0].Attributes[0].Value;
+        var h = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer() });
+        Func<string, string, string> post = (subject, code) => h.PostAsync(page, new FormUrlEncodedContent(new Dictionary<string, string> {
+            { "subject", subject }, { "content", "x" }, { "email", "u@localhost" }, { "confirmText", code } })).Result.Content.ReadAsStringAsync().Result;
+        Assert.Contains(err, post("N" + t, ""));   // 没有取过验证码图片, 也没有填
+        string right = Code(h);
+        Assert.Contains(err, post("N" + t, ""));
+        Assert.Contains("successA", post("U" + t, right));
+        Assert.Contains(err, post("R" + t, right));   // 用过的验证码
+        Assert.Equal("0", Q("select count(*) from consult where theme in ('N" + t + "','R" + t + "')"));
+        Assert.Equal("1", Q("select count(*) from consult where theme='U" + t + "'"));
+    }
+
+    [Fact]
+    public void List_pages_without_page_show_page_one_and_without_language_not_the_previous_one()
+    {
+        string cat = Made.Value[2], cn = Lang("cn"), news = Q("select [ID] from columncategory where flag='news1.html'");
+        var s = new Site();
+        foreach (string list in new[] { "products.aspx?languageid=" + cn, "news.aspx?languageid=" + cn, "download.aspx?languageid=" + cn,
+            "productlist.aspx?languageid=" + cn + "&categoryid=" + cat, "column.aspx?languageid=" + cn + "&columnid=" + news })
+        {
+            Assert.Matches(": 3/\\d+</p>", s.Get("/model/defult/" + list + "&page=3"));
+            Assert.Matches(": 1/\\d+</p>", s.Get("/model/defult/" + list));
+        }
+        Assert.Contains("<title>Contact us</title>", s.Get("/model/defult/contact-us.aspx?languageid=" + Lang("en")));
+        Assert.DoesNotContain("Contact us", new HttpClient().GetAsync(Site.Url + "/model/defult/contact-us.aspx").Result.Content.ReadAsStringAsync().Result);
     }
 
     [Fact]

@@ -12,15 +12,15 @@ namespace ASP {
     public class model_defult_footer : System.Web.UI.UserControl {
         protected string collect;
         
-        protected static string footinformation;
+        protected string footinformation;
         
-        protected static string friendlylink;
+        protected string friendlylink;
         
-        protected static string language_ID;
+        protected string language_ID;
         
-        protected static string language_dir;
+        protected string language_dir;
         
-        protected static System.Xml.XmlDocument language_xml;
+        protected System.Xml.XmlDocument language_xml;
         
         protected System.Web.Profile.DefaultProfile Profile {
             get {
@@ -82,27 +82,27 @@ namespace ASP {
     
     [System.Runtime.CompilerServices.CompilerGlobalScopeAttribute()]
     public class model_defult_left : System.Web.UI.UserControl {
-        protected static string category_list;
+        protected string category_list;
         
-        protected static string search;
+        protected string search;
         
-        protected static string linkman;
+        protected string linkman;
         
-        protected static string language_ID;
+        protected string language_ID;
         
-        protected static string language_dir;
+        protected string language_dir;
         
-        protected static string phone;
+        protected string phone;
         
-        protected static string email;
+        protected string email;
         
-        protected static System.Collections.ArrayList columnlist;
+        protected System.Collections.ArrayList columnlist;
         
-        protected static string columnid;
+        protected string columnid;
         
-        protected static string columnname;
+        protected string columnname;
         
-        protected static System.Xml.XmlDocument language_xml;
+        protected System.Xml.XmlDocument language_xml;
         
         protected System.Web.Profile.DefaultProfile Profile {
             get {
@@ -199,25 +199,25 @@ namespace ASP {
     
     [System.Runtime.CompilerServices.CompilerGlobalScopeAttribute()]
     public class model_defult_header : System.Web.UI.UserControl {
-        protected static string logo;
+        protected string logo;
         
-        protected static string headinformation;
+        protected string headinformation;
         
-        protected static System.Collections.ArrayList languageinf;
+        protected System.Collections.ArrayList languageinf;
         
-        protected static string language_ID;
+        protected string language_ID;
         
-        protected static string language_dir;
+        protected string language_dir;
         
-        protected static System.Xml.XmlDocument language_xml;
+        protected System.Xml.XmlDocument language_xml;
         
-        protected static System.Collections.ArrayList columnlist;
+        protected System.Collections.ArrayList columnlist;
         
-        protected static string columnid;
+        protected string columnid;
         
-        protected static string phone;
+        protected string phone;
         
-        protected static string email;
+        protected string email;
         
         protected System.Web.Profile.DefaultProfile Profile {
             get {

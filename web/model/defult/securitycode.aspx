@@ -1,1 +1,1 @@
-<%@ Page Language="C#" Inherits="model_defult_securitycode" EnableSessionState="false" %>
+<%@ Page Language="C#" Inherits="model_defult_securitycode" %>

@@ -12,15 +12,15 @@ using talrafen;
 
 public partial class model_defult_column_inf : System.Web.UI.Page
 {
-    protected static string column_inf;
-    protected static string navigation;
-    protected static string language_ID;
-    protected static string language_dir;
-    protected static XmlDocument language_xml = null;
-    protected static string key_mark;
-    protected static string des_mark;
-    protected static string columnname;
-    protected static System.Collections.ArrayList othercolumninf = null;
+    protected string column_inf;
+    protected string navigation;
+    protected string language_ID;
+    protected string language_dir;
+    protected XmlDocument language_xml = null;
+    protected string key_mark;
+    protected string des_mark;
+    protected string columnname;
+    protected System.Collections.ArrayList othercolumninf = null;
     protected void Page_Load(object sender, EventArgs e)
     {
         if (!IsPostBack)

@@ -12,14 +12,14 @@ using talrafen;
 
 public partial class model_defult_coulmn : System.Web.UI.Page
 {
-    protected static int pageindex = 1;
-    protected static int pagecount = 0;
-    protected static string language_ID;
-    protected static string language_dir;
-    protected static System.Collections.ArrayList list = null;
-    protected static XmlDocument language_xml = null;
-    protected static string columnid;
-    protected static string columninf;
+    protected int pageindex = 1;
+    protected int pagecount = 0;
+    protected string language_ID;
+    protected string language_dir;
+    protected System.Collections.ArrayList list = null;
+    protected XmlDocument language_xml = null;
+    protected string columnid;
+    protected string columninf;
     protected void Page_Load(object sender, EventArgs e)
     {
 

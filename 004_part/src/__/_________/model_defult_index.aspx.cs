@@ -12,18 +12,18 @@ using talrafen;
 
 public partial class model_defult_index : System.Web.UI.Page
 {
-    protected static string newslist;
-    protected static string company_introduce;
-    protected static System.Collections.ArrayList  product_tj = null;
-    protected static System.Collections.ArrayList product_zx = null;
-    protected static string navigation;
-    protected static System.Collections.ArrayList advert = null;
-    protected static string language_ID;
-    protected static string language_dir;
-    protected static XmlDocument language_xml;
-    protected static string tit_mark;
-    protected static string key_mark;
-    protected static string des_mark;
+    protected string newslist;
+    protected string company_introduce;
+    protected System.Collections.ArrayList  product_tj = null;
+    protected System.Collections.ArrayList product_zx = null;
+    protected string navigation;
+    protected System.Collections.ArrayList advert = null;
+    protected string language_ID;
+    protected string language_dir;
+    protected XmlDocument language_xml;
+    protected string tit_mark;
+    protected string key_mark;
+    protected string des_mark;
     protected void Page_Load(object sender, EventArgs e)
     {
         if(!IsPostBack){

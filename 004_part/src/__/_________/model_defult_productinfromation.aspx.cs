@@ -12,17 +12,17 @@ using talrafen;
 
 public partial class model_defult_productinfromation : System.Web.UI.Page
 {
-    protected static string productinf;
-    protected static string navigation;
-    protected static string productid;
-    protected static string language_ID;
-    protected static string language_dir;
-    protected static System.Collections.ArrayList imginf = null;
-    protected static System.Collections.ArrayList otherproduct = null;
-    protected static XmlDocument language_xml;
-    protected static string key_mark;
-    protected static string des_mark;
-    protected static string[] errmsg = null;
+    protected string productinf;
+    protected string navigation;
+    protected string productid;
+    protected string language_ID;
+    protected string language_dir;
+    protected System.Collections.ArrayList imginf = null;
+    protected System.Collections.ArrayList otherproduct = null;
+    protected XmlDocument language_xml;
+    protected string key_mark;
+    protected string des_mark;
+    protected string[] errmsg = null;
     protected void Page_Load(object sender, EventArgs e)
     {
 

@@ -12,18 +12,18 @@ using talrafen;
 
 public partial class model_defult_productlist : System.Web.UI.Page
 {
-    protected static string products;
-    protected static string navigation;
-    protected static int pageindex = 1;
-    protected static int pagecount = 0;
-    protected static string categoryid;
-    protected static string language_ID;
-    protected static string language_dir;
-    protected static XmlDocument language_xml = null;
-    protected static System.Collections.ArrayList list = null;
-    protected static string key_mark;
-    protected static string des_mark;
-    protected static string show_type;
+    protected string products;
+    protected string navigation;
+    protected int pageindex = 1;
+    protected int pagecount = 0;
+    protected string categoryid;
+    protected string language_ID;
+    protected string language_dir;
+    protected XmlDocument language_xml = null;
+    protected System.Collections.ArrayList list = null;
+    protected string key_mark;
+    protected string des_mark;
+    protected string show_type;
     protected void Page_Load(object sender, EventArgs e)
     {
         if(!IsPostBack){

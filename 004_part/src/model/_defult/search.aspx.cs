@@ -21,15 +21,15 @@ public class model_defult_search : System.Web.UI.Page, System.Web.SessionState.I
     protected HyperLink pagelast;
     protected model_defult_left left;
     protected model_defult_footer foot;
-    protected static ArrayList searchinformation;
-    protected static int pageindex = 1;
-    protected static int pagecount;
-    protected static string language;
-    protected static string searchtxt;
-    protected static string category;
-    protected static string language_ID;
-    protected static string language_dir;
-    protected static XmlDocument language_xml;
+    protected ArrayList searchinformation;
+    protected int pageindex = 1;
+    protected int pagecount;
+    protected string language;
+    protected string searchtxt;
+    protected string category;
+    protected string language_ID;
+    protected string language_dir;
+    protected XmlDocument language_xml;
 
     protected void Page_Load(object sender, EventArgs e)
     {

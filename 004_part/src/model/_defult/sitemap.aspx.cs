@@ -13,11 +13,11 @@ using ASP;
 
 public class model_defult_sitemap : System.Web.UI.Page, System.Web.SessionState.IRequiresSessionState
 {
-    protected static string categorylist;
-    protected static string language_ID;
-    protected static string language_dir;
-    protected static XmlDocument language_xml;
-    protected static ArrayList columnlist;
+    protected string categorylist;
+    protected string language_ID;
+    protected string language_dir;
+    protected XmlDocument language_xml;
+    protected ArrayList columnlist;
     protected model_defult_header head;
     protected model_defult_left left;
     protected model_defult_footer foot;

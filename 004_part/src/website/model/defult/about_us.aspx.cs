@@ -11,13 +11,13 @@ using talrafen;
 
 public partial class model_defult_about_us : System.Web.UI.Page
 {
-    protected static string company_introduce;
-    protected static string company_infromation;
-    protected static string language_ID;
-    protected static string language_dir;
-    protected static XmlDocument language_xml;
-    protected static string key_mark;
-    protected static string des_mark;
+    protected string company_introduce;
+    protected string company_infromation;
+    protected string language_ID;
+    protected string language_dir;
+    protected XmlDocument language_xml;
+    protected string key_mark;
+    protected string des_mark;
     protected void Page_Load(object sender, EventArgs e)
     {
         if (!IsPostBack)
@@ -43,7 +43,7 @@ public partial class model_defult_about_us : System.Web.UI.Page
     private void Mark()
     {
         string cs = System.Configuration.ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;
-        string alldata = common.Getmark(cs,"company_desc", "languageid=" + language_ID);
+        string alldata = common.Getmark(cs,"company_desc", "languageid=" + Convert.ToInt32(language_ID));
         key_mark = string.IsNullOrEmpty((alldata.Split('^')[0])) ? language_xml.GetElementsByTagName("about-us") == null ? "" : language_xml.GetElementsByTagName("about-us")[0].Attributes[0].Value : alldata.Split('^')[0];
         des_mark = string.IsNullOrEmpty((alldata.Split('^')[1])) ? language_xml.GetElementsByTagName("about-us") == null ? "" : language_xml.GetElementsByTagName("about-us")[0].Attributes[0].Value : alldata.Split('^')[1];
     }

@@ -7,12 +7,12 @@ using talrafen;
 
 public partial class model_defult_article : System.Web.UI.Page
 {
-    protected static string news_article;
-    protected static string navigation;
-    protected static string language_ID;
-    protected static string language_dir;
-    protected static XmlDocument language_xml = null;
-    protected static string columnid;
+    protected string news_article;
+    protected string navigation;
+    protected string language_ID;
+    protected string language_dir;
+    protected XmlDocument language_xml = null;
+    protected string columnid;
     protected void Page_Load(object sender, EventArgs e)
     {
         if (!IsPostBack)

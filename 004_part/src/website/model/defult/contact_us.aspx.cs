@@ -12,12 +12,12 @@ using talrafen;
 
 public partial class model_defult_contact_us : System.Web.UI.Page
 {
-    protected static string contant;
-    protected static string language_ID;
-    protected static string language_dir;
-    protected static ArrayList linkman_list;
-    protected static XmlDocument language_xml;
-    protected static string companyinf;
+    protected string contant;
+    protected string language_ID;
+    protected string language_dir;
+    protected ArrayList linkman_list;
+    protected XmlDocument language_xml;
+    protected string companyinf;
     protected void Page_Load(object sender, EventArgs e)
     {
         if (!IsPostBack)

@@ -13,15 +13,15 @@ using System.Net.Mail;
 using System.Text;
 public partial class model_defult_inquiry : System.Web.UI.Page
 {
-    protected static string product;
-    private static string productid;
-    protected static string msg;
-    protected static string countrylist;
-    protected static string language_ID;
-    protected static string language_dir;
-    protected static XmlDocument language_xml;
-    protected static string[] errmsg;
-    protected static ArrayList prolist;
+    protected string product;
+    private string productid;
+    protected string msg;
+    protected string countrylist;
+    protected string language_ID;
+    protected string language_dir;
+    protected XmlDocument language_xml;
+    protected string[] errmsg;
+    protected ArrayList prolist;
     protected void Page_Load(object sender, EventArgs e)
     {
         if (!IsPostBack)
@@ -254,9 +254,10 @@ public partial class model_defult_inquiry : System.Web.UI.Page
 
     private bool CheckSecurityCode(string input)
     {
-        string cookieCode = Request.Cookies["CheckCode"] != null ? Request.Cookies["CheckCode"].Value : "";
-        if (input.ToLower() == cookieCode.ToLower())
+        string sessionCode = Session["CheckCode"] as string;
+        if (sessionCode != null && input.ToLower() == sessionCode.ToLower())
         {
+            Session.Remove("CheckCode"); //验证码只能用一次
             msg = "";
             return true;
         }

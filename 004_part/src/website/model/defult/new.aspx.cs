@@ -12,13 +12,13 @@ using talrafen;
 
 public partial class model_defult_new : System.Web.UI.Page
 {
-    protected static int pagecount;
-    protected static int pageindex=1;
-    protected static string language_ID;
-    protected static string language_dir;
-    protected static ArrayList list;
-    protected static XmlDocument language_xml;
-    protected static string columnid;
+    protected int pagecount;
+    protected int pageindex=1;
+    protected string language_ID;
+    protected string language_dir;
+    protected ArrayList list;
+    protected XmlDocument language_xml;
+    protected string columnid;
     protected void Page_Load(object sender, EventArgs e)
     {
         if (!IsPostBack)

@@ -12,13 +12,13 @@ using talrafen;
 
 public partial class model_defult_products : System.Web.UI.Page
 {
-    protected static int pagecount;
-    protected static ArrayList product_list;
-    protected static string language_ID;
-    protected static string language_dir;
-    protected static XmlDocument language_xml;
-    protected static string show_type;
-    protected static int pageindex = 1;
+    protected int pagecount;
+    protected ArrayList product_list;
+    protected string language_ID;
+    protected string language_dir;
+    protected XmlDocument language_xml;
+    protected string show_type;
+    protected int pageindex = 1;
     protected void Page_Load(object sender, EventArgs e)
     {
         if (!IsPostBack)

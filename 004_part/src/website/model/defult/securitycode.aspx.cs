@@ -5,14 +5,14 @@ using System.IO;
 using System.Web;
 
 /// <summary>
-/// 验证码图片: 生成随机码存入 Cookie "CheckCode" (询盘提交时核对), 并把它画成 PNG 图片输出
+/// 验证码图片: 生成随机码存入 Session "CheckCode" (询盘提交时核对), 并把它画成 PNG 图片输出
 /// </summary>
 public class model_defult_securitycode : System.Web.UI.Page
 {
     protected void Page_Load(object sender, EventArgs e)
     {
         string code = talrafen.securitycode.CreateRandomCode(4);
-        Response.Cookies.Add(new HttpCookie("CheckCode", code));
+        Session["CheckCode"] = code;
         Random random = new Random();
         using (Bitmap image = new Bitmap(64, 24))
         using (Graphics g = Graphics.FromImage(image))
