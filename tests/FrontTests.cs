@@ -101,6 +101,27 @@ public class FrontTests
     }
 
     [Fact]
+    public void Generating_goes_on_past_pages_that_fail()
+    {
+        var o = Office();
+        string g = Guid.NewGuid().ToString("N").Substring(0, 8);
+        // 新加的语言还没有语言文件 (language/<目录>/language.xml), 它的页面出错
+        o.Post("/office/language_edit.aspx?action=insert", "name", "语言" + g, "directory", "t" + g, "country", "country.png", "sort_order", "5", "state", "1");
+        string id = Q("select [ID] from language where directory='t" + g + "'");
+        try
+        {
+            string page = o.Get("/office/createstatic.aspx");
+            Assert.Matches("生成(成功|失败) /t" + g + "/index.html", page);   // 出错的页面记为失败, 生成继续
+            Assert.Contains("生成成功 /index.html", page);
+            Assert.Contains("生成成功 /en/index.html", page);
+        }
+        finally
+        {
+            o.Get("/office/language.aspx?action=del&language_id=" + id);
+        }
+    }
+
+    [Fact]
     public void Inquiry_with_the_right_code_is_stored_with_its_product_and_mailed_to_the_forwarding_contact()
     {
         var o = Office();

@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Net;
+using System.Text.RegularExpressions;
 using NPOI.HSSF.UserModel;
 using NPOI.SS.UserModel;
 using Xunit;
@@ -28,6 +30,21 @@ public class ProductTests
         Assert.EndsWith("successful.aspx", s.Last.AbsolutePath);
         return Site.Scalar("select categoryid from category_desc where name='" + name + "'").ToString();
     }
+
+    /// <summary>通过 product_edit 添加产品, 返回产品ID</summary>
+    static string NewProduct(Site s, string cid, string name)
+    {
+        s.Get("/office/product_edit.aspx?action=add");
+        s.Upload("/office/product_edit.aspx?action=insert", "category_" + Lang("cn"), cid, "product_type", "M1", "product_state", "",
+            "minorder", "1", "price", "1", "sortOrder", "1", "productName_" + Lang("cn"), name, "productName_" + Lang("en"), name + "-en");
+        Assert.EndsWith("successful.aspx", s.Last.AbsolutePath);
+        return Site.Scalar("select productid from product_desc where name='" + name + "'").ToString();
+    }
+
+    /// <summary>页面上提交表单的地址</summary>
+    static string Form(string page) { return "/office/" + WebUtility.HtmlDecode(Regex.Match(page, "<form method=\"post\" action=\"([^\"]*)\"").Groups[1].Value); }
+
+    static string Name(string table, string idcol, string id) { return Site.Scalar("select name from " + table + " where " + idcol + "=" + id + " and languageid=" + Lang("cn")).ToString(); }
 
     static string Search(Site s, string cid, string text, string tj, string nw, string show)
     {
@@ -104,7 +121,7 @@ public class ProductTests
         admin.Post("/office/user_edit.aspx?action=insert", "user_name", user, "name", user, "password", "pw" + user, "tel", "", "email", user + "@example.com");
         string uid = Site.Scalar("select [ID] from [user] where loginname='" + user + "'").ToString();
         admin.Get("/office/user_power.aspx?user_id=" + uid);
-        admin.Post("/office/user_power.aspx?action=power", "power_list", "category_manage");
+        admin.Post("/office/user_power.aspx?action=power&user_id=" + uid, "power_list", "category_manage");
         string cid = NewCategory(admin, "删除" + Uid());
 
         var u = Site.Office(user, "pw" + user);
@@ -115,5 +132,45 @@ public class ProductTests
         admin.Get("/office/category.aspx?action=del&category_id=" + cid);
         Assert.EndsWith("successful.aspx", admin.Last.AbsolutePath);
         Assert.Equal("0", Site.Scalar("select count(*) from category where [ID]=" + cid).ToString());
+    }
+
+    [Fact]
+    public void Edit_form_of_a_category_or_product_updates_that_one_after_another_was_opened()
+    {
+        var s = Site.Office();
+        string g = Uid(), ca = NewCategory(s, "甲" + g), cb = NewCategory(s, "乙" + g);
+        string form = Form(s.Get("/office/category_edit.aspx?category_id=" + ca));
+        s.Get("/office/category_edit.aspx?category_id=" + cb);   // 另一个分类的编辑页
+        s.Upload(form, "image", "@" + Png(), "category_" + Lang("cn"), "0", "cate_img", "", "sortOrder", "1",
+            "categoryName_" + Lang("cn"), "改甲" + g, "categoryName_" + Lang("en"), "改甲" + g + "-en");
+        Assert.EndsWith("successful.aspx", s.Last.AbsolutePath);
+        Assert.Equal("改甲" + g, Name("category_desc", "categoryid", ca));
+        Assert.Equal("乙" + g, Name("category_desc", "categoryid", cb));
+
+        string pa = NewProduct(s, ca, "品甲" + g), pb = NewProduct(s, ca, "品乙" + g);
+        form = Form(s.Get("/office/product_edit.aspx?product_id=" + pa));
+        s.Get("/office/product_edit.aspx?product_id=" + pb);
+        s.Upload(form, "category_" + Lang("cn"), ca, "product_type", "M2", "product_state", "", "minorder", "2", "price", "2", "sortOrder", "1",
+            "productName_" + Lang("cn"), "改品甲" + g, "productName_" + Lang("en"), "改品甲" + g + "-en", "image1", "@" + Png());
+        Assert.EndsWith("successful.aspx", s.Last.AbsolutePath);
+        Assert.Equal("改品甲" + g, Name("product_desc", "productid", pa));
+        Assert.Equal("品乙" + g, Name("product_desc", "productid", pb));
+        Assert.Equal("M1", Site.Scalar("select type from product where [ID]=" + pb).ToString());
+    }
+
+    [Fact]
+    public void Product_list_pages_keep_the_search_and_without_page_show_page_one()
+    {
+        var s = Site.Office();
+        string g = Uid(), cid = NewCategory(s, "页" + g);
+        for (int i = 0; i < 21; i++) NewProduct(s, cid, "页" + g + "-" + i);
+        Func<string, int> rows = page => Regex.Matches(page, "name=\"productids\" value=\"\\d+\"").Count;
+        string url = "/office/product.aspx?action=search&searchtext=" + g, first = s.Get(url + "&page=1");
+        Assert.Contains("总计<strong>21</strong>条记录分为<strong>2</strong>页", first);
+        Assert.Equal(20, rows(first));
+        string next = Regex.Match(first, "id=\"pagenext\" href=\"([^\"]*)\"").Groups[1].Value;
+        Assert.Contains("action=search", next);   // 翻页链接带着搜索条件
+        Assert.Equal(1, rows(s.Get("/office/" + WebUtility.HtmlDecode(next))));
+        Assert.Equal(20, rows(s.Get(url)));
     }
 }

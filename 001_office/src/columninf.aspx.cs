@@ -13,10 +13,10 @@ using System.Web.SessionState;
 
 public class office_columninf : System.Web.UI.Page, IRequiresSessionState
 {
-    protected static int pageindex = 1;
-    protected  static  string pageinf, languagelist, pagelist, columnlist, flag, column_id;
-    protected static int pagecount;
-    protected static ArrayList language_tab;
+    protected int pageindex = 1;
+    protected  string pageinf, languagelist, pagelist, columnlist, flag, column_id;
+    protected int pagecount;
+    protected ArrayList language_tab;
     protected HyperLink pagefirst, pageback, pagenext, pagelast;
     protected HyperLink pagefirst_2, pageback_2, pagenext_2, pagelast_2;
     protected void Page_Load(object sender, EventArgs e)

@@ -13,7 +13,7 @@
 <head><meta charset="utf-8" /><title><%= title %></title></head>
 <body>
 <h3><%= title %></h3>
-<form method="post" action="category_edit.aspx?action=<%= action %>" enctype="multipart/form-data">
+<form method="post" action="category_edit.aspx?action=<%= action %>&category_id=<%= categoryid %>" enctype="multipart/form-data">
 <table border="1">
 <tr><td>上级分类</td><td><select name="category_<%= first[0] %>"><%= Category_list(parent == "" ? "0" : parent, first[0]) %></select></td></tr>
 <tr><td>分类图片</td><td><input type="file" name="image" /><input type="hidden" name="cate_img" value="<%= pic %>" />

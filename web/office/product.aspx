@@ -23,9 +23,9 @@
 <form method="post" action="product.aspx?action=del_list">
 <input type="hidden" name="productids" value="" />
 <table border="1">
-<tr><th>选择</th><th><a href="product.aspx?ordertype=sort_order">排序</a><%= orderimg_1 %></th><th>图片</th>
-<th><a href="product.aspx?ordertype=name">产品名称</a><%= orderimg_2 %></th><th>分类</th>
-<th><a href="product.aspx?ordertype=model">型号</a><%= orderimg_3 %></th><th>属性</th><th><a href="product.aspx?ordertype=viewed">操作(按点击排序)</a><%= orderimg_4 %></th></tr>
+<tr><th>选择</th><th><a href="product.aspx?ordertype=sort_order&order_style=<%= order_style %>&page=<%= pageindex %><%= HttpUtility.HtmlAttributeEncode(listquery) %>">排序</a><%= orderimg_1 %></th><th>图片</th>
+<th><a href="product.aspx?ordertype=name&order_style=<%= order_style %>&page=<%= pageindex %><%= HttpUtility.HtmlAttributeEncode(listquery) %>">产品名称</a><%= orderimg_2 %></th><th>分类</th>
+<th><a href="product.aspx?ordertype=model&order_style=<%= order_style %>&page=<%= pageindex %><%= HttpUtility.HtmlAttributeEncode(listquery) %>">型号</a><%= orderimg_3 %></th><th>属性</th><th><a href="product.aspx?ordertype=viewed&order_style=<%= order_style %>&page=<%= pageindex %><%= HttpUtility.HtmlAttributeEncode(listquery) %>">操作(按点击排序)</a><%= orderimg_4 %></th></tr>
 <% string[] lang = (string[])language_tab[0];
    string ordertype = Request.QueryString["ordertype"]; /* 不排序时不传 up/down, 否则 SQL 末尾多出 asc */
    System.Collections.ArrayList list = Product(productids, ordertype == null ? "" : order_style, ordertype, 20, pageindex - 1, lang[0]);
@@ -49,6 +49,6 @@
 <asp:HyperLink ID="pageback_2" runat="server">上一页</asp:HyperLink>
 <asp:HyperLink ID="pagenext_2" runat="server">下一页</asp:HyperLink>
 <asp:HyperLink ID="pagelast_2" runat="server">尾页</asp:HyperLink></p>
-<form method="get" action="product.aspx">转到第 <select name="page"><%= pagelist %></select> 页 <input type="submit" value="转到" /></form>
+<form method="get" action="product.aspx"><% foreach (string k in Request.QueryString.AllKeys) if (k != null && k != "page" && k != "ordertype" && k != "order_style") { %><input type="hidden" name="<%= HttpUtility.HtmlAttributeEncode(k) %>" value="<%= HttpUtility.HtmlAttributeEncode(Request.QueryString[k]) %>" /><% } %>转到第 <select name="page"><%= pagelist %></select> 页 <input type="submit" value="转到" /></form>
 </body>
 </html>

@@ -18,7 +18,7 @@ function setImgSizeWH(src, img, w, h) { }
 </head>
 <body>
 <h3><%= title %></h3>
-<form method="post" action="product_edit.aspx?action=<%= action %>" enctype="multipart/form-data">
+<form method="post" action="product_edit.aspx?action=<%= action %>&product_id=<%= product_id %>" enctype="multipart/form-data">
 <table border="1">
 <tr><td>产品分类</td><td colspan="3"><select name="category_<%= first[0] %>"><%= Category(cate == "" ? "0" : cate, first[0]) %></select></td></tr>
 <tr><td>型号</td><td colspan="3"><input name="product_type" value="<%= V(p0, 0, "type") %>" /></td></tr>

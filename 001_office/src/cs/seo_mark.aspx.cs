@@ -12,9 +12,9 @@ using talrafen.office;
 
 public partial class office_seo_mark : System.Web.UI.Page
 {
-    protected  static ArrayList language_tab;
-    protected static string columnid;//栏目id
-    protected static string cate_type;//栏目类型
+    protected  ArrayList language_tab;
+    protected string columnid;//栏目id
+    protected string cate_type;//栏目类型
 
 
     protected void Page_Load(object sender, EventArgs e)
@@ -33,14 +33,6 @@ public partial class office_seo_mark : System.Web.UI.Page
 
             #endregion
 
-            #region //更新优化设置
-            if (Request.QueryString["action"] == "update")
-            {
-                //栏目信息
-                Update();
-            }
-            #endregion
-
             #region //获取栏目id
             if (string.IsNullOrEmpty(Request.QueryString["id"]))
             {
@@ -53,6 +45,14 @@ public partial class office_seo_mark : System.Web.UI.Page
 
             #region //获取语言列表
             Languageinf();
+            #endregion
+
+            #region //更新优化设置
+            if (Request.QueryString["action"] == "update")
+            {
+                //栏目信息
+                Update();
+            }
             #endregion
 
         }

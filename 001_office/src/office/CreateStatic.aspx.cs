@@ -13,7 +13,7 @@ using System.Text;
 
 public partial class office_createstatic : System.Web.UI.Page
 {
-    protected static string pagesinf;
+    protected string pagesinf;
 
     protected void Page_Load(object sender, EventArgs e)
     {
@@ -303,7 +303,17 @@ public partial class office_createstatic : System.Web.UI.Page
         Encoding encode = Encoding.GetEncoding("utf-8");
         HttpWebRequest wReq = (HttpWebRequest)WebRequest.Create(url);
         wReq.CookieContainer = new CookieContainer();
-        HttpWebResponse wResp = (HttpWebResponse)wReq.GetResponse();
+        HttpWebResponse wResp;
+        try
+        {
+            wResp = (HttpWebResponse)wReq.GetResponse();
+        }
+        catch (WebException ex)
+        {
+            if (ex.Response != null)
+                ex.Response.Close(); //释放连接
+            return false; //出错或超时的页面记为生成失败
+        }
         sr = new StreamReader(wResp.GetResponseStream(), encode);
         recStr = sr.ReadToEnd();
         wResp.Close(); //释放连接, 否则同一主机的连接数用完后后面的请求超时

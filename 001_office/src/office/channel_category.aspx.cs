@@ -7,7 +7,7 @@ using talrafen;
 
 public partial class office_channel_category : System.Web.UI.Page
 {
-    protected static ArrayList language_tab;   //语言集合
+    protected ArrayList language_tab;   //语言集合
 
     protected void Page_Load(object sender, EventArgs e)
     {

@@ -14,19 +14,19 @@ public partial class office_columndes_edit : System.Web.UI.Page
     /// <summary>
     /// /语言栏目
     /// </summary>
-    protected static string languagelist;
+    protected string languagelist;
     /// <summary>
     /// language语言集合
     /// </summary>
-    protected static ArrayList language_tab;
+    protected ArrayList language_tab;
     /// <summary>
     /// 当前及父栏目列表
     /// </summary>
-    protected static string columnlist;
+    protected string columnlist;
     /// <summary>
     /// 栏目ID
     /// </summary>
-    protected static string columnid;
+    protected string columnid;
     /// <summary>
     /// 页面载入事件
     /// </summary>
@@ -41,11 +41,6 @@ public partial class office_columndes_edit : System.Web.UI.Page
             {
                 Response.Redirect("index.aspx");
                 return;
-            }
-            //修改内容方法
-            if (Request.QueryString["action"] == "update")
-            {
-                Update();
             }
             //如果没有传值返回
             if (Request.QueryString["columnid"] == "" || Request.QueryString["columnid"] == null)
@@ -64,6 +59,11 @@ public partial class office_columndes_edit : System.Web.UI.Page
             ColumnList("栏目分类");
             //获取语言列表
             Languagelist();
+            //修改内容方法
+            if (Request.QueryString["action"] == "update")
+            {
+                Update();
+            }
 
         }
     }

@@ -7,10 +7,10 @@ using talrafen;
 
 public partial class office_news : System.Web.UI.Page
 {
-    protected static string news_list;     //新闻列表
-    protected static string languagelist;  //语言下拉列表
-    protected static string pageinf;       //分页信息
-    protected static int pageindex = 1, pagecount;
+    protected string news_list;     //新闻列表
+    protected string languagelist;  //语言下拉列表
+    protected string pageinf;       //分页信息
+    protected int pageindex = 1, pagecount;
 
     protected void Page_Load(object sender, EventArgs e)
     {
@@ -56,7 +56,7 @@ public partial class office_news : System.Web.UI.Page
         string searchtxt = Request.QueryString["action"] == "search" ? (Request.QueryString["searchtxt"] ?? "") : "null";
         news_list = talrafen.office.news.Getnews(constr, common.GetLnaguageDir(constr, languageid), searchtxt, 20, pageindex - 1);
         languagelist = common.LanguageList(constr, languageid);
-        int count = Convert.ToInt32(talrafen.office.news.Newscount(constr));
+        int count = Convert.ToInt32(talrafen.office.news.Newscount(constr, common.GetLnaguageDir(constr, languageid), searchtxt));
         pagecount = (count + 19) / 20;
         pageinf = "总计<strong>" + count + "</strong>条记录分为<strong>" + pagecount + "</strong>页,每页<strong>20</strong>条";
     }

@@ -9,9 +9,9 @@ using talrafen.office;
 
 public partial class office_news_edit : System.Web.UI.Page
 {
-    protected static string title, but, action;   //标题,按钮文字,提交动作
-    protected static string newsid, picture;      //新闻ID,图片
-    protected static ArrayList language_tab;      //语言集合
+    protected string title, but, action;   //标题,按钮文字,提交动作
+    protected string newsid, picture;      //新闻ID,图片
+    protected ArrayList language_tab;      //语言集合
 
     protected void Page_Load(object sender, EventArgs e)
     {

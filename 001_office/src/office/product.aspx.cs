@@ -11,21 +11,22 @@ using System.Web.UI.HtmlControls;
 
 public partial class office_product : System.Web.UI.Page
 {
-    protected static int pageindex = 1;
-    protected static string pageinf;
-    protected static int pagecount;
-    protected static string productids;
-    protected static string count;
-    protected static string categorylist;
-    protected static string categorylist2;
-    protected static string order_style = "up";
-    protected static ArrayList language_tab;
-    protected static string languagelist;
-    protected static string pagelist;
-    protected static string orderimg_1;
-    protected static string orderimg_2;
-    protected static string orderimg_3;
-    protected static string orderimg_4;
+    protected int pageindex = 1;
+    protected string pageinf;
+    protected int pagecount;
+    protected string productids;
+    protected string count;
+    protected string categorylist;
+    protected string categorylist2;
+    protected string order_style = "up";
+    protected ArrayList language_tab;
+    protected string languagelist;
+    protected string pagelist;
+    protected string orderimg_1;
+    protected string orderimg_2;
+    protected string orderimg_3;
+    protected string orderimg_4;
+    protected string listquery;
 
 
 
@@ -89,12 +90,14 @@ public partial class office_product : System.Web.UI.Page
                 case "supersearch":
                     SuperSearch();
                     break;
+                default:
                 case "list":
                     List();
                     break;
             }
 
             //排序指示
+            if (Request.QueryString["order_style"] == "down") order_style = "down"; //排序方向随链接传递
             switch (Request.QueryString["ordertype"])
             {
                 case "sort_order":
@@ -447,11 +450,13 @@ public partial class office_product : System.Web.UI.Page
             pagenext_2.Enabled = true;
             pagelast_2.Enabled = true;
         }
-        pageback.NavigateUrl = "product.aspx?page=" + (pageindex - 1).ToString();
-        pagenext.NavigateUrl = "product.aspx?page=" + (pageindex + 1).ToString();
-        pagelast.NavigateUrl = "product.aspx?page=" + (pagecount).ToString();
-        pageback_2.NavigateUrl = "product.aspx?page=" + (pageindex - 1).ToString();
-        pagenext_2.NavigateUrl = "product.aspx?page=" + (pageindex + 1).ToString();
-        pagelast_2.NavigateUrl = "product.aspx?page=" + (pagecount).ToString();
+        listquery = System.Text.RegularExpressions.Regex.Replace("&" + Request.Url.Query.TrimStart('?'), "&(page|ordertype|order_style)=[^&]*", "");//翻页保留列表、搜索条件
+        pagefirst.NavigateUrl = pagefirst_2.NavigateUrl = "product.aspx?page=1" + listquery;
+        pageback.NavigateUrl = "product.aspx?page=" + (pageindex - 1).ToString() + listquery;
+        pagenext.NavigateUrl = "product.aspx?page=" + (pageindex + 1).ToString() + listquery;
+        pagelast.NavigateUrl = "product.aspx?page=" + (pagecount).ToString() + listquery;
+        pageback_2.NavigateUrl = "product.aspx?page=" + (pageindex - 1).ToString() + listquery;
+        pagenext_2.NavigateUrl = "product.aspx?page=" + (pageindex + 1).ToString() + listquery;
+        pagelast_2.NavigateUrl = "product.aspx?page=" + (pagecount).ToString() + listquery;
     }
 }

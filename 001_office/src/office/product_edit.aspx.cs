@@ -15,35 +15,35 @@ public partial class office_product_edit : System.Web.UI.Page
     /// <summary>
     /// 产品图片，插入时不可为空，修改时若图片可不被视为不修改图片
     /// </summary>
-    protected static string images;
+    protected string images;
     /// <summary>
     /// 页头标题
     /// </summary>
-    protected static string title;
+    protected string title;
     /// <summary>
     /// 添加/修改
     /// </summary>
-    protected static string but;
+    protected string but;
     /// <summary>
     /// 操作提交类型
     /// </summary>
-    protected static string action;
+    protected string action;
     /// <summary>
     /// 产品ID
     /// </summary>
-    protected static string product_id;
+    protected string product_id;
     /// <summary>
     /// 当前语言栏目分类列表
     /// </summary>
-    protected static string categorylist;
+    protected string categorylist;
     /// <summary>
     /// language语言集合
     /// </summary>
-    protected static ArrayList language_tab;
+    protected ArrayList language_tab;
     /// <summary>
     /// 语言列表
     /// </summary>
-    protected static string languagelist;
+    protected string languagelist;
 
     /// <summary>
     /// 页面载入事件
@@ -65,20 +65,6 @@ public partial class office_product_edit : System.Web.UI.Page
             //查看权限
             Checkpower("product_manage");
 
-            //操作处理
-            if (Request.QueryString["action"] == "insert")
-            {
-                Insert();
-            }
-            else if(Request.QueryString["action"]=="update")
-            {
-                Update();
-            }
-            else if (Request.QueryString["action"] == "dorpimg")
-            {
-                DorpImg();
-            }
-            
             //判断类型是添加还是编辑
             if (Request.QueryString["product_id"] != "" && Request.QueryString["product_id"] != null)
             {
@@ -100,6 +86,20 @@ public partial class office_product_edit : System.Web.UI.Page
             Languagelist();
             //获取分类列表
             Searchlist();
+
+            //操作处理
+            if (Request.QueryString["action"] == "insert")
+            {
+                Insert();
+            }
+            else if(Request.QueryString["action"]=="update")
+            {
+                Update();
+            }
+            else if (Request.QueryString["action"] == "dorpimg")
+            {
+                DorpImg();
+            }
         }
     }
 
@@ -255,7 +255,7 @@ public partial class office_product_edit : System.Web.UI.Page
         
         //插入产品
         bool isproduct = talrafen.office.product_edit.Insertproduct(connStr, infarry);
-        bool isproduct_desc=false;
+        bool isproduct_desc=true;
         for (int i = 0; i < language_tab.Count; i++)
         {
             string[] Languageid = (string[])language_tab[i];
@@ -267,7 +267,7 @@ public partial class office_product_edit : System.Web.UI.Page
             infdescarry[4] = Request.Form.Get("metaTitle_" + Languageid[0])==null?"":Request.Form.Get("metaTitle_" + Languageid[0]);
             infdescarry[5] = Request.Form.Get("metaKeywords_" + Languageid[0])==null?"":Request.Form.Get("metaKeywords_" + Languageid[0]);
             infdescarry[6] = Request.Form.Get("metaDescription_" + Languageid[0])==null?"":Request.Form.Get("metaDescription_" + Languageid[0]);
-            isproduct_desc = talrafen.office.product_edit.Insertproduct_desc(connStr, Languageid[0], infdescarry);
+            isproduct_desc = talrafen.office.product_edit.Insertproduct_desc(connStr, Languageid[0], infdescarry) && isproduct_desc;
         }
         if (isproduct == true)
         {

@@ -1,6 +1,7 @@
 using System;
 using zenvinor;
 using System.Data;
+using System.Data.SqlClient;
 using System.Net;
 namespace talrafen.office
 {
@@ -56,16 +57,21 @@ namespace talrafen.office
             }
         }
         /// <summary>
-        /// 获取所有新闻数量
+        /// 获取某语言新闻数量 (与 Getnews 同样按语言目录和搜索词, searchtxt 为 "null" 时不搜索)
         /// </summary>
         /// <param name="connStr"></param>
         /// <returns></returns>
-        public static string Newscount(string connStr)
+        public static string Newscount(string connStr, string language, string searchtxt)
         {
             try
             {
-                string sql = "select count(ID) from news";
-                object result = zenvinor.sqlcomm.ExObject(sqlconn.Sqlconnect(connStr), sql);
+                string sql = "select count(ID) from news_desc where languageid=@languageid" + (searchtxt != "null" ? " and title like @title" : "");
+                SqlParameter[] param = new SqlParameter[2];
+                param[0] = new SqlParameter("@languageid", SqlDbType.Int);
+                param[0].Value = Convert.ToInt32(common.GetLanguageId(connStr, language));
+                param[1] = new SqlParameter("@title", SqlDbType.VarChar);
+                param[1].Value = "%" + searchtxt + "%";
+                object result = zenvinor.sqlcomm.ExObject(sqlconn.Sqlconnect(connStr), sql, param);
                 return result == null ? "0" : result.ToString();
             }
             catch (Exception)

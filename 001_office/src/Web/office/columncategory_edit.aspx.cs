@@ -11,14 +11,14 @@ using System.Web.UI.HtmlControls;
 
 public partial class office_columncategory_edit : System.Web.UI.Page
 {
-    protected static string action;
-    protected static string but;
-    protected static string title;
-    protected static string languagelist;
-    protected static ArrayList language_tab;
-    protected static string columnlist;
-    protected static string columnid;
-    protected static string cate_type;
+    protected string action;
+    protected string but;
+    protected string title;
+    protected string languagelist;
+    protected ArrayList language_tab;
+    protected string columnlist;
+    protected string columnid;
+    protected string cate_type;
 
 	protected void Page_Load(object sender, EventArgs e)
 	{
@@ -30,14 +30,6 @@ public partial class office_columncategory_edit : System.Web.UI.Page
                 return;
             }
             Checkpower("channel_manage");
-            if (Request.QueryString["action"] == "insert")
-            {
-                Insert();
-            }
-            else if (Request.QueryString["action"] == "update")
-            {
-                Update();
-            }
             if (!String.IsNullOrEmpty(Request.QueryString["columnid"]))
             {
                 columnid = Request.QueryString["columnid"];
@@ -56,6 +48,14 @@ public partial class office_columncategory_edit : System.Web.UI.Page
             Languageinf();
             ColumnList("栏目分类");
             Languagelist();
+            if (Request.QueryString["action"] == "insert")
+            {
+                Insert();
+            }
+            else if (Request.QueryString["action"] == "update")
+            {
+                Update();
+            }
         }
 	}
 	//取排序值
@@ -120,14 +120,14 @@ public partial class office_columncategory_edit : System.Web.UI.Page
 		    	structinf[2] = "columndes_edit.aspx?columnid=";
 		    }
             bool m = talrafen.office.channel_category_edit.Insertcolumn(connectionStr, structinf);
-            bool n = false;
+            bool n = true;
             for (int i = 0; i < language_tab.Count; i++)
 		    {
 			    string[] array = (string[])language_tab[i];
 			    string[] structinfs = new string[2];
                 structinfs[0] = Request.Form.Get("categoryName_" + array[0]) == null ? "" : Request.Form.Get("categoryName_" + array[0]);
                 structinfs[1] = Request.Form.Get("sort_order") == null ? "" : Request.Form.Get("sort_order");
-                n = talrafen.office.channel_category_edit.Insretcolumn_desc(connectionStr, structinfs, array[0]);
+                n = talrafen.office.channel_category_edit.Insretcolumn_desc(connectionStr, structinfs, array[0]) && n;
             }
 
             if (m && n)

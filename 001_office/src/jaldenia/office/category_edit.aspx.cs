@@ -13,13 +13,13 @@ using talrafen.office;
 
 public partial class office_category_edit : System.Web.UI.Page
 {
-    protected static string action;
-    protected static string but;
-    protected static string title;
-    protected static string categoryid;
-    protected static string categorylist;
-    protected static string languagelist;
-    protected static ArrayList language_tab;
+    protected string action;
+    protected string but;
+    protected string title;
+    protected string categoryid;
+    protected string categorylist;
+    protected string languagelist;
+    protected ArrayList language_tab;
 
     protected void Page_Load(object sender, EventArgs e)
     {
@@ -32,15 +32,6 @@ public partial class office_category_edit : System.Web.UI.Page
             }
 
             Checkpower("category_manage");
-
-            if (Request.QueryString["action"] == "insert")
-            {
-                Insert();
-            }
-            else if (Request.QueryString["action"] == "update")
-            {
-                Update();
-            }
 
             if (!string.IsNullOrEmpty(Request.QueryString["category_id"]))
             {
@@ -60,6 +51,15 @@ public partial class office_category_edit : System.Web.UI.Page
             Languageinf();
             Searchlist();
             Languagelist();
+
+            if (Request.QueryString["action"] == "insert")
+            {
+                Insert();
+            }
+            else if (Request.QueryString["action"] == "update")
+            {
+                Update();
+            }
         }
     }
 
@@ -150,7 +150,7 @@ public partial class office_category_edit : System.Web.UI.Page
         categoryinf[0] = (image == null ? "" : image);
         categoryinf[1] = Request.Form.Get("category_" + language[0]);
         bool result1 = category_edit.Insertcategory(constr, categoryinf);
-        bool result2 = false;
+        bool result2 = true;
         for (int i = 0; i < language_tab.Count; i++)
         {
             string[] lang = (string[])language_tab[i];
@@ -163,7 +163,7 @@ public partial class office_category_edit : System.Web.UI.Page
             categoryinf_desc[4] = (Request.Form.Get("metaTitle_" + lang[0]) == null ? "" : Request.Form.Get("metaTitle_" + lang[0]));
             categoryinf_desc[5] = (Request.Form.Get("metaKeywords_" + lang[0]) == null ? "" : Request.Form.Get("metaKeywords_" + lang[0]));
             categoryinf_desc[6] = (Request.Form.Get("metaDescription_" + lang[0]) == null ? "" : Request.Form.Get("metaDescription_" + lang[0]));
-            result2 = category_edit.Insertcategory_desc(constr, lang[0], categoryinf_desc);
+            result2 = category_edit.Insertcategory_desc(constr, lang[0], categoryinf_desc) && result2;
         }
 
         if (result1)

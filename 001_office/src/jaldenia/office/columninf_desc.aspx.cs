@@ -13,15 +13,15 @@ using talrafen.office;
 
 public partial class office_columninf_desc : System.Web.UI.Page
 {
-    protected static string title;
-    protected static string but;
-    protected static string action;
-    protected static string img;
-    protected static string languagelist;
-    protected static ArrayList language_tab;
-    protected static string columnlist;
-    protected static string columninfid;
-    protected static string flag;
+    protected string title;
+    protected string but;
+    protected string action;
+    protected string img;
+    protected string languagelist;
+    protected ArrayList language_tab;
+    protected string columnlist;
+    protected string columninfid;
+    protected string flag;
 
     protected void Page_Load(object sender, EventArgs e)
     {
@@ -35,15 +35,6 @@ public partial class office_columninf_desc : System.Web.UI.Page
             img = "";
             Checkpower("news_manage");
             flag = Request.QueryString["flag"] == null ? "" : Request.QueryString["flag"];
-            if (Request.QueryString["action"] == "insert")
-            {
-                Insert();
-            }
-            else if (Request.QueryString["action"] == "update")
-            {
-                Update();
-            }
-
             if (Request.QueryString["action"] == "edit" && !string.IsNullOrEmpty(Request.QueryString["content_id"]))
             {
                 columninfid = Request.QueryString["content_id"];
@@ -61,6 +52,15 @@ public partial class office_columninf_desc : System.Web.UI.Page
 
             Languageinf();
             Languagelist();
+
+            if (Request.QueryString["action"] == "insert")
+            {
+                Insert();
+            }
+            else if (Request.QueryString["action"] == "update")
+            {
+                Update();
+            }
         }
     }
 
@@ -109,7 +109,7 @@ public partial class office_columninf_desc : System.Web.UI.Page
         }
         columnsinf[1] = image;
         bool result1 = columninf_edit.Insertcolumninf(constr, columnsinf);
-        bool result2 = false;
+        bool result2 = true;
         for (int i = 0; i < language_tab.Count; i++)
         {
             string[] lang = (string[])language_tab[i];
@@ -121,7 +121,7 @@ public partial class office_columninf_desc : System.Web.UI.Page
             columnsinf_desc[3] = Request.Form.Get("metaTitle_" + lang[0]) == null ? "" : Request.Form.Get("metaTitle_" + lang[0]);
             columnsinf_desc[4] = Request.Form.Get("metaKeywords_" + lang[0]) == null ? "" : Request.Form.Get("metaKeywords_" + lang[0]);
             columnsinf_desc[5] = Request.Form.Get("metaDescription_" + lang[0]) == null ? "" : Request.Form.Get("metaDescription_" + lang[0]);
-            result2 = columninf_edit.Insertcolumninf_desc(constr, columnsinf_desc, lang[0]);
+            result2 = columninf_edit.Insertcolumninf_desc(constr, columnsinf_desc, lang[0]) && result2;
         }
 
         if (result1)
@@ -138,6 +138,7 @@ public partial class office_columninf_desc : System.Web.UI.Page
     private void Update()
     {
         string constr = ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;
+        columninfid = Request.QueryString["content_id"];//修改的信息ID取自提交地址
 
         string[] language = (string[])language_tab[0];
 

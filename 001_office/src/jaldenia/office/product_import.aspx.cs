@@ -12,8 +12,8 @@ using talrafen;
 
 public partial class office_product_import : System.Web.UI.Page
 {
-    protected static string categorylist;
-    protected static ArrayList language_tab;
+    protected string categorylist;
+    protected ArrayList language_tab;
 
     protected void Page_Load(object sender, EventArgs e)
     {
@@ -27,6 +27,9 @@ public partial class office_product_import : System.Web.UI.Page
 
             Checkpower("product_manage");
 
+            Languageinf();
+            Category();
+
             if (Request.QueryString["action"] == "downloadexcel")
             {
                 DownloadExcel();
@@ -35,9 +38,6 @@ public partial class office_product_import : System.Web.UI.Page
             {
                 Import();
             }
-
-            Languageinf();
-            Category();
         }
     }
 

@@ -14,11 +14,11 @@ using talrafen.office;
 public partial class office_category : System.Web.UI.Page
 {
     #region 定义变量
-    protected static string category_cn;
-    protected static string category_en;
-    protected static string categorylist;
-    protected static string languagelist;
-    protected static ArrayList language_tab;
+    protected string category_cn;
+    protected string category_en;
+    protected string categorylist;
+    protected string languagelist;
+    protected ArrayList language_tab;
    
     #endregion
 
