@@ -27,15 +27,20 @@ public class InquiryTests
         string g = G(), pid = new Random().Next(800000, 900000).ToString(), id = NewInquiry(g, pid);
         var s = Site.Office();
         Assert.Contains("inquiry_edit.aspx?inquiry_id=" + id, s.Get("/office/inquiry.aspx?action=search&searchtext=" + g));
+        s.Get("/office/inquiry.aspx?page=2");
+        Assert.Contains("inquiry_edit.aspx?inquiry_id=" + id, s.Get("/office/inquiry.aspx"));   // 不带页码时是第1页
         string page = System.Net.WebUtility.HtmlDecode(s.Get("/office/inquiry_edit.aspx?inquiry_id=" + id));
         Assert.Contains("内容" + g, page);
         Assert.Contains("<td>" + pid + "</td>", page);
         Assert.Equal("True", Q("select state from consult where [ID]=" + id));   // 已读
 
         Site.Scalar("update config set smtp_host='127.0.0.1',smtp_email='webmaster@localhost'");
-        Assert.Contains("咨询主题:主题" + g, s.Get("/office/inquiry_transpond.aspx?inquiry_id=" + id));
+        string form = s.Get("/office/inquiry_transpond.aspx?inquiry_id=" + id), id2 = NewInquiry(G(), pid);
+        Assert.Contains("咨询主题:主题" + g, form);
+        s.Get("/office/inquiry_transpond.aspx?inquiry_id=" + id2);   // 另一条咨询的转发页
+        talrafen.office.inquiry.Deleteinquiry(Site.ConnStr, id2);
         int before = Site.Mails().Length;
-        s.Post("/office/inquiry_transpond.aspx?action=send", "mail_subject", "转发" + g, "contact[]", "sales" + g + "@localhost");
+        s.Post(FormAction(form), "mail_subject", "转发" + g, "contact[]", "sales" + g + "@localhost");
         string mail = Decode(Site.Mails().Skip(before).Single());
         Assert.Contains("To: sales" + g + "@localhost", mail);
         Assert.Contains("转发" + g, mail);

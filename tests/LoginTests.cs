@@ -85,9 +85,11 @@ public class LoginTests
         Assert.Contains("用户名或邮箱错误", Reload(s));
         s.Post("/office/login.aspx?action=findpwd", "username", Site.Admin, "email", email);
         Assert.EndsWith("/successful.aspx", s.Last.AbsolutePath);
-        string mail = Site.Mails().Select(Decode).LastOrDefault(m => m.Contains(email));
+        string mail = Site.Mails().LastOrDefault(m => m.Contains(email));
         Assert.NotNull(mail);
-        Assert.Contains(Site.AdminPwd, mail);
+        int body = Regex.Match(mail, "\r?\n\r?\n").Index;   // 邮件头与正文 (quoted-printable, 去掉软换行)
+        Assert.DoesNotContain(Site.AdminPwd, Decode(mail.Substring(0, body)));   // 密码不在标题里
+        Assert.Contains(Site.AdminPwd, Regex.Replace(mail.Substring(body), "=\r?\n", ""));
     }
 
     [Fact]

@@ -53,10 +53,16 @@ public class SettingsTests
         var s = Site.Office();
         string g = G();
         s.Post("/office/language_edit.aspx?action=insert", "name", "语言" + g, "directory", "t" + g, "country", "country.png", "sort_order", "5", "state", "1");
-        string id = Q("select [ID] from language where directory='t" + g + "'");
+        s.Post("/office/language_edit.aspx?action=insert", "name", "另一" + g, "directory", "u" + g, "country", "country.png", "sort_order", "5", "state", "1");
+        string id = Q("select [ID] from language where directory='t" + g + "'"), id2 = Q("select [ID] from language where directory='u" + g + "'");
         try
         {
             Assert.Contains("t" + g, s.Get("/office/language.aspx?action=list"));
+            string page = s.Get("/office/language_edit.aspx?language_id=" + id);
+            s.Get("/office/language_edit.aspx?language_id=" + id2);   // 另一种语言的编辑页
+            s.Post(ContentTests.FormAction(page), "name", "改名" + g, "directory", "t" + g, "country", "country.png", "sort_order", "5", "state", "1");
+            Assert.Equal("改名" + g, Q("select language_name from language where [ID]=" + id));
+            Assert.Equal("另一" + g, Q("select language_name from language where [ID]=" + id2));
             s.Get("/office/language.aspx?action=state&language_id=" + id + "&value=0");
             Assert.Equal("False", Q("select state from language where [ID]=" + id));
             s.Get("/office/language.aspx?action=state&language_id=" + id + "&value=1");
@@ -67,6 +73,7 @@ public class SettingsTests
         finally
         {
             s.Get("/office/language.aspx?action=del&language_id=" + id);
+            s.Get("/office/language.aspx?action=del&language_id=" + id2);
         }
         Assert.Equal("0", Q("select count(*) from language where [ID]=" + id));
     }
@@ -75,14 +82,21 @@ public class SettingsTests
     public void Second_admin_gets_rights_and_is_refused_a_page_without_one()
     {
         var s = Site.Office();
-        string g = G(), id = NewAdmin(s, g);
+        string g = G(), id = NewAdmin(s, g), g2 = G(), id2 = NewAdmin(s, g2);
         try
         {
             Assert.Contains("u" + g, s.Get("/office/user.aspx?action=list"));
             string page = s.Get("/office/user_power.aspx?action=permission&user_id=" + id);
             Assert.Equal(32, Regex.Matches(page, "name=\"power_list\"").Count);
-            s.Post("/office/user_power.aspx?action=power", "power_list", "product_manage", "power_list", "site_manage");
+            s.Get("/office/user_power.aspx?action=permission&user_id=" + id2);   // 另一个管理员的权限页
+            s.Post(ContentTests.FormAction(page), "power_list", "product_manage", "power_list", "site_manage");
             Assert.Equal("2", Q("select count(*) from user_power where userid=" + id));
+            Assert.Equal("0", Q("select count(*) from user_power where userid=" + id2));
+            page = s.Get("/office/user_edit.aspx?user_id=" + id);
+            s.Get("/office/user_edit.aspx?user_id=" + id2);   // 另一个管理员的编辑页
+            s.Post(ContentTests.FormAction(page), "user_name", "u" + g, "name", "改名" + g, "password", "", "password_txt", Q("select password from [user] where [ID]=" + id), "tel", "1", "email", "u" + g + "@localhost");
+            Assert.Equal("改名" + g, Q("select realname from [user] where [ID]=" + id));
+            Assert.Equal("测试" + g2, Q("select realname from [user] where [ID]=" + id2));
 
             var u = Site.Office("u" + g, "pw" + g);
             Assert.Contains("weburl", u.Get("/office/setting.aspx"));
@@ -92,7 +106,8 @@ public class SettingsTests
         finally
         {
             s.Get("/office/user.aspx?action=del&user_id=" + id);
-            Site.Scalar("delete from user_power where userid=" + id);   // 安装测试数的是全部权限行
+            s.Get("/office/user.aspx?action=del&user_id=" + id2);
+            Site.Scalar("delete from user_power where userid in (" + id + "," + id2 + ")");   // 安装测试数的是全部权限行
         }
         Assert.Equal("0", Q("select count(*) from [user] where [ID]=" + id));
     }
@@ -159,6 +174,30 @@ public class SettingsTests
     }
 
     [Fact]
+    public void Admin_without_site_rights_cannot_add_languages_back_up_or_edit_mail_templates()
+    {
+        var s = Site.Office();
+        string g = G(), id = NewAdmin(s, g), content = Q("select content from mail_model where typeid=2");
+        try
+        {
+            var u = Site.Office("u" + g, "pw" + g);   // 没有任何权限
+            u.Post("/office/language_edit.aspx?action=insert", "name", "语言" + g, "directory", "t" + g, "country", "country.png", "sort_order", "5", "state", "1");
+            Assert.EndsWith("errmsg.aspx", u.Last.AbsolutePath);
+            Assert.Equal("0", Q("select count(*) from language where directory='t" + g + "'"));
+            u.Post("/office/database_backup.aspx?action=dobackup", "path", "t" + g + ".bak");
+            Assert.EndsWith("errmsg.aspx", u.Last.AbsolutePath);
+            Assert.False(File.Exists(Path.Combine(Site.Root, "backup", "t" + g + ".bak")));
+            u.Post("/office/mail_template.aspx?action=update", "subject", "s", "mail_type", "1", "content", "T" + g, "selTemplate", "2");
+            Assert.EndsWith("errmsg.aspx", u.Last.AbsolutePath);
+            Assert.Equal(content, Q("select content from mail_model where typeid=2"));
+        }
+        finally
+        {
+            s.Get("/office/user.aspx?action=del&user_id=" + id);
+        }
+    }
+
+    [Fact]
     public void Rules_default_language_duplicate_login_failed_backup_and_no_session()
     {
         var s = Site.Office();
@@ -168,7 +207,7 @@ public class SettingsTests
         s.Post("/office/user_edit.aspx?action=insert", "user_name", Site.Admin, "name", "重名" + G(), "password", "x", "tel", "", "email", "");
         Assert.EndsWith("errmsg.aspx", s.Last.AbsolutePath);   // 同名登录名被拒绝
         Assert.Equal("1", Q("select count(*) from [user] where loginname='" + Site.Admin + "'"));
-        s.Post("/office/database_backup.aspx?action=dobackup", "path", "nodir/x.bak");
+        s.Post("/office/database_backup.aspx?action=dobackup", "path", "");
         Assert.EndsWith("errmsg.aspx", s.Last.AbsolutePath);   // 备份失败不再报成功
         var anon = new Site();
         anon.Get("/office/setting.aspx");

@@ -38,13 +38,19 @@ public class Site
         return Read(http.PostAsync(Url + path, new FormUrlEncodedContent(form)).Result);
     }
 
-    /// <summary>multipart 表单; 以 "@" 开头的值是要上传的文件路径</summary>
+    /// <summary>multipart 表单; 以 "@" 开头的值是要上传的文件路径, 只有 "@" 是没选文件的文件框</summary>
     public string Upload(string path, params string[] fields)
     {
         var form = new MultipartFormDataContent();
         for (int i = 0; i < fields.Length; i += 2)
         {
-            if (fields[i + 1].StartsWith("@"))
+            if (fields[i + 1] == "@")   // 没选文件的文件框: 浏览器发送 filename="" 的空文件
+            {
+                var none = new ByteArrayContent(new byte[0]);
+                none.Headers.TryAddWithoutValidation("Content-Disposition", "form-data; name=\"" + fields[i] + "\"; filename=\"\"");
+                form.Add(none);
+            }
+            else if (fields[i + 1].StartsWith("@"))
                 form.Add(new ByteArrayContent(File.ReadAllBytes(fields[i + 1].Substring(1))), fields[i], Path.GetFileName(fields[i + 1]));
             else
                 form.Add(new StringContent(fields[i + 1]), fields[i]);

@@ -11,7 +11,7 @@ using System.Web.SessionState;
 
 public class office_database_optimize : System.Web.UI.Page, IRequiresSessionState
 {
-    protected static string database_list;
+    protected string database_list;
     protected void Page_Load(object sender, EventArgs e)
     {
         if (!IsPostBack)

@@ -11,7 +11,7 @@ using System.Web.SessionState;
 
 public class office_inquiry_statistics : System.Web.UI.Page, IRequiresSessionState
 {
-    protected static string yearlist;
+    protected string yearlist;
     protected void Page_Load(object sender, EventArgs e)
     {
         if (!IsPostBack)

@@ -13,7 +13,7 @@ using System.Web.SessionState;
 
 public class office_inquiry_transpond : System.Web.UI.Page, IRequiresSessionState
 {
-    protected static string maillist, mailcontent;
+    protected string maillist, mailcontent;
     protected void Page_Load(object sender, EventArgs e)
     {
         if (!IsPostBack)
@@ -23,14 +23,14 @@ public class office_inquiry_transpond : System.Web.UI.Page, IRequiresSessionStat
                 Response.Redirect("index.aspx");
                 return;
             }
+            if (!string.IsNullOrEmpty(Request.QueryString["inquiry_id"]))
+            {
+                Mail(Request.QueryString["inquiry_id"]);
+            }
             //信息转发
             if (Request.QueryString["action"] == "send")
             {
                 SendMail();
-            }
-            if (!string.IsNullOrEmpty(Request.QueryString["inquiry_id"]))
-            {
-                Mail(Request.QueryString["inquiry_id"]);
             }
         }
     }

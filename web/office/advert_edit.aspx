@@ -4,7 +4,7 @@
 <head><meta charset="utf-8" /><title><%= title %></title></head>
 <body>
 <h3><%= title %></h3>
-<form method="post" action="advert_edit.aspx?action=<%= action %>" enctype="multipart/form-data">
+<form method="post" action="advert_edit.aspx?action=<%= action %>&ad_id=<%= HttpUtility.UrlEncode(advertid) %>" enctype="multipart/form-data">
 <table border="1">
 <tr><td>语言</td><td><select name="language"><%= languageinf %></select></td></tr>
 <tr><td>广告名称</td><td><input name="name" value="<%= HttpUtility.HtmlEncode(advert_inf[1].ToString()) %>" /></td></tr>

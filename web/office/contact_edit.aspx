@@ -5,7 +5,7 @@
 <head><meta charset="utf-8" /><title><%= title %></title></head>
 <body>
 <h3><%= title %></h3>
-<form method="post" action="contact_edit.aspx?action=<%= action %>">
+<form method="post" action="contact_edit.aspx?action=<%= action %>&contact_id=<%= HttpUtility.UrlEncode(linkmanid) %>">
 <table border="1">
 <tr><td>语言</td><td><select name="language"><%= language_idf %></select></td></tr>
 <% for (int i = 0; i < names.Length; i++) { %>

@@ -4,7 +4,7 @@
 <head><meta charset="utf-8" /><title><%= title %></title></head>
 <body>
 <h3><%= title %></h3>
-<form method="post" action="firendlink_edit.aspx?action=<%= action %>" enctype="multipart/form-data">
+<form method="post" action="firendlink_edit.aspx?action=<%= action %>&link_id=<%= HttpUtility.UrlEncode(friendlinkid) %>" enctype="multipart/form-data">
 <table border="1">
 <tr><td>网站名称</td><td><input name="link_name" value="<%= HttpUtility.HtmlEncode(friendlinkinf[0].ToString()) %>" /></td></tr>
 <tr><td>网址</td><td><input name="link_url" value="<%= HttpUtility.HtmlEncode(friendlinkinf[1].ToString()) %>" /></td></tr>

@@ -4,7 +4,7 @@
 <body>
 <h3><%= title %></h3>
 <% System.Func<int, string> v = i => languageinf.Count > i ? Server.HtmlEncode(languageinf[i].ToString()) : ""; %>
-<form method="post" action="language_edit.aspx?action=<%= action %>">
+<form method="post" action="language_edit.aspx?action=<%= action %>&language_id=<%= HttpUtility.UrlEncode(languageid) %>">
 <table border="1">
 <tr><td>语言名称</td><td><input name="name" value="<%= v(0) %>" /></td></tr>
 <tr><td>目录</td><td><input name="directory" value="<%= v(1) %>" /></td></tr>

@@ -4,7 +4,7 @@
 <body>
 <h3><%= title %></h3>
 <% System.Func<int, string> v = i => userinf.Count > i ? Server.HtmlEncode(userinf[i].ToString()) : ""; %>
-<form method="post" action="user_edit.aspx?action=<%= action %>">
+<form method="post" action="user_edit.aspx?action=<%= action %>&user_id=<%= HttpUtility.UrlEncode(userid) %>">
 <table border="1">
 <tr><td>用户名</td><td><input name="user_name" value="<%= v(0) %>" /></td></tr>
 <tr><td>姓名</td><td><input name="name" value="<%= v(1) %>" /></td></tr>

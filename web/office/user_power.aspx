@@ -3,7 +3,7 @@
 <head><meta charset="utf-8" /><title>管理员权限</title></head>
 <body>
 <h3>管理员权限</h3>
-<form method="post" action="user_power.aspx?action=power">
+<form method="post" action="user_power.aspx?action=power&user_id=<%= HttpUtility.UrlEncode(userid) %>">
 <% string[] powers = { "product_manage", "产品管理", "product_del", "产品删除", "product_setting", "产品设置", "product_import", "产品导入",
      "category_manage", "分类管理", "category_del", "分类删除", "category_move", "分类移动", "category_setting", "分类设置",
      "inquiry_show", "查看询盘", "inquiry_del", "询盘删除", "inquiry_stat", "询盘统计", "company_edit", "公司信息",

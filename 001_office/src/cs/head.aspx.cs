@@ -11,10 +11,10 @@ using talrafen.office;
 
 public partial class office_head : System.Web.UI.Page
 {
-    protected static string nt_version;    //管理系统版本号
-    protected static string companyname;    //厂商名称
-    protected static string time_now;    //获取当前时间
-    protected static ArrayList columnlist;    //栏目信息
+    protected string nt_version;    //管理系统版本号
+    protected string companyname;    //厂商名称
+    protected string time_now;    //获取当前时间
+    protected ArrayList columnlist;    //栏目信息
 
     protected void Page_Load(object sender, EventArgs e)
     {

@@ -11,9 +11,9 @@ using talrafen.office;
 
 public partial class office_inquiry_edit : System.Web.UI.Page
 {
-    protected static string inquiry_content;//咨询信息
-    protected static string inquuiry_id;//咨询id
-    protected static ArrayList pro_list;//产品信息
+    protected string inquiry_content;//咨询信息
+    protected string inquuiry_id;//咨询id
+    protected ArrayList pro_list;//产品信息
 
     protected void Page_Load(object sender, EventArgs e)
     {

@@ -8,7 +8,7 @@ using System.Web.UI.HtmlControls;
 
 public partial class office_privilege : System.Web.UI.Page
 {
-    protected static string err="Error!";
+    protected string err="Error!";
     protected void Page_Load(object sender, EventArgs e)
     {
         if (!IsPostBack)

@@ -14,11 +14,11 @@ using talrafen;
 
 public partial class office_user_edit : System.Web.UI.Page
 {
-    protected static string but;        //提交按钮
-    protected static string title;      //标题
-    protected static string action;     //操作
-    protected static string userid;     //管理员id
-    protected static ArrayList userinf = new ArrayList();  //管理员信息
+    protected string but;        //提交按钮
+    protected string title;      //标题
+    protected string action;     //操作
+    protected string userid;     //管理员id
+    protected ArrayList userinf = new ArrayList();  //管理员信息
 
     protected void Page_Load(object sender, EventArgs e)
     {
@@ -34,18 +34,6 @@ public partial class office_user_edit : System.Web.UI.Page
             }
             Checkpower("user_manage");
 
-            #endregion
-            #region //添加管理员
-            if (Request.QueryString["action"] == "insert")
-            {
-                Insert();
-            }
-            #endregion
-            #region //更新管理员
-            if (Request.QueryString["action"] == "update")
-            {
-                Update();
-            }
             #endregion
             #region //显示管理员
             if (!string.IsNullOrEmpty(Request.QueryString["user_id"]))
@@ -68,6 +56,18 @@ public partial class office_user_edit : System.Web.UI.Page
                 {
                     userinf.Add("");
                 }
+            }
+            #endregion
+            #region //添加管理员
+            if (Request.QueryString["action"] == "insert")
+            {
+                Insert();
+            }
+            #endregion
+            #region //更新管理员
+            if (Request.QueryString["action"] == "update")
+            {
+                Update();
             }
             #endregion
         }

@@ -8,8 +8,8 @@ using talrafen;
 
 public partial class office_company : System.Web.UI.Page
 {
-    protected static ArrayList language_tab;   //语言集合
-    protected static DataTable company_inf;    //公司信息 (logo,registrationtime,website,postcode)
+    protected ArrayList language_tab;   //语言集合
+    protected DataTable company_inf;    //公司信息 (logo,registrationtime,website,postcode)
     //各语言的公司介绍字段, 表单名为 字段_语言ID
     protected static readonly string[] desc_fields = { "name", "type", "products", "address", "peoples", "brand", "certificate", "annualsales", "marketplace", "exportscale", "milladdress", "millsize", "summary", "introduce" };
 

@@ -6,7 +6,7 @@ using talrafen;
 
 public partial class office_firendlink : System.Web.UI.Page
 {
-    protected static string friendlink_inf;   //友情链接列表
+    protected string friendlink_inf;   //友情链接列表
 
     protected void Page_Load(object sender, EventArgs e)
     {

@@ -14,11 +14,11 @@ public partial class office_home_meta : System.Web.UI.Page
     /// <summary>
     /// language语言集合
     /// </summary>
-    protected static ArrayList language_tab;
+    protected ArrayList language_tab;
     /// <summary>
     /// 新闻分类下分新闻的ID
     /// </summary>
-    protected static string news_categoryid;
+    protected string news_categoryid;
     /// <summary>
     /// 页面载入事件
     /// </summary>
@@ -36,11 +36,11 @@ public partial class office_home_meta : System.Web.UI.Page
                 return;
             }
             Checkpower("home_meta");
+            Languageinf();
             if (Request.QueryString["action"] == "update")
             {
                 Update();
             }
-            Languageinf();
         }
     }
 

@@ -9,10 +9,10 @@ using System.Web.UI.HtmlControls;
 
 public partial class office_index : System.Web.UI.Page
 {
-    protected static string verTime;
-    protected static string inqCount;
-    protected static string proCount;
-    protected static string nowTime;
+    protected string verTime;
+    protected string inqCount;
+    protected string proCount;
+    protected string nowTime;
 
     protected void Page_Load(object sender, EventArgs e)
     {

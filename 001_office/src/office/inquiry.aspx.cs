@@ -9,11 +9,11 @@ using System.Web.UI.HtmlControls;
 
 public partial class office_inquiry : System.Web.UI.Page
 {
-    protected static string inquiry;
-    protected static string pageinf;
-    protected static int pageindex = 1;
-    protected static int pagecount;
-    protected static string pagelist;
+    protected string inquiry;
+    protected string pageinf;
+    protected int pageindex = 1;
+    protected int pagecount;
+    protected string pagelist;
 
     protected void Page_Load(object sender, EventArgs e)
     {

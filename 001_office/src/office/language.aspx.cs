@@ -6,8 +6,8 @@ using talrafen;
 
 public partial class office_language : System.Web.UI.Page
 {
-    protected static string language_list;   //语言列表
-    protected static string language_option; //删除用的语言下拉列表
+    protected string language_list;   //语言列表
+    protected string language_option; //删除用的语言下拉列表
 
     protected void Page_Load(object sender, EventArgs e)
     {

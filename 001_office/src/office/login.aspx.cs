@@ -90,15 +90,15 @@ public partial class office_login : System.Web.UI.Page
                 mail.To.Add(email);
                 //设置邮件编码格式   
                 mail.BodyEncoding = System.Text.Encoding.GetEncoding("gb2312");
-                //设置邮件内容  
-                mail.Body = name + ",请查收您的密码";
+                //设置邮件标题  
+                mail.Subject = name + ",请查收您的密码";
                 //设置邮件标题的编码格式
                 mail.SubjectEncoding = System.Text.Encoding.GetEncoding("gb2312");
                 //设置邮件的发送内容
                 pwdsendmodel = pwdsendmodel.Replace("{$user_name}", name);
                 pwdsendmodel = pwdsendmodel.Replace("{$send_date}", pwd);
-                //邮件的主题
-                mail.Subject = pwdsendmodel;
+                //邮件的内容
+                mail.Body = pwdsendmodel;
                 //使SmtpClient实例在构造时便指定SMTP服务器名称  
                 SmtpClient client = new SmtpClient((string)serveremailarr[1]);
                 //通过网络投递邮件

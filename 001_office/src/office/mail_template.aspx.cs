@@ -9,7 +9,7 @@ using System.Web.UI.HtmlControls;
 
 public partial class office_mail_template : System.Web.UI.Page
 {
-    protected static string mailmodel;
+    protected string mailmodel;
 
     protected void Page_Load(object sender, EventArgs e)
     {
@@ -20,11 +20,22 @@ public partial class office_mail_template : System.Web.UI.Page
                 Response.Redirect("index.aspx");
                 return;
             }
+            Checkpower("site_manage");
             if (Request.QueryString["action"] == "update")
             {
                 Updatemailmodel();
             }
             Getmailmodel();
+        }
+    }
+
+    private void Checkpower(string power)
+    {
+        string DataConnStr = ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;
+        string use_id = Session["use_id"] == null ? "" : Session["use_id"].ToString();
+        if (!talrafen.common.CheckPower(DataConnStr, power, use_id))
+        {
+            Response.Redirect("errmsg.aspx?err=您没有该操作的权限!");
         }
     }
 

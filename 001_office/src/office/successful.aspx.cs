@@ -9,11 +9,11 @@ using System.Web.UI.HtmlControls;
 
 public partial class office_successful : System.Web.UI.Page 
 {
-    protected static string success = "Successful!";
-    protected static string backurl;
-    protected static string otherurl;
-    protected static string title;
-    protected static string aciton;
+    protected string success = "Successful!";
+    protected string backurl;
+    protected string otherurl;
+    protected string title;
+    protected string aciton;
 
     /// <summary>
     /// 页面载入事件

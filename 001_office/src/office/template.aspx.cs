@@ -6,7 +6,7 @@ using talrafen;
 
 public partial class office_template : System.Web.UI.Page
 {
-    protected static string model_list;   //模板列表
+    protected string model_list;   //模板列表
 
     protected void Page_Load(object sender, EventArgs e)
     {

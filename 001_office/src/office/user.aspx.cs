@@ -6,7 +6,7 @@ using talrafen;
 
 public partial class office_user : System.Web.UI.Page
 {
-    protected static string user_list;   //管理员列表
+    protected string user_list;   //管理员列表
 
     protected void Page_Load(object sender, EventArgs e)
     {

@@ -8,7 +8,7 @@ using talrafen;
 
 public partial class office_xml_sitemap : System.Web.UI.Page
 {
-    protected static string weburl;   //网站地址
+    protected string weburl;   //网站地址
 
     protected void Page_Load(object sender, EventArgs e)
     {

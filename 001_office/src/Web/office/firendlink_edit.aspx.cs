@@ -11,11 +11,11 @@ using System.Web.UI.HtmlControls;
 
 public partial class office_firendlink_edit : System.Web.UI.Page
 {
-    protected static ArrayList friendlinkinf = new ArrayList();
-    protected static string but;
-    protected static string title;
-    protected static string action;
-    protected static string friendlinkid;
+    protected ArrayList friendlinkinf = new ArrayList();
+    protected string but;
+    protected string title;
+    protected string action;
+    protected string friendlinkid;
 	protected void Page_Load(object sender, EventArgs e)
 	{
         if (!IsPostBack)
@@ -26,15 +26,6 @@ public partial class office_firendlink_edit : System.Web.UI.Page
                 return;
             }
             Checkpower("link_manage");
-
-            if (Request.QueryString["action"] == "insert")
-            {
-                Insert();
-            }
-            else if (Request.QueryString["action"] == "update")
-            {
-                Update();
-            }
             if (!String.IsNullOrEmpty(Request.QueryString["link_id"]))
             {
                 friendlinkinf.Clear();
@@ -56,6 +47,15 @@ public partial class office_firendlink_edit : System.Web.UI.Page
                }
                friendlinkinf[3] = MaxOrdernumber();
            }
+
+            if (Request.QueryString["action"] == "insert")
+            {
+                Insert();
+            }
+            else if (Request.QueryString["action"] == "update")
+            {
+                Update();
+            }
         }
 	}
 	//取排序值

@@ -11,11 +11,11 @@ using System.Web.UI.HtmlControls;
 
 public partial class office_language_edit : System.Web.UI.Page
 {
-    protected static  ArrayList languageinf = new ArrayList();
-    protected static string  but;
-    protected static string  title;
-    protected static string  action;
-    protected static string languageid;
+    protected  ArrayList languageinf = new ArrayList();
+    protected string  but;
+    protected string  title;
+    protected string  action;
+    protected string languageid;
 
 	protected void Page_Load(object sender, EventArgs e)
 	{
@@ -26,14 +26,7 @@ public partial class office_language_edit : System.Web.UI.Page
                 Response.Redirect("index.aspx");
                 return;
             }
-            if (Request.QueryString["action"] == "update")
-            {
-                Update();
-            }
-            else if (Request.QueryString["action"] == "insert")
-            {
-                Insert();
-            }
+            Checkpower("site_manage");
             if (!String.IsNullOrEmpty(Request.QueryString["language_id"]))
             {
                 languageinf.Clear();
@@ -55,8 +48,25 @@ public partial class office_language_edit : System.Web.UI.Page
                    languageinf.Add("");
                }
            }
+            if (Request.QueryString["action"] == "update")
+            {
+                Update();
+            }
+            else if (Request.QueryString["action"] == "insert")
+            {
+                Insert();
+            }
         }
 
+	}
+	private void Checkpower(string power)
+	{
+		string connectionStr = ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;
+		string userid = Session["use_id"] == null ? "" : Session["use_id"].ToString();
+        if (!talrafen.common.CheckPower(connectionStr, power, userid))
+		{
+			Response.Redirect("errmsg.aspx?err=" + "您没有该操作的权限!");
+		}
 	}
 	//用于编辑时根据ID取出数据
 	private void Language()

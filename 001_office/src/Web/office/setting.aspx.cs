@@ -12,7 +12,7 @@ using System.Drawing.Drawing2D;
 
 public partial class office_setting : System.Web.UI.Page
 {
-    protected static ArrayList config = new ArrayList();
+    protected ArrayList config = new ArrayList();
 
     protected void Page_Load(object sender, EventArgs e)
     {

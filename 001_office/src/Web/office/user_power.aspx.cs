@@ -9,8 +9,8 @@ using System.Web.UI.HtmlControls;
 
 public partial class office_user_power : System.Web.UI.Page
 {
-    protected static string powerlist;
-    protected static string userid;
+    protected string powerlist;
+    protected string userid;
 
 	protected void Page_Load(object sender, EventArgs e)
 	{
@@ -23,15 +23,14 @@ public partial class office_user_power : System.Web.UI.Page
             }
             powerlist = "";
             Checkpower("user_permission");
-            if (Request.QueryString["action"] == "power")
-            {
-                Update();
-            }
-
             if (!String.IsNullOrEmpty(Request.QueryString["user_id"]))
             {
                 userid = Request.QueryString["user_id"];
                 Power();
+            }
+            if (Request.QueryString["action"] == "power")
+            {
+                Update();
             }
         }
 

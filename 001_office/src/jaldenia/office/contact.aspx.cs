@@ -11,7 +11,7 @@ using talrafen.office;
 
 public partial class office_contact : System.Web.UI.Page
 {
-    protected static string contact_inf;
+    protected string contact_inf;
     protected void Page_Load(object sender, EventArgs e)
     {
         if (!IsPostBack)

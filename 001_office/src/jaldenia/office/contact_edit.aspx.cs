@@ -14,13 +14,13 @@ using System.Data.SqlClient;
 
 public partial class office_contact_edit : System.Web.UI.Page
 {
-    protected static ArrayList linkman_inf = new ArrayList();
-    protected static string language_idf;
-    protected static string title;
-    protected static string but;
-    protected static string action;
-    protected static string filepath;
-    protected static string linkmanid;
+    protected ArrayList linkman_inf = new ArrayList();
+    protected string language_idf;
+    protected string title;
+    protected string but;
+    protected string action;
+    protected string filepath;
+    protected string linkmanid;
 
     protected void Page_Load(object sender, EventArgs e)
     {
@@ -34,14 +34,6 @@ public partial class office_contact_edit : System.Web.UI.Page
 
             Checkpower("contact_manage");
 
-            if (Request.QueryString["action"] == "insert")
-            {
-                Insert();
-            }
-            else if (Request.QueryString["action"] == "update")
-            {
-                Update();
-            }
             if (!string.IsNullOrEmpty(Request.QueryString["contact_id"]))
             {
                 linkman_inf.Clear();
@@ -63,6 +55,14 @@ public partial class office_contact_edit : System.Web.UI.Page
                 }
                 linkman_inf[15] = MaxOrdernumber();
                 language_idf = Language("0");
+            }
+            if (Request.QueryString["action"] == "insert")
+            {
+                Insert();
+            }
+            else if (Request.QueryString["action"] == "update")
+            {
+                Update();
             }
         }
     }

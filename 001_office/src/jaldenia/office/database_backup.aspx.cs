@@ -12,8 +12,8 @@ using System.Data.SqlClient;
 
 public partial class office_database_backup : System.Web.UI.Page
 {
-    protected static string database_list;
-    protected static string backname;
+    protected string database_list;
+    protected string backname;
 
     protected void Page_Load(object sender, EventArgs e)
     {
@@ -25,11 +25,22 @@ public partial class office_database_backup : System.Web.UI.Page
                 return;
             }
 
+            Checkpower("site_manage");
             Databaselist();
             if (Request.QueryString["action"] == "dobackup")
             {
                 Backup();
             }
+        }
+    }
+
+    private void Checkpower(string power)
+    {
+        string constr = ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;
+        string user_id = Session["use_id"] == null ? "" : Session["use_id"].ToString();
+        if (!common.CheckPower(constr, power, user_id))
+        {
+            Response.Redirect("errmsg.aspx?err=您没有该操作的权限!");
         }
     }
 
@@ -44,7 +55,7 @@ public partial class office_database_backup : System.Web.UI.Page
     {
         string constr = ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;
         string Pathsentence = Server.MapPath("..") + "/backup/";
-        string path = Request.Form.Get("path");
+        string path = System.IO.Path.GetFileName(Request.Form.Get("path"));
         string[] parts = constr.Split(';');
         string database_name = "";
         for (int i = 0; i < parts.Length; i++)

@@ -13,7 +13,7 @@ using talrafen.office;
 public partial class office_advent : System.Web.UI.Page
 {
     #region 定义变量
-    protected static ArrayList advert_inf;
+    protected ArrayList advert_inf;
     #endregion
 
     #region 页面加载

@@ -15,12 +15,12 @@ public partial class office_advert_edit : System.Web.UI.Page
 {
     #region 定义变量
 
-    protected static string languageinf;
-    protected static string advertid;
-    protected static string title;
-    protected static string but;
-    protected static string action;
-    protected static ArrayList advert_inf = new ArrayList();
+    protected string languageinf;
+    protected string advertid;
+    protected string title;
+    protected string but;
+    protected string action;
+    protected ArrayList advert_inf = new ArrayList();
 
     #endregion
 
@@ -36,14 +36,6 @@ public partial class office_advert_edit : System.Web.UI.Page
                 return;
             }
             Checkpower("ad_manage");
-            if (Request.QueryString["action"] == "insert")
-            {
-                Insert();
-            }
-            else if (Request.QueryString["action"] == "update")
-            {
-                Update();
-            }
             if (!string.IsNullOrEmpty(Request.QueryString["ad_id"]))
             {
                 advert_inf.Clear();
@@ -65,6 +57,14 @@ public partial class office_advert_edit : System.Web.UI.Page
                 }
                 advert_inf[5] = MaxOrdernumber();
                 languageinf = Language("0");
+            }
+            if (Request.QueryString["action"] == "insert")
+            {
+                Insert();
+            }
+            else if (Request.QueryString["action"] == "update")
+            {
+                Update();
             }
         }
     }
