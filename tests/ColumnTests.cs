@@ -197,8 +197,9 @@ public class ColumnTests
         string g = G(), id = AddColumn(s, "附件" + g, "0"), dir = Path.Combine(Path.GetTempPath(), g);
         Directory.CreateDirectory(dir);
         File.WriteAllText(Path.Combine(dir, "x.aspx"), "<%@ Page Language=\"C#\" %>");
+        File.WriteAllText(Path.Combine(dir, "x.jpg.aspx"), "<%@ Page Language=\"C#\" %>");   // 按图片上传 (ImageUpload)
         File.WriteAllText(Path.Combine(dir, "x.txt"), "text");
-        foreach (string f in new[] { "x.aspx", "x.txt" })
+        foreach (string f in new[] { "x.aspx", "x.jpg.aspx", "x.txt" })
         {
             s.Get("/office/columninf_edit.aspx?action=add&flag=1&id=" + id);
             s.Upload("/office/columninf_edit.aspx?action=insert&flag=1", PerLang(new[] { "category_" + First, id, "file", "@" + Path.Combine(dir, f) }, "contentName", f + g));
@@ -206,6 +207,7 @@ public class ColumnTests
         }
         Func<string, string> pic = f => Q("select picture from columncategoryinf where [ID]=(select columncategoryinfid from columncategoryinf_desc where title='" + f + g + First + "')");
         Assert.Equal("", pic("x.aspx"));
+        Assert.Equal("", pic("x.jpg.aspx"));
         Assert.Empty(Directory.GetFiles(Path.Combine(Site.Root, "upload"), "*.aspx", SearchOption.AllDirectories));
         Assert.EndsWith(".txt", pic("x.txt"));
         Assert.Equal("text", File.ReadAllText(Path.Combine(Site.Root, pic("x.txt"))));

@@ -59,6 +59,8 @@ public class ProductTests
         string cid = NewCategory(s, cat);
         Assert.True(Exists(Site.Scalar("select picture from category where [ID]=" + cid)));
         Assert.Contains(cat, s.Get("/office/category.aspx?action=list"));
+        NewCategory(s, "<i>" + cat + "</i>");   // 名称中的标记在下拉列表中编码显示
+        Assert.Contains(">" + WebUtility.HtmlEncode("<i>" + cat + "</i>") + "</option>", s.Get("/office/product_edit.aspx?action=add"));
 
         s.Get("/office/product_edit.aspx?action=add");
         s.Upload("/office/product_edit.aspx?action=insert", "category_" + Lang("cn"), cid, "product_type", "M1", "product_state", "",
