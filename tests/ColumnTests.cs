@@ -130,4 +130,51 @@ public class ColumnTests
         anon.Get("/office/channel_category.aspx?action=list");
         Assert.EndsWith("index.aspx", anon.Last.AbsolutePath);
     }
+
+    [Fact]
+    public void Column_name_with_markup_characters_is_listed_as_text_among_the_parents()
+    {
+        var s = Site.Office();
+        string g = G();
+        AddColumn(s, "A&B <C>" + g, "0");
+        Assert.Contains(">A&amp;B &lt;C&gt;" + g + First + "</option>", s.Get("/office/columncategory_edit.aspx?action=add"));
+    }
+
+    [Fact]
+    public void Thai_column_name_description_and_seo_marks_are_stored_as_typed()
+    {
+        var s = Site.Office();
+        string g = G(), id = AddColumn(s, "泰" + g, "1"), where = " from columncategory_desc where columncategoryid=" + id + " and languageid=" + First;
+        s.Get("/office/columndes_edit.aspx?columnid=" + id);
+        s.Post("/office/columndes_edit.aspx?action=update", PerLang(new string[0], "categoryName", "ไทย" + g, "categoryDesc", "คำอธิบาย"));
+        Assert.EndsWith("successful.aspx", s.Last.AbsolutePath);
+        Assert.Equal("ไทย" + g + First, Q("select name" + where));
+        Assert.Equal("คำอธิบาย" + First, Q("select description" + where));
+        s.Get("/office/seo_mark.aspx?id=" + id);
+        s.Post("/office/seo_mark.aspx?action=update", PerLang(new[] { "flag", g + ".html" }, "metaTitle", "หัวเรื่อง", "metaKeywords", "คำ", "metaDescription", "รายละเอียด"));
+        Assert.Equal("หัวเรื่อง" + First + "|คำ" + First + "|รายละเอียด" + First, Q("select titlemark" + where) + "|" + Q("select keywordsmark" + where) + "|" + Q("select descriptionmark" + where));
+    }
+
+    [Fact]
+    public void Entry_count_is_of_the_listed_language_when_no_language_is_default()
+    {
+        var s = Site.Office();
+        string g = G(), id = AddColumn(s, "计数" + g, "0"), def = First;
+        foreach (string t in new[] { "甲", "乙" })
+        {
+            s.Get("/office/columninf_edit.aspx?action=add&flag=1&id=" + id);
+            s.Upload("/office/columninf_edit.aspx?action=insert&flag=1", PerLang(new[] { "category_" + def, id, "file", "@" + Gif() }, "contentName", t + g, "contentDesc", "正文"));
+        }
+        Site.Scalar("update language set [default]=0");
+        try
+        {
+            string page = s.Get("/office/columninf.aspx?action=list&flag=1&id=" + id);
+            Assert.Contains("甲" + g, page);
+            Assert.Contains("总计<strong>2</strong>条记录分为<strong>1</strong>页", page);
+        }
+        finally
+        {
+            Site.Scalar("update language set [default]=1 where [ID]=" + def);
+        }
+    }
 }

@@ -118,4 +118,28 @@ public class ContentTests
         s.Post("/office/firendlink.aspx?action=del", "link[]", id);
         Assert.Equal("0", Q("select count(*)" + sql));
     }
+
+    [Fact]
+    public void Friend_link_and_contact_texts_with_markup_characters_are_listed_as_text()
+    {
+        var s = Site.Office();
+        string g = G();
+        s.Get("/office/firendlink_edit.aspx?action=add");
+        s.Upload("/office/firendlink_edit.aspx?action=insert", "link_name", "R&D <Lab>" + g, "link_url", "http://l" + g + "/?a=1&b=2", "url_logo", "", "link_img", Png(), "sort_order", "4");
+        string list = s.Get("/office/firendlink.aspx?action=list");
+        Assert.Contains("R&amp;D &lt;Lab&gt;" + g, list);
+        Assert.Contains("http://l" + g + "/?a=1&amp;b=2", list);
+        Assert.Contains("R&amp;D &lt;Lab&gt;" + g, s.Get("/model/defult/index.aspx?languageid=" + Langs()[0]));
+        s.Post("/office/firendlink.aspx?action=del", "link[]", Q("select [ID] from friendlylink where url='http://l" + g + "/?a=1&b=2'"));
+
+        var f = ContactForm(g, false);
+        f[Array.IndexOf(f, "contact_person") + 1] = "Ann <Lee>" + g;
+        f[Array.IndexOf(f, "department") + 1] = "R&D" + g;
+        s.Get("/office/contact_edit.aspx?action=add");
+        s.Post("/office/contact_edit.aspx?action=insert", f);
+        list = s.Get("/office/contact.aspx?action=list");
+        Assert.Contains("Ann &lt;Lee&gt;" + g, list);
+        Assert.Contains("R&amp;D" + g, list);
+        s.Get("/office/contact.aspx?action=del&contact_id=" + Q("select [ID] from linkman where department='R&D" + g + "'"));
+    }
 }

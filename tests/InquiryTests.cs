@@ -96,4 +96,31 @@ public class InquiryTests
             else b.Add((byte)t[i]);
         return Encoding.GetEncoding("gb2312").GetString(b.ToArray());
     }
+
+    [Fact]
+    public void Consultations_on_the_last_day_of_a_month_after_midnight_are_counted()
+    {
+        var s = Site.Office();
+        string year = "1999";
+        Site.Scalar("insert into consult(theme,countryid,state,updatatime) values('月末" + year + "',1,0,'" + year + "-4-30 15:00:00')");
+        try
+        {
+            Func<string, string, XmlDocument> chart = (query, file) =>
+            {
+                s.Get("/office/inquiry_statistics.aspx" + query);
+                var d = new XmlDocument();
+                d.Load(Path.Combine(Site.Root, "office", "Data", file));
+                return d;
+            };
+            XmlDocument y = chart("?year=" + year + "&month=0", "Data.xml");
+            Assert.Contains("总数:1)", y.DocumentElement.GetAttribute("caption"));
+            Assert.Equal("1", y.SelectSingleNode("/chart/set[@label='4']/@value").Value);
+            Assert.Contains("总数:1)", chart("?year=" + year + "&month=4", "Data.xml").DocumentElement.GetAttribute("caption"));
+            Assert.Equal("1", chart("?year=" + year + "&month=4", "Data2.xml").SelectSingleNode("/chart/set/@value").Value);
+        }
+        finally
+        {
+            Site.Scalar("delete from consult where theme='月末" + year + "'");
+        }
+    }
 }

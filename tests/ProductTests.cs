@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using NPOI.HSSF.UserModel;
 using NPOI.SS.UserModel;
 using Xunit;
@@ -115,5 +116,39 @@ public class ProductTests
         admin.Get("/office/category.aspx?action=del&category_id=" + cid);
         Assert.EndsWith("successful.aspx", admin.Last.AbsolutePath);
         Assert.Equal("0", Site.Scalar("select count(*) from category where [ID]=" + cid).ToString());
+    }
+
+    [Fact]
+    public void Template_for_one_language_is_imported_with_its_description()
+    {
+        var s = Site.Office();
+        string name = "单语" + Uid(), cid = NewCategory(s, "单语分类" + Uid()), dir = Path.Combine(Path.GetTempPath(), "x" + Uid());
+        Directory.CreateDirectory(dir);
+        var langs = new System.Collections.ArrayList { new[] { Lang("cn"), "cn", "简体中文" } };
+        string xls = talrafen.office.product_import.Excel(dir, langs);
+        HSSFWorkbook book;
+        using (var f = File.OpenRead(xls)) book = new HSSFWorkbook(f);
+        Assert.Equal("产品描述(简体中文)", book.GetSheet("Table1").GetRow(0).GetCell(7).StringCellValue);
+        IRow row = book.GetSheet("Table1").CreateRow(1);
+        string[] values = { name, "X-1", "5", "1-2", "", "", "", "单语描述" };
+        for (int i = 0; i < values.Length; i++) row.CreateCell(i).SetCellValue(values[i]);
+        using (var f = File.Create(xls)) book.Write(f);
+
+        Assert.True(talrafen.office.product_import.Importproduct(Site.ConnStr, xls, cid, Site.Root, Site.Root, langs));
+        Assert.Equal("单语描述", Site.Scalar("select description from product_desc where name='" + name + "'"));
+    }
+
+    [Fact]
+    public void Category_without_subcategories_is_not_marked_as_having_them()
+    {
+        var s = Site.Office();
+        string parent = NewCategory(s, "父类" + Uid());
+        var list = talrafen.office.category.Categorylist(Site.ConnStr, Lang("cn"), "0").Cast<string[]>();
+        Assert.Equal("0", list.Single(c => c[0] == parent)[5]);
+        s.Get("/office/category_edit.aspx?action=add");
+        s.Upload("/office/category_edit.aspx?action=insert", "image", "@" + Png(), "category_" + Lang("cn"), parent, "sortOrder", "1",
+            "categoryName_" + Lang("cn"), "子类" + Uid(), "categoryName_" + Lang("en"), "child" + Uid());
+        list = talrafen.office.category.Categorylist(Site.ConnStr, Lang("cn"), "0").Cast<string[]>();
+        Assert.Equal("1", list.Single(c => c[0] == parent)[5]);
     }
 }

@@ -174,4 +174,26 @@ public class SettingsTests
         anon.Get("/office/setting.aspx");
         Assert.EndsWith("index.aspx", anon.Last.AbsolutePath);
     }
+
+    [Fact]
+    public void Language_saved_as_not_default_leaves_the_default_language_alone()
+    {
+        var s = Site.Office();
+        string g = G(), def = Q("select [ID] from language where [default]=1");
+        s.Post("/office/language_edit.aspx?action=insert", "name", "语言" + g, "directory", "d" + g, "country", "country.png", "sort_order", "0", "state", "1", "default_value", "0");
+        string id = Q("select [ID] from language where directory='d" + g + "'");
+        try
+        {
+            s.Get("/office/language_edit.aspx?language_id=" + id);
+            s.Post("/office/language_edit.aspx?action=update&language_id=" + id, "name", "改" + g, "directory", "d" + g, "country", "country.png", "sort_order", "0", "state", "1", "default_value", "0");
+            Assert.Equal("改" + g, Q("select language_name from language where [ID]=" + id));
+            Assert.Equal(def, Q("select [ID] from language where [default]=1"));
+            Assert.Equal("1", Q("select count(*) from language where [default]=1"));
+        }
+        finally
+        {
+            Site.Scalar("update language set [default]=0 where [ID]<>" + def);
+            s.Get("/office/language.aspx?action=del&language_id=" + id);
+        }
+    }
 }

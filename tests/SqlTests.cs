@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Data.SqlClient;
 using System.IO;
+using System.Linq;
 using Xunit;
 using zenvinor;
 
@@ -57,5 +58,42 @@ public class SqlTests
         Assert.Equal(2, featured.Count);
         foreach (object o in featured) Assert.Contains("^p1", o.ToString());
         Assert.Single(talrafen.index.Productlist(Db.Value, "1", "2", "1"));
+    }
+
+    [Fact]
+    public void Power_update_that_fails_keeps_the_old_powers()
+    {
+        Assert.False(talrafen.office.user_power.Updatepower(Db.Value, "1", null));
+        Assert.Equal(32, Convert.ToInt32(sqlcomm.ExObject(Conn(), "select count(*) from user_power where userid=1")));
+    }
+
+    [Fact]
+    public void News_page_lists_the_newest_first()
+    {
+        foreach (string d in new[] { "2020-01-01", "2022-01-01", "2021-01-01" })
+            sqlcomm.ExNonQuery(Conn(), "insert into news(updatatime) values('" + d + "');insert into news_desc(newsid,languageid,title) values(@@IDENTITY,1,'n" + d + "')");
+        var titles = talrafen.news.Newslist(Db.Value, "1", 10, 0).Cast<string>().Select(n => n.Split('^')[1]);
+        Assert.Equal(new[] { "n2022-01-01", "n2021-01-01", "n2020-01-01" }, titles.Where(t => t.StartsWith("n20")).ToArray());
+    }
+
+    [Fact]
+    public void Install_script_runs_on_the_server_that_the_connection_string_names()
+    {
+        string top = Path.GetFullPath(Path.Combine(Site.Data, "..", "..")), data = Path.Combine(Site.Data, "db2");
+        var server = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("dotnet", "\"" + Path.Combine(top, ".build/sqlserver/sqlserver.dll") + "\" \"" + data + "\" 127.0.0.1:1434") { UseShellExecute = false, RedirectStandardOutput = true });
+        try
+        {
+            Assert.True(server.StandardOutput.ReadLine().Contains("listening"));
+            string cs = Site.ConnStr.Replace("127.0.0.1,1433", "127.0.0.1,1434").Replace("Initial Catalog=nitc", "Initial Catalog=other");
+            string script = Path.Combine(Path.GetTempPath(), "s" + Guid.NewGuid().ToString("N") + ".sql");
+            File.WriteAllText(script, "CREATE TABLE [t1] (\n  [ID] int IDENTITY(1,1) PRIMARY KEY\n)\nGO\n");
+            Assert.True(talrafen.step.step.CreateTable(cs, script));
+            Assert.Equal("0", Convert.ToString(sqlcomm.ExObject(sqlconn.Sqlconnect(cs), "select count(*) from t1")));
+        }
+        finally
+        {
+            server.Kill();
+            server.WaitForExit();
+        }
     }
 }

@@ -158,7 +158,7 @@ public class office_columninf : System.Web.UI.Page, IRequiresSessionState
         {
             columnid = Request.QueryString["id"] == null ? "" : Request.QueryString["id"];
         }
-        string pagecountstr = columninf.Columninfcount(sqlconn, searchtxt, columnid);
+        string pagecountstr = columninf.Columninfcount(sqlconn, ((string[])language_tab[0])[0], searchtxt, columnid);
         if (Convert.ToInt32(pagecountstr) % 20 > 0)
         {
             pagecount = (Convert.ToInt32(pagecountstr) / 20) + 1;

@@ -47,12 +47,12 @@ CREATE TABLE [columncategory_desc] (
   [ID] int IDENTITY(1,1) PRIMARY KEY,
   [columncategoryid] int NULL,
   [languageid] int NULL,
-  [name] varchar(255) NULL,
-  [description] text NULL,
+  [name] nvarchar(255) NULL,
+  [description] ntext NULL,
   [ordernumber] int NULL,
-  [titlemark] varchar(1000) NULL,
-  [keywordsmark] varchar(1000) NULL,
-  [descriptionmark] varchar(1000) NULL,
+  [titlemark] nvarchar(1000) NULL,
+  [keywordsmark] nvarchar(1000) NULL,
+  [descriptionmark] nvarchar(1000) NULL,
   [updatatime] datetime NULL
 )
 GO

@@ -29,8 +29,8 @@ namespace talrafen.office
             {
                 string sqlq = "update columncategory_desc set name=@name,description=@description,updatatime=@updatatime where columncategoryid=@columncategoryid and languageid=@languageid";
                 SqlParameter[] itemsp = { 
-                                        new SqlParameter("@name",SqlDbType.VarChar),
-                                        new SqlParameter("@description",SqlDbType.Text),
+                                        new SqlParameter("@name",SqlDbType.NVarChar),
+                                        new SqlParameter("@description",SqlDbType.NVarChar),
                                         new SqlParameter("@updatatime",SqlDbType.DateTime),
                                         new SqlParameter("@columncategoryid",SqlDbType.Int),
                                         new SqlParameter("@languageid",SqlDbType.Int)

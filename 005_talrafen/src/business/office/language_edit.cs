@@ -65,7 +65,7 @@ namespace talrafen.office
                 }
                 else if (items[5] == "0")
                 {
-                    sqlq = "update language set [default]=1";
+                    sqlq = "update language set [default]=0 where [ID]=" + int.Parse(languageid);
                 }
                 int temp = sqlcomm.ExNonQuery(sqlconn.Sqlconnect(connStr), sqlq);
                 sqlq = "update language set language_name=@language_name,image=@image,directory=@directory,ordernumber=@ordernumber,state=@state,[default]=@default,updatatime=@updatatime where [ID]=@ID";

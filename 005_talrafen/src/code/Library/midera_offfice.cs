@@ -152,7 +152,7 @@ namespace talrafen.office
                                 str[0] = ds.Tables[0].Rows[i][j] == null ? "" : ds.Tables[0].Rows[i][j].ToString();
                                 str[1] = "";
                                 str[2] = (++ordernumber).ToString();
-                                str[3] = ds.Tables[0].Rows[i][j + 8] == null ? "" : ds.Tables[0].Rows[i][j + 8].ToString();
+                                str[3] = ds.Tables[0].Rows[i][language.Count + 6 + j] == null ? "" : ds.Tables[0].Rows[i][language.Count + 6 + j].ToString();
                                 str[4] = "";
                                 str[5] = "";
                                 str[6] = "";

@@ -115,7 +115,7 @@ namespace talrafen.office
                         str[3] = dataset.Tables[0].Rows[i]["name"] == null ? "" : dataset.Tables[0].Rows[i]["name"].ToString();
                         str[4] = dataset.Tables[0].Rows[i]["state"] == null ? "" : dataset.Tables[0].Rows[i]["state"].ToString();
                         
-                        object o = zenvinor.sqlcomm.ExObject(zenvinor.sqlconn.Sqlconnect(connStr), sql);
+                        object o = zenvinor.sqlcomm.ExObject(zenvinor.sqlconn.Sqlconnect(connStr), "select top 1 [ID] from category where parentid=" + Convert.ToInt32(str[0]));
                         str[5] = o != null ? "1" : "0";
 
                         arrlist.Add(str);

@@ -20,7 +20,7 @@ namespace talrafen
                 string sqlstr = "select ID from news order by updatatime desc";
                 string newsids = common.GetPagedIds(connStr, sqlstr, "ID", size,page);
 
-                sqlstr = "select newsid,title,summary from news_desc where newsid in (" + newsids + ") and languageid=" + int.Parse(languageid).ToString();
+                sqlstr = "select newsid,title,summary from news_desc where newsid in (" + newsids + ") and languageid=" + int.Parse(languageid).ToString() + " order by (select updatatime from news where [ID]=news_desc.newsid) desc";
                 DataSet ds = sqlcomm.ExDataSet(sqlconn.Sqlconnect(connStr), sqlstr);
                 if (ds != null)
                 {

@@ -60,7 +60,7 @@ namespace talrafen.office
                 SqlParameter[] param = new SqlParameter[5];
                 param[0] = new SqlParameter("@languageid", SqlDbType.Int);
                 param[0].Value = (languageid == "") ? -1 : Convert.ToInt32(languageid);
-                param[1] = new SqlParameter("@name", SqlDbType.VarChar);
+                param[1] = new SqlParameter("@name", SqlDbType.NVarChar);
                 param[1].Value = items[0];
                 param[2] = new SqlParameter("@ordernumber", SqlDbType.Int);
                 param[2].Value = (items[1] == "") ? 99 : Convert.ToInt32(items[1]);
@@ -108,7 +108,7 @@ namespace talrafen.office
             {
                 string sql = "update columncategory_desc set name=@name,ordernumber=@ordernumber,updatatime=@updatatime where columncategoryid=@columncategoryid and languageid=@languageid";
                 SqlParameter[] param = new SqlParameter[5];
-                param[0] = new SqlParameter("@name", SqlDbType.VarChar);
+                param[0] = new SqlParameter("@name", SqlDbType.NVarChar);
                 param[0].Value = items[0];
                 param[1] = new SqlParameter("@ordernumber", SqlDbType.Int);
                 param[1].Value = (items[1] == "") ? 99 : Convert.ToInt32(items[1]);
@@ -155,7 +155,7 @@ namespace talrafen.office
                             {
                                 resultStr = resultStr + " selected='selected'";
                             }
-                            resultStr = resultStr + ">" + columnname + "</option>";
+                            resultStr = resultStr + ">" + System.Web.HttpUtility.HtmlEncode(columnname) + "</option>";
                         }
                     }
                 }
@@ -188,7 +188,7 @@ namespace talrafen.office
             {
                 string sql = "select * from columncategory_desc where name=@name and columncategoryid!=@columncategoryid";
                 SqlParameter[] param = new SqlParameter[2];
-                param[0] = new SqlParameter("@name", SqlDbType.VarChar);
+                param[0] = new SqlParameter("@name", SqlDbType.NVarChar);
                 param[0].Value = name;
                 param[1] = new SqlParameter("@columncategoryid", SqlDbType.Int);
                 param[1].Value = (exid == "") ? 0 : Convert.ToInt32(exid);

@@ -25,10 +25,10 @@ namespace talrafen.office
                         str = str + ((ds.Tables[0].Rows[i]["ordernumber"] == null) ? "" : ds.Tables[0].Rows[i]["ordernumber"].ToString());
                         str = str + "' name='sort_order[" + linkmanid + "]' style='width:15px;' maxlength='3' size='2' /></td>";
                         str = str + "<td align='left' width='20%'>";
-                        str = str + ((ds.Tables[0].Rows[i]["name"] == null) ? "" : ds.Tables[0].Rows[i]["name"].ToString());
+                        str = str + ((ds.Tables[0].Rows[i]["name"] == null) ? "" : System.Web.HttpUtility.HtmlEncode(ds.Tables[0].Rows[i]["name"].ToString()));
                         str = str + "</td>";
                         str = str + "<td align='center' width='15%'>";
-                        str = str + ((ds.Tables[0].Rows[i]["department"] == null) ? "&nbsp;" : ds.Tables[0].Rows[i]["department"].ToString());
+                        str = str + ((ds.Tables[0].Rows[i]["department"] == null) ? "&nbsp;" : System.Web.HttpUtility.HtmlEncode(ds.Tables[0].Rows[i]["department"].ToString()));
                         str = str + "</td>";
                         str = str + "<td align='center' width='10%'>";
                         string languageid = (ds.Tables[0].Rows[i]["languageid"] == null) ? "" : ds.Tables[0].Rows[i]["languageid"].ToString();

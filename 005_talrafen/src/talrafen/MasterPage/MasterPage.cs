@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Collections;
 using System.Data.SqlClient;
+using System.Web;
 using zenvinor;
 namespace talrafen
 {
@@ -18,8 +19,10 @@ namespace talrafen
             try
             {
                 string info = "^^^^^^^";
-                string strsql = "select top 1 * from linkman where languageid=" + languageid + " order by ordernumber desc";
-                DataSet ds = sqlcomm.ExDataSet(sqlconn.Sqlconnect(connStr), strsql);
+                string strsql = "select top 1 * from linkman where languageid=@languageid order by ordernumber desc";
+                SqlParameter[] param = { new SqlParameter("@languageid", SqlDbType.Int) };
+                param[0].Value = languageid;
+                DataSet ds = sqlcomm.ExDataSet(sqlconn.Sqlconnect(connStr), strsql, param);
                 if (ds != null)
                 {
                     info = "";
@@ -58,8 +61,10 @@ namespace talrafen
                 string html = "";
                 string strsql = "select ID from category where state=1 and parentid=" + parentid;
                 string ids = common.GetIds(connStr, strsql);
-                strsql = "select categoryid,name from category_desc where languageid=" + languageid+" and categoryid in ("+ids+") order by ordernumber asc";
-                DataSet ds = sqlcomm.ExDataSet(sqlconn.Sqlconnect(connStr), strsql);
+                strsql = "select categoryid,name from category_desc where languageid=@languageid and categoryid in ("+ids+") order by ordernumber asc";
+                SqlParameter[] param = { new SqlParameter("@languageid", SqlDbType.Int) };
+                param[0].Value = languageid;
+                DataSet ds = sqlcomm.ExDataSet(sqlconn.Sqlconnect(connStr), strsql, param);
                 if (ds != null&&ds.Tables[0].Rows.Count>0)
                 {
                     html += "<ul class='level" + count.ToString() + "'>";
@@ -69,7 +74,7 @@ namespace talrafen
                         html += "<li><a href='Category-";
                         html += categoryid;
                         html += "-1.html'>";
-                        html += ds.Tables[0].Rows[i]["name"] == null ? "" : ds.Tables[0].Rows[i]["name"].ToString();
+                        html += ds.Tables[0].Rows[i]["name"] == null ? "" : HttpUtility.HtmlEncode(ds.Tables[0].Rows[i]["name"].ToString());
                         html += "</a>";
                         html += "</li>";
                         html += Categorylist(connStr,languageid,categoryid, count + 1);
@@ -94,8 +99,10 @@ namespace talrafen
                 string html = "";
                 string strsql = "select ID from category where parentid=0 and state=1";
                 string ids = common.GetIds(connStr, strsql);
-                strsql = "select categoryid,name from category_desc where languageid=" + languageid + " and categoryid in (" + ids + ")";
-                DataSet ds = sqlcomm.ExDataSet(sqlconn.Sqlconnect(connStr), strsql);
+                strsql = "select categoryid,name from category_desc where languageid=@languageid and categoryid in (" + ids + ")";
+                SqlParameter[] param = { new SqlParameter("@languageid", SqlDbType.Int) };
+                param[0].Value = languageid;
+                DataSet ds = sqlcomm.ExDataSet(sqlconn.Sqlconnect(connStr), strsql, param);
                 if (ds != null)
                 {
                     for (int i = 0; i < ds.Tables[0].Rows.Count; i++)
@@ -103,7 +110,7 @@ namespace talrafen
                         html += "<option value='";
                         html += ds.Tables[0].Rows[i]["categoryid"] == null ? "" : ds.Tables[0].Rows[i]["categoryid"].ToString();
                         html += "'>";
-                        html += ds.Tables[0].Rows[i]["name"] == null ? "" : ds.Tables[0].Rows[i]["name"].ToString();
+                        html += ds.Tables[0].Rows[i]["name"] == null ? "" : HttpUtility.HtmlEncode(ds.Tables[0].Rows[i]["name"].ToString());
                         html += "</option>";
                     }
                 }
@@ -125,8 +132,10 @@ namespace talrafen
             try
             {
                 string[] str = new string[3];
-                string sqlstr = "select * from homemark where languageid=" + languageid;
-                DataSet titleds = sqlcomm.ExDataSet(sqlconn.Sqlconnect(connStr), sqlstr);
+                string sqlstr = "select * from homemark where languageid=@languageid";
+                SqlParameter[] param = { new SqlParameter("@languageid", SqlDbType.Int) };
+                param[0].Value = languageid;
+                DataSet titleds = sqlcomm.ExDataSet(sqlconn.Sqlconnect(connStr), sqlstr, param);
                 if (titleds != null)
                 {
                     str[0] = titleds.Tables[0].Rows[0]["titlemark"]==null?"":titleds.Tables[0].Rows[0]["titlemark"].ToString();
@@ -182,8 +191,10 @@ namespace talrafen
                 string imgpath = ",";
                 string strsql = "select logo from company";
                 object img = sqlcomm.ExObject(sqlconn.Sqlconnect(connStr), strsql);
-                strsql = "select name from company_desc where languageid=" + languageid;
-                object name = sqlcomm.ExObject(sqlconn.Sqlconnect(connStr), strsql);
+                strsql = "select name from company_desc where languageid=@languageid";
+                SqlParameter[] param = { new SqlParameter("@languageid", SqlDbType.Int) };
+                param[0].Value = languageid;
+                object name = sqlcomm.ExObject(sqlconn.Sqlconnect(connStr), strsql, param);
                 if (img != null && name != null)
                 {
                     imgpath = "";
@@ -215,8 +226,10 @@ namespace talrafen
                     href = "";
                     href+=url.ToString();
                     href+=",";
-                    strsql = "select name from company_desc where languageid=" + languageid;
-                    object name = sqlcomm.ExObject(sqlconn.Sqlconnect(connStr), strsql);
+                    strsql = "select name from company_desc where languageid=@languageid";
+                    SqlParameter[] param = { new SqlParameter("@languageid", SqlDbType.Int) };
+                    param[0].Value = languageid;
+                    object name = sqlcomm.ExObject(sqlconn.Sqlconnect(connStr), strsql, param);
                     href += name == null ? "" : name.ToString();
                 }
                 return href;
@@ -239,8 +252,10 @@ namespace talrafen
 
                 string strsql = "select flow_code from config";
                 object code = sqlcomm.ExObject(sqlconn.Sqlconnect(connStr), strsql);
-                strsql = "select name from company_desc where languageid=" + languageid;
-                object name = sqlcomm.ExObject(sqlconn.Sqlconnect(connStr), strsql);
+                strsql = "select name from company_desc where languageid=@languageid";
+                SqlParameter[] param = { new SqlParameter("@languageid", SqlDbType.Int) };
+                param[0].Value = languageid;
+                object name = sqlcomm.ExObject(sqlconn.Sqlconnect(connStr), strsql, param);
                 if (code != null && name != null)
                 {
                     info = "";
@@ -307,10 +322,10 @@ namespace talrafen
                     for (int i = 0; i < ds.Tables[0].Rows.Count; i++)
                     {
                         txt += "<li>";
-                        string logo = ds.Tables[0].Rows[i]["logo"]==null?"":ds.Tables[0].Rows[i]["logo"].ToString();
-                        string name = ds.Tables[0].Rows[i]["name"]==null?"":ds.Tables[0].Rows[i]["name"].ToString();
+                        string logo = ds.Tables[0].Rows[i]["logo"]==null?"":HttpUtility.HtmlEncode(ds.Tables[0].Rows[i]["logo"].ToString());
+                        string name = ds.Tables[0].Rows[i]["name"]==null?"":HttpUtility.HtmlEncode(ds.Tables[0].Rows[i]["name"].ToString());
                         txt += "<a href='";
-                        txt += ds.Tables[0].Rows[i]["url"]==null?"":ds.Tables[0].Rows[i]["url"].ToString();
+                        txt += ds.Tables[0].Rows[i]["url"]==null?"":HttpUtility.HtmlEncode(ds.Tables[0].Rows[i]["url"].ToString());
                         txt += "'>";
                         if (logo != "")
                         {
@@ -358,8 +373,10 @@ namespace talrafen
                     string[] ids = columnids.Split(',');
                     for (int i = 0; i < ids.Length; i++)
                     {
-                        strsql = "select name from columncategory_desc where languageid=" + languageid + " and columncategoryid=" + ids[i];
-                        object objname = sqlcomm.ExObject(sqlconn.Sqlconnect(connStr), strsql);
+                        strsql = "select name from columncategory_desc where languageid=@languageid and columncategoryid=" + ids[i];
+                        SqlParameter[] param = { new SqlParameter("@languageid", SqlDbType.Int) };
+                        param[0].Value = languageid;
+                        object objname = sqlcomm.ExObject(sqlconn.Sqlconnect(connStr), strsql, param);
                         strsql = "select flag from columncategory where [ID]=" + ids[i];
                         object objmanage = sqlcomm.ExObject(sqlconn.Sqlconnect(connStr), strsql);
                         txt = "";
@@ -391,10 +408,16 @@ namespace talrafen
             {
                 string txt = "";
                 ArrayList al = new ArrayList();
-                string strsql = "select [ID] from columncategory where parentid="+columnid;
-                string columnids = common.GetIds(connStr, strsql);
-                strsql = "select columncategoryid,name from columncategory_desc where columncategoryid in (" + columnids + ") and languageid="+languageid+" order by ordernumber asc";
-                DataSet ds = sqlcomm.ExDataSet(sqlconn.Sqlconnect(connStr), strsql);
+                string strsql = "select [ID] from columncategory where parentid=@parentid";
+                SqlParameter[] param = { new SqlParameter("@parentid", SqlDbType.Int) };
+                param[0].Value = columnid;
+                DataSet idds = sqlcomm.ExDataSet(sqlconn.Sqlconnect(connStr), strsql, param);
+                string columnids = "";
+                if (idds != null) foreach (DataRow row in idds.Tables[0].Rows) columnids += (columnids == "" ? "" : ",") + row[0].ToString();
+                strsql = "select columncategoryid,name from columncategory_desc where columncategoryid in (" + columnids + ") and languageid=@languageid order by ordernumber asc";
+                param = new SqlParameter[] { new SqlParameter("@languageid", SqlDbType.Int) };
+                param[0].Value = languageid;
+                DataSet ds = sqlcomm.ExDataSet(sqlconn.Sqlconnect(connStr), strsql, param);
                 if (ds != null)
                 {
                     for (int i = 0; i < ds.Tables[0].Rows.Count; i++)
@@ -423,8 +446,11 @@ namespace talrafen
         {
             try
             {
-                string strsql = "select name from columncategory_desc where columncategoryid=" + columnid + " and languageid=" + languageid;
-                object objname = sqlcomm.ExObject(sqlconn.Sqlconnect(connStr), strsql);
+                string strsql = "select name from columncategory_desc where columncategoryid=@columnid and languageid=@languageid";
+                SqlParameter[] param = { new SqlParameter("@columnid", SqlDbType.Int), new SqlParameter("@languageid", SqlDbType.Int) };
+                param[0].Value = columnid;
+                param[1].Value = languageid;
+                object objname = sqlcomm.ExObject(sqlconn.Sqlconnect(connStr), strsql, param);
                 return objname == null ? "" : objname.ToString();
             }
             catch (Exception ex)

@@ -59,11 +59,11 @@ namespace talrafen.office
             {
                 string sql = "update columncategory_desc set titlemark=@titlemark,keywordsmark=@keywordsmark,descriptionmark=@descriptionmark,updatatime=@updatatime where columncategoryid=" + Convert.ToInt32(columnid) + " and languageid=" + Convert.ToInt32(languageid);
                 SqlParameter[] param = new SqlParameter[4];
-                param[0] = new SqlParameter("@titlemark", SqlDbType.VarChar);
+                param[0] = new SqlParameter("@titlemark", SqlDbType.NVarChar);
                 param[0].Value = items[0];
-                param[1] = new SqlParameter("@keywordsmark", SqlDbType.VarChar);
+                param[1] = new SqlParameter("@keywordsmark", SqlDbType.NVarChar);
                 param[1].Value = items[1];
-                param[2] = new SqlParameter("@descriptionmark", SqlDbType.VarChar);
+                param[2] = new SqlParameter("@descriptionmark", SqlDbType.NVarChar);
                 param[2].Value = items[2];
                 param[3] = new SqlParameter("@updatatime", SqlDbType.DateTime);
                 param[3].Value = DateTime.Now;

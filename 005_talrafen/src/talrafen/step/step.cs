@@ -66,6 +66,7 @@ namespace talrafen.step
                     string uid = "";
                     string pwd = "";
                     string database = "";
+                    string server = "";
                     string[] strs = connStr.Split(';');
                     for (int i = 0; i < strs.Length; i++)
                     {
@@ -81,10 +82,14 @@ namespace talrafen.step
                         {
                             database = strs[i].Split('=')[1];
                         }
+                        if (strs[i].ToLower().IndexOf("data source") >= 0)
+                        {
+                            server = strs[i].Split('=')[1];
+                        }
                     }
                     Process process = new Process();
                     process.StartInfo.FileName = "osql.exe";
-                    process.StartInfo.Arguments = string.Format("   -U   \"{0}\"   -P   \"{1}\"   -d   \"{2}\"   -i   \"{3}\" ", uid.Replace("\"", ""), pwd.Replace("\"", ""), database.Replace("\"", ""), path.Replace("\"", ""));
+                    process.StartInfo.Arguments = string.Format("   -S   \"{4}\"   -U   \"{0}\"   -P   \"{1}\"   -d   \"{2}\"   -i   \"{3}\" ", uid.Replace("\"", ""), pwd.Replace("\"", ""), database.Replace("\"", ""), path.Replace("\"", ""), server.Replace("\"", ""));
                     process.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
                     process.Start();
                     process.WaitForExit();

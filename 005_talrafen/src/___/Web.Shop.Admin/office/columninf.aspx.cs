@@ -38,7 +38,7 @@ namespace talrafen.office
                 }
                 if (columnid != "")
                 {
-                    strSql = strSql + " and columncategoryinfid in (" + ciids + ")";
+                    strSql = strSql + " and columncategoryinfid in (" + (ciids == "" ? "0" : ciids) + ")";
                 }
                 DataSet ds = zenvinor.sqlcomm.Pageing(zenvinor.sqlconn.Sqlconnect(connStr), strSql, size, page);
                 if (ds != null)
@@ -82,7 +82,7 @@ namespace talrafen.office
             finally { }
         }
 
-        public static string Columninfcount(string connStr, string searchtxt, string columnid) 
+        public static string Columninfcount(string connStr, string languageid, string searchtxt, string columnid) 
         {
             try
             {
@@ -109,7 +109,7 @@ namespace talrafen.office
                 {
                     strSql = strSql + "columncategoryinfid in (" + (ciids == "" ? "0" : ciids) + ") and ";
                 }
-                strSql = strSql + "languageid=(select [ID] from language where [default]=1)";//与列表同用默认语言
+                strSql = strSql + "languageid=" + Convert.ToInt32(languageid);//与列表同用一种语言
                 object o = zenvinor.sqlcomm.ExObject(zenvinor.sqlconn.Sqlconnect(connStr), strSql);
                 return o == null ? "0" : o.ToString();
             }

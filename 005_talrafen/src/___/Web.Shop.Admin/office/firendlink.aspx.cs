@@ -28,9 +28,9 @@ namespace talrafen.office
                         strs += "<td align='center' nowrap width='7%' width='18%'>";
                         strs += "<input type='text' value='"+(ds.Tables[0].Rows[i]["ordernumber"] == null ? "" :ds.Tables[0].Rows[i]["ordernumber"].ToString())+"' name='sort_order["+friendlink_id+"]' style='width:15px;' maxlength='3' size='5' /></td>";
                         strs += "<td align='left' width='15%'>";
-                        strs += ds.Tables[0].Rows[i]["name"] == null ? "&nbsp;" : ds.Tables[0].Rows[i]["name"].ToString();
+                        strs += ds.Tables[0].Rows[i]["name"] == null ? "&nbsp;" : System.Web.HttpUtility.HtmlEncode(ds.Tables[0].Rows[i]["name"].ToString());
                         strs += "</td><td align='center' width='18%'>";
-                        logo = ds.Tables[0].Rows[i]["logo"] == null ? "&nbsp;" : ds.Tables[0].Rows[i]["logo"].ToString();
+                        logo = ds.Tables[0].Rows[i]["logo"] == null ? "&nbsp;" : System.Web.HttpUtility.HtmlEncode(ds.Tables[0].Rows[i]["logo"].ToString());
                         if (logo != "") 
                         {
                             strs += "<img src='";
@@ -42,7 +42,7 @@ namespace talrafen.office
                             strs += "' />";
                         }
                         strs += "</td><td align='left' width='30%'>";
-                        strs += ds.Tables[0].Rows[i]["url"] == null ? "&nbsp;" : ds.Tables[0].Rows[i]["url"].ToString();
+                        strs += ds.Tables[0].Rows[i]["url"] == null ? "&nbsp;" : System.Web.HttpUtility.HtmlEncode(ds.Tables[0].Rows[i]["url"].ToString());
                         strs += "</td><td align='center' width='15%'>";
                         strs += ds.Tables[0].Rows[i]["updatatime"] == null ? "&nbsp;" : ds.Tables[0].Rows[i]["updatatime"].ToString();
                         strs += "</td><td align='center' nowrap width='10%'>";

@@ -182,17 +182,18 @@ namespace talrafen.office
         //************End 修改产品描述
 
         //************Begin说明:更新图片
-        public static bool UpdateImg(string connStr, string productid, string[] paths) 
+        public static bool UpdateImg(string connStr, string productid, string imgid, string[] paths) 
         {
             try
             {
-                string strSql = "update product_image set smallimage=@smallimage,bigimage=@bigimage,originalimage=@originalimage,updatatime=@updatatime where productid=@productid";
-                SqlParameter[] data = new SqlParameter[5];
+                string strSql = "update product_image set smallimage=@smallimage,bigimage=@bigimage,originalimage=@originalimage,updatatime=@updatatime where productid=@productid and [ID]=@ID";
+                SqlParameter[] data = new SqlParameter[6];
                 data[0] = new SqlParameter("@smallimage", SqlDbType.VarChar); data[0].Value = paths[0];
                 data[1] = new SqlParameter("@bigimage", SqlDbType.VarChar); data[1].Value = paths[1];
                 data[2] = new SqlParameter("@originalimage", SqlDbType.VarChar); data[2].Value = paths[0];
                 data[3] = new SqlParameter("@updatatime", SqlDbType.DateTime); data[3].Value = DateTime.Now; 
                 data[4] = new SqlParameter("@productid", SqlDbType.Int); data[4].Value = productid == "" ? 0 : Convert.ToInt32(productid);
+                data[5] = new SqlParameter("@ID", SqlDbType.Int); data[5].Value = imgid == "" ? 0 : Convert.ToInt32(imgid);
                 int i = zenvinor.sqlcomm.ExNonQuery(zenvinor.sqlconn.Sqlconnect(connStr), strSql, data);
                 return i > 0 ? true : false;
             }

@@ -328,11 +328,11 @@ namespace talrafen.office
                 {
                     if (items[5] == "1")
                     {
-                        sqlstr += "isshow=True and ";
+                        sqlstr += "isshow=1 and ";
                     }
                     else
                     {
-                        sqlstr += "isshow=False and ";
+                        sqlstr += "isshow=0 and ";
                     }
                 }
                 sqlstr += "1=1";

@@ -33,9 +33,9 @@ namespace talrafen.office
                 ele.RemoveAll();
                 string strSql = "select count(*) from consult where updatatime between ";
                 if (month != "0")
-                    strSql += "'" + year + "-" + month + "-1' and '" + year + "-" + month + "-" + DateTime.DaysInMonth(y, m) + "'";
+                    strSql += "'" + year + "-" + month + "-1' and '" + year + "-" + month + "-" + DateTime.DaysInMonth(y, m) + " 23:59:59'";
                 else
-                    strSql += "'" + year + "-1-1' and '" + year + "-12-31'";
+                    strSql += "'" + year + "-1-1' and '" + year + "-12-31 23:59:59'";
                 object cou = sqlcomm.ExObject(sqlconn.Sqlconnect(connStr), strSql);
                 ele.SetAttribute("caption",year + "年" +(month == "0" ? "" : month + "月" )+"咨询信息统计(总数:" + (cou == null ? "0" : cou.ToString()) + ")");
                 ele.SetAttribute("xAxisName", month == "0" ? "日期(月)" : "日期(天)");
@@ -51,7 +51,7 @@ namespace talrafen.office
                         chil.SetAttribute("label", i.ToString());
                         strSql = "select count(*) from consult where updatatime between";
                         strSql += " '" + year + "-" + i.ToString() + "-1' and ";
-                        strSql += "'" + year + "-" + i.ToString() + "-" + DateTime.DaysInMonth(y, i) + "'";
+                        strSql += "'" + year + "-" + i.ToString() + "-" + DateTime.DaysInMonth(y, i) + " 23:59:59'";
                         object obj = sqlcomm.ExObject(sqlconn.Sqlconnect(connStr), strSql);
                         chil.SetAttribute("value", obj == null ? "0" : obj.ToString());
                         ele.AppendChild(chil);
@@ -118,7 +118,7 @@ namespace talrafen.office
                         {
                             strSql = "select count(*)as count,countryid from consult where updatatime between";
                             strSql += " '" + year + "-" + i.ToString() + "-1' and ";
-                            strSql += "'" + year + "-" + i.ToString() + "-" + DateTime.DaysInMonth(y, i) + "'";
+                            strSql += "'" + year + "-" + i.ToString() + "-" + DateTime.DaysInMonth(y, i) + " 23:59:59'";
                             strSql += " group by countryid";
                             DataSet ds = sqlcomm.ExDataSet(sqlconn.Sqlconnect(connStr), strSql);
                             if (ds != null)
@@ -141,7 +141,7 @@ namespace talrafen.office
                     {
                         strSql = "select count(*)as count,countryid from consult where updatatime between";
                         strSql += " '" + year + "-" + month.ToString() + "-1' and ";
-                        strSql += "'" + year + "-" + month.ToString() + "-" + DateTime.DaysInMonth(y, m) + "'";
+                        strSql += "'" + year + "-" + month.ToString() + "-" + DateTime.DaysInMonth(y, m) + " 23:59:59'";
                         strSql += " group by countryid";
                         DataSet ds = sqlcomm.ExDataSet(sqlconn.Sqlconnect(connStr), strSql);
                         if (ds != null)

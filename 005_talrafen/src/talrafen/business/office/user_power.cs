@@ -54,16 +54,15 @@ namespace talrafen.office
                 int id;
                 if (!int.TryParse(userid, out id))
                     return false;
+                //删除旧权限和添加新权限在同一个事务中执行
                 string strSql = "delete from user_power where userid=" + userid;
-                int i = sqlcomm.ExNonQuery(sqlconn.Sqlconnect(connStr), strSql);
                 string[] arrpower = powers.Split(new char[] { ',' });
-                int a = 0;
                 for (int j = 0; j < arrpower.Length; j++)
                 {
-                    strSql = "insert into user_power (userid,[power]) values (" + userid + ",'" + arrpower[j].Replace("'", "''") + "')";
-                    a = sqlcomm.ExNonQuery(sqlconn.Sqlconnect(connStr), strSql);
+                    strSql += ";insert into user_power (userid,[power]) values (" + userid + ",'" + arrpower[j].Replace("'", "''") + "')";
                 }
-                if (i >= 0 && a > 0)
+                int a = sqlcomm.ExNonQuery(sqlconn.Sqlconnect(connStr), strSql);
+                if (a > 0)
                     return true;
                 else
                     return false;
