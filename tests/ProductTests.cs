@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Net;
 using System.Text.RegularExpressions;
+using System.Linq;
 using NPOI.HSSF.UserModel;
 using NPOI.SS.UserModel;
 using Xunit;
@@ -60,7 +61,7 @@ public class ProductTests
         Assert.True(Exists(Site.Scalar("select picture from category where [ID]=" + cid)));
         Assert.Contains(cat, s.Get("/office/category.aspx?action=list"));
         NewCategory(s, "<i>" + cat + "</i>");   // 名称中的标记在下拉列表中编码显示
-        Assert.Contains(">" + WebUtility.HtmlEncode("<i>" + cat + "</i>") + "</option>", s.Get("/office/product_edit.aspx?action=add"));
+        Assert.Contains(">&lt;i&gt;" + cat + "&lt;/i&gt;</option>", s.Get("/office/product_edit.aspx?action=add"));
 
         s.Get("/office/product_edit.aspx?action=add");
         s.Upload("/office/product_edit.aspx?action=insert", "category_" + Lang("cn"), cid, "product_type", "M1", "product_state", "",
@@ -174,5 +175,39 @@ public class ProductTests
         Assert.Contains("action=search", next);   // 翻页链接带着搜索条件
         Assert.Equal(1, rows(s.Get("/office/" + WebUtility.HtmlDecode(next))));
         Assert.Equal(20, rows(s.Get(url)));
+    }
+
+    [Fact]
+    public void Template_for_one_language_is_imported_with_its_description()
+    {
+        var s = Site.Office();
+        string name = "单语" + Uid(), cid = NewCategory(s, "单语分类" + Uid()), dir = Path.Combine(Path.GetTempPath(), "x" + Uid());
+        Directory.CreateDirectory(dir);
+        var langs = new System.Collections.ArrayList { new[] { Lang("cn"), "cn", "简体中文" } };
+        string xls = talrafen.office.product_import.Excel(dir, langs);
+        HSSFWorkbook book;
+        using (var f = File.OpenRead(xls)) book = new HSSFWorkbook(f);
+        Assert.Equal("产品描述(简体中文)", book.GetSheet("Table1").GetRow(0).GetCell(7).StringCellValue);
+        IRow row = book.GetSheet("Table1").CreateRow(1);
+        string[] values = { name, "X-1", "5", "1-2", "", "", "", "单语描述" };
+        for (int i = 0; i < values.Length; i++) row.CreateCell(i).SetCellValue(values[i]);
+        using (var f = File.Create(xls)) book.Write(f);
+
+        Assert.True(talrafen.office.product_import.Importproduct(Site.ConnStr, xls, cid, Site.Root, Site.Root, langs));
+        Assert.Equal("单语描述", Site.Scalar("select description from product_desc where name='" + name + "'"));
+    }
+
+    [Fact]
+    public void Category_without_subcategories_is_not_marked_as_having_them()
+    {
+        var s = Site.Office();
+        string parent = NewCategory(s, "父类" + Uid());
+        var list = talrafen.office.category.Categorylist(Site.ConnStr, Lang("cn"), "0").Cast<string[]>();
+        Assert.Equal("0", list.Single(c => c[0] == parent)[5]);
+        s.Get("/office/category_edit.aspx?action=add");
+        s.Upload("/office/category_edit.aspx?action=insert", "image", "@" + Png(), "category_" + Lang("cn"), parent, "sortOrder", "1",
+            "categoryName_" + Lang("cn"), "子类" + Uid(), "categoryName_" + Lang("en"), "child" + Uid());
+        list = talrafen.office.category.Categorylist(Site.ConnStr, Lang("cn"), "0").Cast<string[]>();
+        Assert.Equal("1", list.Single(c => c[0] == parent)[5]);
     }
 }

@@ -401,7 +401,7 @@ namespace talrafen
         /// </summary>
         private static string Option(string value, string text, string checkid)
         {
-            return "<option value='" + value + "'" + (value == checkid ? " selected='selected'" : "") + ">" + WebUtility.HtmlEncode(text) + "</option>";
+            return "<option value='" + value + "'" + (value == checkid ? " selected='selected'" : "") + ">" + HttpUtility.HtmlEncode(text) + "</option>";
         }
 
         /// <summary>
