@@ -7,7 +7,7 @@
 <h3><%= title %></h3>
 <form method="post" action="contact_edit.aspx?action=<%= action %>&contact_id=<%= HttpUtility.UrlEncode(linkmanid) %>">
 <table border="1">
-<tr><td>语言</td><td><select name="language"><%= language_idf %></select></td></tr>
+<tr><td>语言</td><td><select name="language"><%= languagelist %></select></td></tr>
 <% for (int i = 0; i < names.Length; i++) { %>
 <tr><td><%= labels[i] %></td><td><input name="<%= names[i] %>" value="<%= HttpUtility.HtmlEncode(linkman_inf[i + 1].ToString()) %>" /></td></tr>
 <% } %>

@@ -7,7 +7,7 @@
 年 <select name="year"><%= yearlist %></select>
 月 <select name="month"><option value="0">全年</option><% for (int i = 1; i <= 12; i++) { %><option value="<%= i %>"><%= i %></option><% } %></select>
 <input type="submit" value="统计" /></form>
-<%= GetMonthlySales3DChartHtml() %>
-<%= GetMonthlySalesLineChartHtml() %>
+<%= GetInquiry3DChartHtml() %>
+<%= GetInquiryLineChartHtml() %>
 </body>
 </html>

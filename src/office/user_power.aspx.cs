@@ -38,8 +38,8 @@ public partial class office_user_power : System.Web.UI.Page
 	private void Checkpower(string power)
 	{
 		string connectionStr = ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;
-		string userid = Session["use_id"] == null ? "" : Session["use_id"].ToString();
-        if (!talrafen.common.CheckPower(connectionStr, power, userid))
+		string use_id = Session["use_id"] == null ? "" : Session["use_id"].ToString();
+        if (!talrafen.common.CheckPower(connectionStr, power, use_id))
 		{
 			Response.Redirect("errmsg.aspx?err=" + "您没有该操作的权限!");
 		}
@@ -56,11 +56,11 @@ public partial class office_user_power : System.Web.UI.Page
 	private void Update()
 	{
 		string connectionStr = ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;
-		string powerid = Request.Form.Get("power_list");
-		if (!string.IsNullOrEmpty(powerid))
+		string powers = Request.Form.Get("power_list");
+		if (!string.IsNullOrEmpty(powers))
 		{
-			powerid = powerid.TrimEnd(',');
-            if (talrafen.office.user_power.Updatepower(connectionStr, userid, powerid))
+			powers = powers.TrimEnd(',');
+            if (talrafen.office.user_power.Updatepower(connectionStr, userid, powers))
 			{
 				Response.Redirect("successful.aspx?success=" + "权限修改成功!" + "&backurl=" + "user.aspx?action=list" + "&action=return");
 			}

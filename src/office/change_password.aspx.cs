@@ -31,11 +31,11 @@ public partial class office_change_password : System.Web.UI.Page
 		string connectionStr = ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;
         string passwordKey = ConfigurationManager.ConnectionStrings["passwordkey"].ConnectionString;
 		string userid = Session["use_id"] == null ? "" : Session["use_id"].ToString();
-		string oldsword = Request.Form.Get("oldpassword");
-        oldsword = talrafen.EncryptAndDecryption.Encrypt(oldsword, passwordKey);
+		string oldpassword = Request.Form.Get("oldpassword");
+        oldpassword = talrafen.EncryptAndDecryption.Encrypt(oldpassword, passwordKey);
         string newpassword = Request.Form.Get("newpassword");
         newpassword = talrafen.EncryptAndDecryption.Encrypt(newpassword, passwordKey);
-        if(talrafen.office.change_password.Updatepassword(connectionStr,userid,newpassword,oldsword))
+        if(talrafen.office.change_password.Updatepassword(connectionStr,userid,newpassword,oldpassword))
 		{
 			Response.Redirect("successful.aspx?success=" + "密码修改成功!" + "&backurl=" + "change_password.aspx" + "&action=return");
 		}

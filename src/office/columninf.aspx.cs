@@ -59,36 +59,36 @@ public class office_columninf : System.Web.UI.Page, IRequiresSessionState
     }
     private void ColumnList()
     {
-        string sqlconn = System.Configuration.ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;
+        string connStr = System.Configuration.ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;
         string[] languageAry = (string[])language_tab[0];
-        columnlist = common.Getcolumnlist(sqlconn, "0", languageAry[0], "栏目分类","0");
+        columnlist = common.Getcolumnlist(connStr, "0", languageAry[0], "栏目分类","0");
     }
     /// <summary>
     /// 搜索
     /// </summary>
     protected ArrayList Search(string languageid, int size, int page)
     {
-        string sqlconn = System.Configuration.ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;
+        string connStr = System.Configuration.ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;
         string searchtxt = Request.QueryString["searchtxt"] == null ? "" : Request.QueryString["searchtxt"];
         string columnid = Request.QueryString["columnid"] == null ? "" : Request.QueryString["columnid"];
-        return columninf.Columninflist(sqlconn, languageid, searchtxt, columnid, size, page, flag);
+        return columninf.Columninflist(connStr, languageid, searchtxt, columnid, size, page, flag);
     }
     /// <summary>
     /// 栏目单元数据
     /// </summary>
     protected ArrayList Columninf(string languageid, int size, int page)
     {
-        //返回 清单编号|清单名称|栏目BOM编号|栏目简介|栏目正文
-        string sqlconn = System.Configuration.ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;
+        //返回 信息编号|标题|栏目名称|更新时间
+        string connStr = System.Configuration.ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;
         column_id = Request.QueryString["id"] == null ? "" : Request.QueryString["id"];
-        return columninf.Columninflist(sqlconn, languageid, "", column_id, size, page, flag);
+        return columninf.Columninflist(connStr, languageid, "", column_id, size, page, flag);
     }
     //删除
     private void Delete()
     {
-        string sqlconn = System.Configuration.ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;
+        string connStr = System.Configuration.ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;
         string id = Request.QueryString["content_id"];
-        if (id != "" && columninf.Deletecolumninf(sqlconn, id))
+        if (id != "" && columninf.Deletecolumninf(connStr, id))
         {
             Response.Redirect("successful.aspx?success=栏目信息删除成功!&backurl=columninf.aspx?action=list&otherurl=columninf_edit.aspx?action=add&action=delete&title=栏目信息");
         }
@@ -100,7 +100,7 @@ public class office_columninf : System.Web.UI.Page, IRequiresSessionState
     //删除选中项
     private void DeleteAll()
     {
-        string sqlconn = System.Configuration.ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;
+        string connStr = System.Configuration.ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;
         string ids = Request.Form.Get("columnids");
         if (!string.IsNullOrEmpty(ids))
         {
@@ -108,7 +108,7 @@ public class office_columninf : System.Web.UI.Page, IRequiresSessionState
             ids = ids.TrimStart(',');
             //删除右边逗号
             ids = ids.TrimEnd(',');
-            if (columninf.Deletecolumninf(sqlconn, ids))
+            if (columninf.Deletecolumninf(connStr, ids))
             {
                 Response.Redirect("successful.aspx?success=栏目信息删除成功!&backurl=columninf.aspx?action=list&otherurl=columninf_edit.aspx?action=add&action=delete&title=栏目信息");
                 return;
@@ -124,9 +124,9 @@ public class office_columninf : System.Web.UI.Page, IRequiresSessionState
     //权限检查
     private void Checkpower(string power)
     {
-        string sqlconn = System.Configuration.ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;
+        string connStr = System.Configuration.ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;
         string use_id = Session["use_id"] == null ? "" : Session["use_id"].ToString();
-        if (!common.CheckPower(sqlconn, power, use_id))
+        if (!common.CheckPower(connStr, power, use_id))
         {
             Response.Redirect("errmsg.aspx?err=您没有该操作的权限!");
         }     
@@ -134,19 +134,19 @@ public class office_columninf : System.Web.UI.Page, IRequiresSessionState
     //取语言类别并赋值循环语言层
     private void Languageinf()
     {
-        string sqlconn = System.Configuration.ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;
-        language_tab = common.GetLanguage(sqlconn);
+        string connStr = System.Configuration.ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;
+        language_tab = common.GetLanguage(connStr);
     }
     //写搜索时所需语言下拉列表     
     private void Languagelist()
     {
-        string sqlconn = System.Configuration.ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;
-        languagelist = common.LanguageList(sqlconn, "0");
+        string connStr = System.Configuration.ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;
+        languagelist = common.LanguageList(connStr, "0");
     }
     //返回总页数及信息
     private void Datapage()
     {
-        string sqlconn = System.Configuration.ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;       
+        string connStr = System.Configuration.ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;       
         string searchtxt = "";
         string columnid = "";
         if (Request.QueryString["action"] == "search")
@@ -158,16 +158,16 @@ public class office_columninf : System.Web.UI.Page, IRequiresSessionState
         {
             columnid = Request.QueryString["id"] == null ? "" : Request.QueryString["id"];
         }
-        string pagecountstr = columninf.Columninfcount(sqlconn, ((string[])language_tab[0])[0], searchtxt, columnid);
-        if (Convert.ToInt32(pagecountstr) % 20 > 0)
+        string datacount = columninf.Columninfcount(connStr, ((string[])language_tab[0])[0], searchtxt, columnid);
+        if (Convert.ToInt32(datacount) % 20 > 0)
         {
-            pagecount = (Convert.ToInt32(pagecountstr) / 20) + 1;
+            pagecount = (Convert.ToInt32(datacount) / 20) + 1;
         }
         else
         {
-            pagecount = (Convert.ToInt32(pagecountstr) / 20);
+            pagecount = (Convert.ToInt32(datacount) / 20);
         }
-        pageinf = "总计<strong>" + pagecountstr + "</strong>条记录分为<strong>" + pagecount.ToString() + "</strong>页,每页<strong>" + "20" + "</strong>条";
+        pageinf = "总计<strong>" + datacount + "</strong>条记录分为<strong>" + pagecount.ToString() + "</strong>页,每页<strong>" + "20" + "</strong>条";
     }
     //按页控制按钮
     private void Pagebutton()

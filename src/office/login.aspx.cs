@@ -85,7 +85,7 @@ public partial class office_login : System.Web.UI.Page
                 MailMessage mail = new MailMessage();
 
                 //设置发件人地址   
-                mail.From = new MailAddress((string)serveremailarr[0]);
+                mail.From = new MailAddress(serveremailarr[0]);
                 //设置收件人地址  
                 mail.To.Add(email);
                 //设置邮件编码格式   
@@ -100,11 +100,11 @@ public partial class office_login : System.Web.UI.Page
                 //邮件的内容
                 mail.Body = pwdsendmodel;
                 //使SmtpClient实例在构造时便指定SMTP服务器名称  
-                SmtpClient client = new SmtpClient((string)serveremailarr[1]);
+                SmtpClient client = new SmtpClient(serveremailarr[1]);
                 //通过网络投递邮件
                 client.DeliveryMethod = SmtpDeliveryMethod.Network;
                 //设置SMTP验证的用户名和密码   
-                client.Credentials = new NetworkCredential((string)serveremailarr[0], (string)serveremailarr[2]);
+                client.Credentials = new NetworkCredential(serveremailarr[0], serveremailarr[2]);
                 //发送消息邮件       
                 client.Send(mail);
 

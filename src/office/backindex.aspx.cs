@@ -37,7 +37,7 @@ public partial class office_index : System.Web.UI.Page
 
     protected string LoadContent()
     {
-        string str = "<div class=\"BodyRight\"><div class=\"RightTop\"><table width=\"100%\" border=\"0\" cellspacing=\"0\" cellpadding=\"0\"><tr><td width=\"100%\" height=\"44\" background=\"images/blue/right_bg_1.jpg\"><table width=\"800\" border=\"0\" cellspacing=\"0\" cellpadding=\"0\"><tr><td style=\"padding-left:15px;\"><table width=\"785\" border=\"0\" cellspacing=\"0\" cellpadding=\"0\" class=\"RightTop\"><tr><td width=\"116\" ><h1>" + Session["username"] + "</h1></td><td><span id=\"date\" style=\"float:left;margin-top:1px;font-size:14px;\"></span><span style=\"float:left;font-size:14px;\">&nbsp;" + nowTime + "</span></td><td width=\"160\">&nbsp;</td><td width=\"105\">&nbsp</td></tr></table></td></tr></table></td></tr></table></div>"
+        return "<div class=\"BodyRight\"><div class=\"RightTop\"><table width=\"100%\" border=\"0\" cellspacing=\"0\" cellpadding=\"0\"><tr><td width=\"100%\" height=\"44\" background=\"images/blue/right_bg_1.jpg\"><table width=\"800\" border=\"0\" cellspacing=\"0\" cellpadding=\"0\"><tr><td style=\"padding-left:15px;\"><table width=\"785\" border=\"0\" cellspacing=\"0\" cellpadding=\"0\" class=\"RightTop\"><tr><td width=\"116\" ><h1>" + Session["username"] + "</h1></td><td><span id=\"date\" style=\"float:left;margin-top:1px;font-size:14px;\"></span><span style=\"float:left;font-size:14px;\">&nbsp;" + nowTime + "</span></td><td width=\"160\">&nbsp;</td><td width=\"105\">&nbsp</td></tr></table></td></tr></table></td></tr></table></div>"
 + "<div class=\"guide\"><p class=\"slide\"><a href=\"#\" class=\"btn-slide\"></a></p><div id=\"panel\"><span class=\"step\"><a href=\"setting.aspx\" class=\"margin_left\">网站设置</a><a href=\"company.aspx\">公司介绍</a><a href=\"contact.aspx?action=list\">联系方式</a><a href=\"createstatic.aspx\">生成页面</a></span><span class=\"quick\"><a href=\"product_edit.aspx?action=add\" class=\"quick_pro\">添加产品</a><a href=\"channel_category.aspx?action=list\" class=\"quick_nav\">栏目管理</a></span></div></div>"
 + "<div class=\"Clear\"></div>" 
 + "<div class=\"HomeTile\"><table width=\"750\" border=\"0\" cellpadding=\"0\" cellspacing=\"0\">"
@@ -97,7 +97,6 @@ public partial class office_index : System.Web.UI.Page
 + "<iframe src=\"http://www.vendor.example/ad_manage/ad_show.php?action=office_start_text\" width=\"254\" height=\"80\" marginwidth=\"0\" marginheight=\"0\" hspace=\"0\" vspace=\"0\" frameborder=\"0\" name=\"weather\" id=\"weather\" scrolling=\"no\"></iframe>" 
 + "</td>"
 + "</tr></table></div></div>";
-        return str;
     }
 
     //取得版本与更新时间

@@ -133,13 +133,12 @@ public partial class office_head : System.Web.UI.Page
     protected ArrayList ChannelColumn(string columnid)
     {
         string connectionstr = ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;
-        ArrayList columnlist = talrafen.office.head.Getchannel(connectionstr, talrafen.office.head.Getdefultlanguage(connectionstr), columnid);
-        return columnlist;
+        return talrafen.office.head.Getchannel(connectionstr, talrafen.office.head.Getdefultlanguage(connectionstr), columnid);
     }
     //获取时间
     private void Time()
     {
-        string week, time_show;
+        string week;
 
         DateTime dt = DateTime.Now;
         week = dt.DayOfWeek.ToString();
@@ -172,8 +171,6 @@ public partial class office_head : System.Web.UI.Page
             week = "星期日";
         }
         DateTime now = DateTime.Now;
-        time_show = now.Date.ToString("yyyy年MM月dd日") + week;
-
-        time_now = time_show;
+        time_now = now.Date.ToString("yyyy年MM月dd日") + week;
     }//Time end
 }

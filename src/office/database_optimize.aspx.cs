@@ -31,8 +31,8 @@ public class office_database_optimize : System.Web.UI.Page, IRequiresSessionStat
     //取得表列表
     private void Databaselist()
     {
-        string sqlconn = System.Configuration.ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;
-        database_list = database_backup.Getdatatable(sqlconn);
+        string connStr = System.Configuration.ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;
+        database_list = database_backup.Getdatatable(connStr);
         
     }
     private void Optimize()

@@ -74,18 +74,18 @@ public partial class office_home_meta : System.Web.UI.Page
     private void Checkpower(string power)
     {
         string connStr = ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;
-        string adminName;
+        string userid;
         if (Session["use_id"] == null)
         {
-            adminName = "";
+            userid = "";
         }
         else
         {
-            //获取当前用户名
-            adminName = Session["use_id"].ToString();
+            //获取当前用户ID
+            userid = Session["use_id"].ToString();
         }
         //检查权限
-        if (talrafen.common.CheckPower(connStr, power, adminName) == false)
+        if (talrafen.common.CheckPower(connStr, power, userid) == false)
         {
             Response.Redirect("errmsg.aspx?err=您没有该操作的权限!");
         }

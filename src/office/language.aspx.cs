@@ -72,10 +72,10 @@ public partial class office_language : System.Web.UI.Page
         string ids = Request.Form.Get("languageid");
         if (!string.IsNullOrEmpty(ids))
         {
-            string[] languageid = ids.Split(',');
-            for (int i = 0; i < languageid.Length; i++)
+            string[] languageids = ids.Split(',');
+            for (int i = 0; i < languageids.Length; i++)
             {
-                talrafen.office.language.Languageorder(constr, languageid[i], Request.Form.Get("sort_order[" + languageid[i] + "]") ?? "");
+                talrafen.office.language.Languageorder(constr, languageids[i], Request.Form.Get("sort_order[" + languageids[i] + "]") ?? "");
             }
         }
         Response.Redirect("successful.aspx?success=排序成功!&backurl=language.aspx?action=list&action=return");

@@ -114,7 +114,7 @@ public partial class office_columndes_edit : System.Web.UI.Page
             }
         }
 
-        bool isnewscategory = false;
+        bool iscolumn_desc = false;
 
         for (int i = 0; i < language_tab.Count; i++)
         {
@@ -122,9 +122,9 @@ public partial class office_columndes_edit : System.Web.UI.Page
             string[] infarry = new string[2];
             infarry[0] = Request.Form.Get("categoryName_" + Languageid[0])==null?"":Request.Form.Get("categoryName_" + Languageid[0]);
             infarry[1] = Request.Form.Get("categoryDesc_" + Languageid[0])==null?"":Request.Form.Get("categoryDesc_" + Languageid[0]);
-            isnewscategory=talrafen.office.columndes_edit.Updatecolumn_desc(connStr, infarry, columnid,Languageid[0] );
+            iscolumn_desc=talrafen.office.columndes_edit.Updatecolumn_desc(connStr, infarry, columnid,Languageid[0] );
         }
-        if (isnewscategory == true)
+        if (iscolumn_desc == true)
         {
             Response.Redirect("successful.aspx?success=修改栏目内容成功!&backurl=channel_category.aspx?action=list&otherurl=columncategory_edit.aspx?action=add&action=update&title=栏目分类内容");
         }
@@ -154,18 +154,18 @@ public partial class office_columndes_edit : System.Web.UI.Page
     private void Checkpower(string power)
     {
         string connStr = ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;
-        string adminName;
+        string userid;
         if (Session["use_id"] == null)
         {
-            adminName = "";
+            userid = "";
         }
         else
         {
-            //获取当前用户名
-            adminName = Session["use_id"].ToString();
+            //获取当前用户ID
+            userid = Session["use_id"].ToString();
         }
         //检查权限
-        if (talrafen.common.CheckPower(connStr, power, adminName) == false)
+        if (talrafen.common.CheckPower(connStr, power, userid) == false)
         {
             Response.Redirect("errmsg.aspx?err=您没有该操作的权限!");
         }

@@ -42,34 +42,34 @@ public partial class office_createstatic : System.Web.UI.Page
         int productsCount, newsCount, downloadCount;
         if (productids.Split(',').Length % 8 > 0)
         {
-            productsCount = Convert.ToInt32(productids.Split(',').Length / 8 + 1);
+            productsCount = productids.Split(',').Length / 8 + 1;
         }
         else
         {
-            productsCount = Convert.ToInt32(productids.Split(',').Length / 8);
+            productsCount = productids.Split(',').Length / 8;
         }
         if (newsids.Split(',').Length % 20 > 0)
         {
-            newsCount = Convert.ToInt32(newsids.Split(',').Length / 20 + 1);
+            newsCount = newsids.Split(',').Length / 20 + 1;
         }
         else
         {
-            newsCount = Convert.ToInt32(newsids.Split(',').Length / 20);
+            newsCount = newsids.Split(',').Length / 20;
         }
         if (downloadids.Split(',').Length % 20 > 0)
         {
-            downloadCount = Convert.ToInt32(downloadids.Split(',').Length / 20 + 1);
+            downloadCount = downloadids.Split(',').Length / 20 + 1;
         }
         else
         {
-            downloadCount = Convert.ToInt32(downloadids.Split(',').Length / 20);
+            downloadCount = downloadids.Split(',').Length / 20;
         }
 
         ArrayList languageInf = talrafen.office.createstatic.Getlanguageinf(DataConnStr);
         string strtemplate = talrafen.office.createstatic.Gettemplate(DataConnStr);
         pagesinf = "";
-        string baseurl = "index,about-us,contact-us,sitemap";
-        string Domain_Name = talrafen.common.Geturl(DataConnStr);
+        string basepages = "index,about-us,contact-us,sitemap";
+        string weburl = talrafen.common.Geturl(DataConnStr);
         if (languageInf != null && languageInf.Count > 0 && strtemplate != "")
         {
             string sourceInquiryFile = Server.MapPath("~") + "/model/" + strtemplate + "/inquiry.aspx";
@@ -91,11 +91,11 @@ public partial class office_createstatic : System.Web.UI.Page
                     }
                 }
 
-                string[] lastStatic = baseurl.Split(',');
-                for (int y = 0; y < lastStatic.Length; y++)
+                string[] pages = basepages.Split(',');
+                for (int y = 0; y < pages.Length; y++)
                 {
-                    string source = Domain_Name + "model/" + strtemplate + "/" + lastStatic[y] + ".aspx?languageid=" + languageInf[k].ToString().Split(',')[0];
-                    string target = Server.MapPath("~") + languageInf[k].ToString().Split(',')[1] + "/" + lastStatic[y] + ".html";
+                    string source = weburl + "model/" + strtemplate + "/" + pages[y] + ".aspx?languageid=" + languageInf[k].ToString().Split(',')[0];
+                    string target = Server.MapPath("~") + languageInf[k].ToString().Split(',')[1] + "/" + pages[y] + ".html";
                     string createMark = "";
                     if (Create(source, target))
                     {
@@ -105,19 +105,18 @@ public partial class office_createstatic : System.Web.UI.Page
                     {
                         createMark = "生成失败 ";
                     }
-                    pagesinf = pagesinf + createMark + languageInf[k].ToString().Split(',')[1] + "/" + lastStatic[y] + ".html<br />";
+                    pagesinf = pagesinf + createMark + languageInf[k].ToString().Split(',')[1] + "/" + pages[y] + ".html<br />";
                 }
 
                 if (!string.IsNullOrEmpty(columnids))
                 {
-                    int columnIndex = 0;
                     foreach (string columnstrid in columnids.Split(','))
                     {
                         string flag = talrafen.office.seo_mark.Getflag(DataConnStr, columnstrid);
                         string columninfstate = talrafen.office.createstatic.Getcolumninfstate(DataConnStr, columnstrid);
                         if (columninfstate == "1")
                         {
-                            string sourceColumn = Domain_Name + "model/" + strtemplate + "/column.aspx?languageid=" + languageInf[k].ToString().Split(',')[0] + "&columnid=" + columnstrid;
+                            string sourceColumn = weburl + "model/" + strtemplate + "/column.aspx?languageid=" + languageInf[k].ToString().Split(',')[0] + "&columnid=" + columnstrid;
                             string targetColumn = Server.MapPath("~") + languageInf[k].ToString().Split(',')[1] + "/" + flag;
                             string createMarkColumn = "";
                             if (Create(sourceColumn, targetColumn))
@@ -137,17 +136,17 @@ public partial class office_createstatic : System.Web.UI.Page
                             int Pagingcount;
                             if (columninfid.Length % 20 > 0)
                             {
-                                Pagingcount = Convert.ToInt32(columninfid.Length / 20 + 1);
+                                Pagingcount = columninfid.Length / 20 + 1;
                             }
                             else
                             {
-                                Pagingcount = Convert.ToInt32(columninfid.Length / 20);
+                                Pagingcount = columninfid.Length / 20;
                             }
                             for (int i = 0; i <= Pagingcount; i++)
                             {
                                 //第0次生成栏目首页 flag, 其后第 i 页生成 column-<id>-<i>.html (column.aspx 的翻页链接)
                                 string pagename = i == 0 ? flag : "column-" + columnstrid + "-" + i + ".html";
-                                string sourceColumnlist = Domain_Name + "model/" + strtemplate + "/column.aspx?page=" + Math.Max(i, 1) + "&languageid=" + languageInf[k].ToString().Split(',')[0] + "&columnid=" + columnstrid;
+                                string sourceColumnlist = weburl + "model/" + strtemplate + "/column.aspx?page=" + Math.Max(i, 1) + "&languageid=" + languageInf[k].ToString().Split(',')[0] + "&columnid=" + columnstrid;
                                 string targetColumnlist = Server.MapPath("~") + languageInf[k].ToString().Split(',')[1] + "/" + pagename;
                                 string createMarkColumnlist = "";
                                 if (Create(sourceColumnlist, targetColumnlist))
@@ -161,7 +160,6 @@ public partial class office_createstatic : System.Web.UI.Page
                                 pagesinf = pagesinf + createMarkColumnlist + languageInf[k].ToString().Split(',')[1] + "/" + pagename + "<br />";
                             }
                         }
-                        columnIndex++;
                     }
                 }
 
@@ -169,7 +167,7 @@ public partial class office_createstatic : System.Web.UI.Page
                 {
                     foreach (string columninfid in columninfids.Split(','))
                     {
-                        string sourceColumnInf = Domain_Name + "model/" + strtemplate + "/column_inf.aspx?languageid=" + languageInf[k].ToString().Split(',')[0] + "&id=" + columninfid;
+                        string sourceColumnInf = weburl + "model/" + strtemplate + "/column_inf.aspx?languageid=" + languageInf[k].ToString().Split(',')[0] + "&id=" + columninfid;
                         string targertColumnInf = Server.MapPath("~") + languageInf[k].ToString().Split(',')[1] + "/column_inf-" + columninfid + ".html";
                         string createMarkColumnInf = "";
                         if (Create(sourceColumnInf, targertColumnInf))
@@ -186,7 +184,7 @@ public partial class office_createstatic : System.Web.UI.Page
 
                 for (int i = 1; i <= productsCount; i++)
                 {
-                    string sourceProducts = Domain_Name + "model/" + strtemplate + "/products.aspx?page=" + i + "&languageid=" + languageInf[k].ToString().Split(',')[0];
+                    string sourceProducts = weburl + "model/" + strtemplate + "/products.aspx?page=" + i + "&languageid=" + languageInf[k].ToString().Split(',')[0];
                     string targetProducts = Server.MapPath("~") + languageInf[k].ToString().Split(',')[1] + "/products-" + i + ".html";
                     string createMarkProducts = "";
                     if (Create(sourceProducts, targetProducts))
@@ -201,7 +199,7 @@ public partial class office_createstatic : System.Web.UI.Page
                 }
                 for (int i = 1; i <= newsCount; i++)
                 {
-                    string sourceNews = Domain_Name + "model/" + strtemplate + "/news.aspx?page=" + i + "&languageid=" + languageInf[k].ToString().Split(',')[0];
+                    string sourceNews = weburl + "model/" + strtemplate + "/news.aspx?page=" + i + "&languageid=" + languageInf[k].ToString().Split(',')[0];
                     string targetNews = Server.MapPath("~") + languageInf[k].ToString().Split(',')[1] + "/news" + i + ".html";
                     string createMarkNews = "";
                     if (Create(sourceNews, targetNews))
@@ -219,7 +217,7 @@ public partial class office_createstatic : System.Web.UI.Page
                 {
                     foreach (string newsid in newsarticleids.Split(','))
                     {
-                        string sourceArticle = Domain_Name + "model/" + strtemplate + "/article.aspx?id=" + newsid + "&languageid=" + languageInf[k].ToString().Split(',')[0];
+                        string sourceArticle = weburl + "model/" + strtemplate + "/article.aspx?id=" + newsid + "&languageid=" + languageInf[k].ToString().Split(',')[0];
                         string targetArticle = Server.MapPath("~") + languageInf[k].ToString().Split(',')[1] + "/News-" + newsid + ".html";
                         string createMarkArticle = Create(sourceArticle, targetArticle) ? "生成成功 " : "生成失败 ";
                         pagesinf = pagesinf + createMarkArticle + languageInf[k].ToString().Split(',')[1] + "/News-" + newsid + ".html<br />";
@@ -227,7 +225,7 @@ public partial class office_createstatic : System.Web.UI.Page
                 }
                 for (int i = 1; i <= downloadCount; i++)
                 {
-                    string sourceDownloads = Domain_Name + "model/" + strtemplate + "/download.aspx?page=" + i + "&languageid=" + languageInf[k].ToString().Split(',')[0];
+                    string sourceDownloads = weburl + "model/" + strtemplate + "/download.aspx?page=" + i + "&languageid=" + languageInf[k].ToString().Split(',')[0];
                     string targetDownloads = Server.MapPath("~") + languageInf[k].ToString().Split(',')[1] + "/download" + i + ".html";
                     string createMarkDownloads = "";
                     if (Create(sourceDownloads, targetDownloads))
@@ -246,7 +244,7 @@ public partial class office_createstatic : System.Web.UI.Page
                 {
                     foreach (string productid in productids.Split(','))
                     {
-                        string sourceProductinfromation = Domain_Name + "model/" + strtemplate + "/productinfromation.aspx?id=" + productid + "&languageid=" + languageInf[k].ToString().Split(',')[0];
+                        string sourceProductinfromation = weburl + "model/" + strtemplate + "/productinfromation.aspx?id=" + productid + "&languageid=" + languageInf[k].ToString().Split(',')[0];
                         string targetProductinfromation = Server.MapPath("~") + languageInf[k].ToString().Split(',')[1] + "/Product-" + productid + ".html";
                         string createMarkProductsinfromation = "";
                         if (Create(sourceProductinfromation, targetProductinfromation))
@@ -267,10 +265,10 @@ public partial class office_createstatic : System.Web.UI.Page
                     {
                         string Productsnumber = talrafen.productlist.Productcount(DataConnStr, categoryid);
                         int total = Productsnumber == "" ? 0 : Convert.ToInt32(Productsnumber);
-                        int url3Size = Math.Max(1, total % 8 > 0 ? total / 8 + 1 : total / 8); //没有产品的分类也生成第一页 (左侧菜单链接到它)
-                        for (int y = 1; y <= url3Size; y++)
+                        int pagecount = Math.Max(1, total % 8 > 0 ? total / 8 + 1 : total / 8); //没有产品的分类也生成第一页 (左侧菜单链接到它)
+                        for (int y = 1; y <= pagecount; y++)
                         {
-                            string sourceproductlist = Domain_Name + "model/" + strtemplate + "/productlist.aspx?categoryid=" + categoryid + "&page=" + y + "&languageid=" + languageInf[k].ToString().Split(',')[0];
+                            string sourceproductlist = weburl + "model/" + strtemplate + "/productlist.aspx?categoryid=" + categoryid + "&page=" + y + "&languageid=" + languageInf[k].ToString().Split(',')[0];
                             string targetproductlist = Server.MapPath("~") + languageInf[k].ToString().Split(',')[1] + "/Category-" + categoryid + "-" + y + ".html";
                             string createMarkProductlist = "";
                             if (Create(sourceproductlist, targetproductlist))
@@ -294,7 +292,7 @@ public partial class office_createstatic : System.Web.UI.Page
         }
     }
 
-    private bool Create(string url, string fna)
+    private bool Create(string url, string path)
     {
         bool result;
         string recStr;
@@ -319,7 +317,7 @@ public partial class office_createstatic : System.Web.UI.Page
         wResp.Close(); //释放连接, 否则同一主机的连接数用完后后面的请求超时
         try
         {
-            sw = new StreamWriter(fna, false, encode);
+            sw = new StreamWriter(path, false, encode);
             sw.Write(recStr);
             sw.Flush();
             result = true;

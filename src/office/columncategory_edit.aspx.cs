@@ -100,8 +100,8 @@ public partial class office_columncategory_edit : System.Web.UI.Page
 		for(int i = 0; i < language_tab.Count; i++)
 		{
 			string[] array = (string[])language_tab[i];
-			string rename = Request.Form.Get("categoryName_" + array[0]) == null ? "" : Request.Form.Get("categoryName_" + array[0]);
-            if (talrafen.office.channel_category_edit.Checkrename(connectionStr, rename, "0"))
+			string categoryname = Request.Form.Get("categoryName_" + array[0]) == null ? "" : Request.Form.Get("categoryName_" + array[0]);
+            if (talrafen.office.channel_category_edit.Checkrename(connectionStr, categoryname, "0"))
 			{
 				Response.Redirect("errmsg.aspx?err=" + "栏目名已存在!");
 				return;
@@ -149,8 +149,8 @@ public partial class office_columncategory_edit : System.Web.UI.Page
 		for(int i = 0; i < language_tab.Count; i++)
 		{
 			string[] array = (string[])language_tab[i];
-			string rename = Request.Form.Get("categoryName_" + array[0]) == null ? "" : Request.Form.Get("categoryName_" + array[0]);
-            if(talrafen.office.channel_category_edit.Checkrename(connectionStr,rename,columnid))
+			string categoryname = Request.Form.Get("categoryName_" + array[0]) == null ? "" : Request.Form.Get("categoryName_" + array[0]);
+            if(talrafen.office.channel_category_edit.Checkrename(connectionStr,categoryname,columnid))
 			{
 				Response.Redirect("errmsg.aspx?err=" + "栏目名已存在!");
 				return;

@@ -37,20 +37,20 @@ public class office_inquiry_transpond : System.Web.UI.Page, IRequiresSessionStat
     //咨询者联系邮箱
     private void Mail(string id)
     {
-        string sqlconn = System.Configuration.ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;
-        maillist = inquiry_transpond.Getmaillist(sqlconn);
-        mailcontent = inquiry_transpond.Getmailcontent(sqlconn, id);
+        string connStr = System.Configuration.ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;
+        maillist = inquiry_transpond.Getmaillist(connStr);
+        mailcontent = inquiry_transpond.Getmailcontent(connStr, id);
     }
 
     //邮件转发
     private void SendMail()
     {
-        string sqlconn = System.Configuration.ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;
-        string mailSet = login.GetServerEmail(sqlconn);
+        string connStr = System.Configuration.ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;
+        string mailSet = login.GetServerEmail(connStr);
         if (mailSet != "")
         {
-            string mailToArr = Request.Form.Get("contact[]");
-            if (string.IsNullOrEmpty(mailToArr))
+            string mailToList = Request.Form.Get("contact[]");
+            if (string.IsNullOrEmpty(mailToList))
             {
                 Response.Redirect("errmsg.aspx?err=请选择邮箱地址!");
             }
@@ -59,7 +59,7 @@ public class office_inquiry_transpond : System.Web.UI.Page, IRequiresSessionStat
                 //发件人
                 string[] mailFromInfs = mailSet.Split(',');
                 //收件人
-                string[] mailToInfs = mailToArr.Split(',');
+                string[] mailToInfs = mailToList.Split(',');
                 for (int i = 0; i < mailToInfs.Length; i++)
                 {
                     MailMessage mail_Mess = new MailMessage();

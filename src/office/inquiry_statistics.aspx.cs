@@ -36,17 +36,17 @@ public class office_inquiry_statistics : System.Web.UI.Page, IRequiresSessionSta
     }
     private void CreateXml()
     {
-      string sqlconn = System.Configuration.ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;
+      string connStr = System.Configuration.ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;
         string year = Request.QueryString["year"] == null ? DateTime.Now.Year.ToString() : Request.QueryString["year"];
         string month = Request.QueryString["month"] == null ? "0" : Request.QueryString["month"];
-        inquiry_statistics.Createdataxml(sqlconn, Server.MapPath(".") + "/Data/Data.xml", year, month);
-        inquiry_statistics.Createdata2xml(sqlconn, Server.MapPath(".") + "/Data/Data2.xml", year, month);
+        inquiry_statistics.Createdataxml(connStr, Server.MapPath(".") + "/Data/Data.xml", year, month);
+        inquiry_statistics.Createdata2xml(connStr, Server.MapPath(".") + "/Data/Data2.xml", year, month);
     }
-    public String GetMonthlySales3DChartHtml()
+    public String GetInquiry3DChartHtml()
     {
         return InfoSoftGlobal.FusionCharts.RenderChart("../FusionCharts/Column3D.swf", "Data/Data.xml", "", "chart1", "600", "300", false, false);
     }
-    public string GetMonthlySalesLineChartHtml()
+    public string GetInquiryLineChartHtml()
     {
         return InfoSoftGlobal.FusionCharts.RenderChart("../FusionCharts/Line.swf", "Data/Data2.xml", "", "chart3", "600", "300", false, false);
     }

@@ -133,9 +133,9 @@ public partial class office_category : System.Web.UI.Page
     private void State()
     {
         string strConn = ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;
-        string categoryids = string.IsNullOrEmpty(Request.QueryString["category_id"]) ? "0" : Request.QueryString["category_id"];
+        string categoryid = string.IsNullOrEmpty(Request.QueryString["category_id"]) ? "0" : Request.QueryString["category_id"];
         string state = string.IsNullOrEmpty(Request.QueryString["state"]) ? "1" : Request.QueryString["state"];
-        if (category.Updatecategorystate(strConn,categoryids,state))
+        if (category.Updatecategorystate(strConn,categoryid,state))
         {
             Response.Redirect("successful.aspx?success=显示状态修改成功!&backurl=category.aspx?action=list&action=return");
         }
@@ -153,22 +153,22 @@ public partial class office_category : System.Web.UI.Page
     private void Order()
     {
         string strConn = ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;
-        string id = Request.Form.Get("categoryids");
-        string ids = "";
-        if (!string.IsNullOrEmpty(id))
+        string idlist = Request.Form.Get("categoryids");
+        string doneids = "";
+        if (!string.IsNullOrEmpty(idlist))
         {
-            string[] ss = id.Split(',');
-            for (int i = 0; i < ss.Length; i++)
+            string[] categoryids = idlist.Split(',');
+            for (int i = 0; i < categoryids.Length; i++)
             {
-                if ((ids + ",").IndexOf("," + ss[i] + ",") < 0)
+                if ((doneids + ",").IndexOf("," + categoryids[i] + ",") < 0)
                 {
-                    string orderForm = Request.Form.Get("sortOrder[" + ss[i] + "]");
+                    string orderForm = Request.Form.Get("sortOrder[" + categoryids[i] + "]");
                     if (!string.IsNullOrEmpty(orderForm))
                     {
                         string[] neworder = orderForm.Split(',');
-                        category.Updatecategoryorder(strConn,ss[i],neworder[0]);
+                        category.Updatecategoryorder(strConn,categoryids[i],neworder[0]);
                     }
-                    ids = ids + "," + ss[i];
+                    doneids = doneids + "," + categoryids[i];
                 }
             }
         }

@@ -54,7 +54,7 @@ public partial class office_database_backup : System.Web.UI.Page
     private void Backup()
     {
         string constr = ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;
-        string Pathsentence = Server.MapPath("..") + "/backup/";
+        string backuppath = Server.MapPath("..") + "/backup/";
         string path = System.IO.Path.GetFileName(Request.Form.Get("path"));
         string[] parts = constr.Split(';');
         string database_name = "";
@@ -69,7 +69,7 @@ public partial class office_database_backup : System.Web.UI.Page
                 }
             }
         }
-        bool result = database_backup.Backupdatabase(constr, Pathsentence + path, database_name);
+        bool result = database_backup.Backupdatabase(constr, backuppath + path, database_name);
         if (result)
         {
             Response.Redirect("successful.aspx?success=备份成功!&backurl=database_backup.aspx?action=list&action=return");

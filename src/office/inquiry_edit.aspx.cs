@@ -63,7 +63,6 @@ public partial class office_inquiry_edit : System.Web.UI.Page
         string connectionstr = ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;
 
         inquiry_content = inquiry_inf.Getinquiry(connectionstr, id);
-        pro_list = new ArrayList();
         pro_list = inquiry_inf.Getproductinf(connectionstr, id);
 
     }

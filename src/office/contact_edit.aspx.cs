@@ -15,7 +15,7 @@ using System.Data.SqlClient;
 public partial class office_contact_edit : System.Web.UI.Page
 {
     protected ArrayList linkman_inf = new ArrayList();
-    protected string language_idf;
+    protected string languagelist;
     protected string title;
     protected string but;
     protected string action;
@@ -54,7 +54,7 @@ public partial class office_contact_edit : System.Web.UI.Page
                     linkman_inf.Add("");
                 }
                 linkman_inf[15] = MaxOrdernumber();
-                language_idf = Language("0");
+                languagelist = Language("0");
             }
             if (Request.QueryString["action"] == "insert")
             {
@@ -115,7 +115,7 @@ public partial class office_contact_edit : System.Web.UI.Page
             linkman_inf.Add(dt.Rows[0]["ordernumber"] == null ? "" : dt.Rows[0]["ordernumber"].ToString());
         }
 
-        language_idf = Language(linkman_inf[0].ToString());
+        languagelist = Language(linkman_inf[0].ToString());
     }
 
     private string Language(string checkid)

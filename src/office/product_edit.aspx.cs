@@ -142,18 +142,18 @@ public partial class office_product_edit : System.Web.UI.Page
     private void Checkpower(string power)
     {
         string connStr = ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;
-        string adminName;
+        string userid;
         if (Session["use_id"] == null)
         {
-            adminName = "";
+            userid = "";
         }
         else
         {
-            //获取当前用户名
-            adminName = Session["use_id"].ToString();
+            //获取当前用户ID
+            userid = Session["use_id"].ToString();
         }
         //检查权限
-        if (talrafen.common.CheckPower(connStr, power, adminName) == false)
+        if (talrafen.common.CheckPower(connStr, power, userid) == false)
         {
             Response.Redirect("errmsg.aspx?err=您没有该操作的权限!");
         }
@@ -356,9 +356,9 @@ public partial class office_product_edit : System.Web.UI.Page
         string watermark = talrafen.common.Getwatermarkinf(connStr);
         string[] watermarkinf = watermark.Split(',');
         int[] size=new int[4];
-        float quality;
-        string color;
-        string picurl;
+        float transparency;
+        string position;
+        string waterpic;
         if (watermark == "")
         {
             //图片上传的默认大小
@@ -367,14 +367,14 @@ public partial class office_product_edit : System.Web.UI.Page
             size[2] = 100;
             size[3] = 100;
 
-            //压缩质量
-            quality =50;
+            //水印透明度
+            transparency =50;
 
-            //图片透明度
-            color = "0";
+            //水印位置
+            position = "0";
 
-            //图片地址
-            picurl = "";
+            //水印图片
+            waterpic = "";
         }
         else
         {
@@ -383,27 +383,27 @@ public partial class office_product_edit : System.Web.UI.Page
             size[2] = watermarkinf[2] == "" ? 100 : Convert.ToInt32(watermarkinf[2]);
             size[3] = watermarkinf[3] == "" ? 100 : Convert.ToInt32(watermarkinf[3]);
 
-            //压缩质量
-            quality = watermarkinf[5] == "" ? 50 : Convert.ToSingle(watermarkinf[5]);
+            //水印透明度
+            transparency = watermarkinf[5] == "" ? 50 : Convert.ToSingle(watermarkinf[5]);
 
-            //图片透明度
-            color = watermarkinf[4];
+            //水印位置
+            position = watermarkinf[4];
 
-            //图片地址
-            picurl = watermarkinf[6];
+            //水印图片
+            waterpic = watermarkinf[6];
         }
         for (int i = 0; i < fileno; i++)
         {
             string[] images_inf = null;
             if (file[i].FileName != "")
             {
-                //如果设置了透明度，加水印后生成小图，中图和大图
-                if (color != "" && color != "0")
+                //如果设置了水印位置，加水印后生成小图，中图和大图
+                if (position != "" && position != "0")
                 {
                     //压缩图片，并加上图片水印
                     string picname = talrafen.common.ImageUpload(file[i].ContentLength, file[i].InputStream, file[i].FileName, Server.MapPath("."));
 
-                    if (talrafen.common.CreateCopyRightImage(Server.MapPath("~") + "/" + picname, Server.MapPath("~") + "/" + picname.Replace("photo", "watermark_photo"), Server.MapPath("~") + "/" + picurl, quality, color, false) == true)
+                    if (talrafen.common.CreateCopyRightImage(Server.MapPath("~") + "/" + picname, Server.MapPath("~") + "/" + picname.Replace("photo", "watermark_photo"), Server.MapPath("~") + "/" + waterpic, transparency, position, false) == true)
                     {
                         picname = picname.Replace("photo", "watermark_photo");
                         picname = Server.MapPath("~") + "/" + picname;

@@ -234,16 +234,16 @@ public partial class office_advert_edit : System.Web.UI.Page
     private string UploadFile()
     {
         string url = "";
-        HttpPostedFile fdata = Request.Files.Get("file");
-        if (fdata != null && fdata.FileName != "" && common.CheckUploadType(fdata.FileName))
+        HttpPostedFile file = Request.Files.Get("file");
+        if (file != null && file.FileName != "" && common.CheckUploadType(file.FileName))
         {
-            string filename = fdata.FileName.ToString();
+            string filename = file.FileName;
             string[] arr = filename.Split('.');
 
 
             url = "upload/file/" + DateTime.Now.ToString("yyyyMMddhhmmss") + "." + arr[arr.Length - 1];
 
-            fdata.SaveAs(Server.MapPath("..") + "/" + url);
+            file.SaveAs(Server.MapPath("..") + "/" + url);
 
         }
         return url;

@@ -25,7 +25,7 @@ public partial class office_left : System.Web.UI.Page
     /// <returns></returns>
     protected string LoadContent()
     {
-        string tempstr = "<div class=\"BodyLeft\" oncontextmenu=\"return false\" ondragstart=\"return false\" onselectstart=\"return false\"onselect=\"document.selection.empty()\" oncopy=\"document.selection.empty()\" onbeforecopy=\"return false\"onmouseup=\"document.selection.empty()\">"
+        return "<div class=\"BodyLeft\" oncontextmenu=\"return false\" ondragstart=\"return false\" onselectstart=\"return false\"onselect=\"document.selection.empty()\" oncopy=\"document.selection.empty()\" onbeforecopy=\"return false\"onmouseup=\"document.selection.empty()\">"
             + "<div class=\"LeftList\">"
             + "<img src=\"images/blue/Left_top.jpg\">"
             + "<div class=\"LeftItem\" onclick=\"ToggleNode('nav_1')\">"
@@ -60,7 +60,5 @@ public partial class office_left : System.Web.UI.Page
 
             + "</div>"
             + "</div>";
-
-        return tempstr;
     }
 }

@@ -103,8 +103,8 @@ public partial class office_advent : System.Web.UI.Page
     {
         string strConn = ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;
         string id = Request.QueryString["ad_id"];
-        string stste = Request.QueryString["state"] == null ? "1" : Request.QueryString["state"];
-        if (advert.Updataadvertstate(strConn, id, stste))
+        string state = Request.QueryString["state"] == null ? "1" : Request.QueryString["state"];
+        if (advert.Updataadvertstate(strConn, id, state))
         {
             Response.Redirect("successful.aspx?success=更新显示状态成功!&backurl=advert.aspx?action=list&otherurl=advert_edit.aspx?action=add&action=update&title=广告");
         }

@@ -274,10 +274,10 @@ public partial class office_product : System.Web.UI.Page
             editArr = editIds.Split(',');
             for (int i = 0; i < editArr.Length; i++)
             {
-                string Order = Request.Form.Get("sortOrder[" + editArr[i] + "]");
-                if (Order != "")
+                string sortorder = Request.Form.Get("sortOrder[" + editArr[i] + "]");
+                if (sortorder != "")
                 {
-                    string[] order = Order.Split(',');
+                    string[] order = sortorder.Split(',');
                     talrafen.office.product.Orderproduct(connStr, editArr[i], order[0]);
                 }
             }
@@ -360,8 +360,6 @@ public partial class office_product : System.Web.UI.Page
     //分页信息
     private void Datapage(string count)
     {
-        //应用程序配置文件中的连接字符串
-        string ConnStr = ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;
         //分页总数
         if (Convert.ToInt32(count) % 20 > 0)    //这里的20为每页显示项目数
         {

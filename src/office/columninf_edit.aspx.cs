@@ -100,11 +100,11 @@ public partial class office_columninf_desc : System.Web.UI.Page
             }
             else if (common.CheckUploadType(file.FileName))
             {
-                string filepub = file.FileName;
-                string[] parts = filepub.Split('.');
-                string adapatah = "upload/file/" + System.DateTime.Now.ToString("yyyyMMddhhmmss") + "." + parts[parts.Length - 1];
-                file.SaveAs(Server.MapPath("~") + "/" + adapatah);
-                image = adapatah;
+                string filename = file.FileName;
+                string[] parts = filename.Split('.');
+                string filepath = "upload/file/" + System.DateTime.Now.ToString("yyyyMMddhhmmss") + "." + parts[parts.Length - 1];
+                file.SaveAs(Server.MapPath("~") + "/" + filepath);
+                image = filepath;
             }
         }
         columnsinf[1] = image;
