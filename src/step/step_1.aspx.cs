@@ -15,7 +15,7 @@ public partial class step_step_1 :System.Web.UI.Page
     protected void Page_Load(object sender, EventArgs e)
     {
     }
-    protected string Getfiletype(string path)
+    protected string Getwritestate(string path)
     {
         if (Directory.Exists(path))
         {

@@ -23,27 +23,27 @@ public partial class step_step_create : System.Web.UI.Page
     }
     private void Create()
     {
-        string str = ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;
+        string connStr = ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;
         string key = ConfigurationManager.ConnectionStrings["passwordkey"].ConnectionString;
 
 
-        if (step.CreateTable(str, Server.MapPath("~") + "/step/nitc.sql"))
+        if (step.CreateTable(connStr, Server.MapPath("~") + "/step/nitc.sql"))
         {
-            step.Addcountry(str, Server.MapPath("~") + "/step/country.txt");
-            if (step.Addlanguage(str))
+            step.Addcountry(connStr, Server.MapPath("~") + "/step/country.txt");
+            if (step.Addlanguage(connStr))
             {
-                step.Addcolumn(str);
-                step.Addcompany(str);
-                step.Addhomemeta(str);
-                step.Addsitting(str, "");
-                step.Addmail(str);
+                step.Addcolumn(connStr);
+                step.Addcompany(connStr);
+                step.Addhomemeta(connStr);
+                step.Addsitting(connStr, "");
+                step.Addmail(connStr);
             }
 
             string name = (Request.Form.Get("name") == null ? "" : Request.Form.Get("name"));
             string pwd = (Request.Form.Get("pwd") == null ? "" : Request.Form.Get("pwd"));
             string ip = Request.UserHostAddress;
             pwd = EncryptAndDecryption.Encrypt(pwd,key);
-            if (step.CreateUser(str, name, pwd, ip))
+            if (step.CreateUser(connStr, name, pwd, ip))
             {
                 Response.Redirect("step_complete.aspx");
             }

@@ -5,10 +5,10 @@
 <h2>安装向导: 检查目录权限</h2>
 <table border="1">
 <tr><th>目录</th><th>状态</th></tr>
-<tr><td>/</td><td><%= Getfiletype(Server.MapPath("~")) %></td></tr>
-<tr><td>/upload</td><td><%= Getfiletype(Server.MapPath("~/upload")) %></td></tr>
-<tr><td>/backup</td><td><%= Getfiletype(Server.MapPath("~/backup")) %></td></tr>
-<tr><td>/office/Data</td><td><%= Getfiletype(Server.MapPath("~/office/Data")) %></td></tr>
+<tr><td>/</td><td><%= Getwritestate(Server.MapPath("~")) %></td></tr>
+<tr><td>/upload</td><td><%= Getwritestate(Server.MapPath("~/upload")) %></td></tr>
+<tr><td>/backup</td><td><%= Getwritestate(Server.MapPath("~/backup")) %></td></tr>
+<tr><td>/office/Data</td><td><%= Getwritestate(Server.MapPath("~/office/Data")) %></td></tr>
 </table>
 <p><a href="step_create.aspx">下一步</a></p>
 </body>
