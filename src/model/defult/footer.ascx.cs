@@ -8,7 +8,6 @@ namespace ASP {
     using System.Web.UI;
     
     
-    [System.Runtime.CompilerServices.CompilerGlobalScopeAttribute()]
     public class model_defult_footer : System.Web.UI.UserControl {
         protected string collect;
         
@@ -21,18 +20,6 @@ namespace ASP {
         protected string language_dir;
         
         protected System.Xml.XmlDocument language_xml;
-        
-        protected System.Web.Profile.DefaultProfile Profile {
-            get {
-                return ((System.Web.Profile.DefaultProfile)(this.Context.Profile));
-            }
-        }
-        
-        protected System.Web.HttpApplication ApplicationInstance {
-            get {
-                return this.Context.ApplicationInstance;
-            }
-        }
         
         public string language {
             get {
@@ -52,25 +39,21 @@ namespace ASP {
         }
         
         protected string GetUrl() {
-            string temp_connection = System.Configuration.ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;
-            string _url;
-            char[] URL = new char[1];
-            URL[0] = '/';
-            _url = talrafen.common.Geturl(temp_connection);
-            return _url.TrimEnd(URL);
+            string connStr = System.Configuration.ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;
+            return talrafen.common.Geturl(connStr).TrimEnd('/');
         }
         
         private void FootInfromation() {
-            string temp_connection = System.Configuration.ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;
-            collect = talrafen.MasterPage.Foothref(temp_connection, language_ID);
-            footinformation = talrafen.MasterPage.Footinformation(temp_connection, language_ID);
-            friendlylink = talrafen.MasterPage.Firendlylinkinformation(temp_connection);
+            string connStr = System.Configuration.ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;
+            collect = talrafen.MasterPage.Foothref(connStr, language_ID);
+            footinformation = talrafen.MasterPage.Footinformation(connStr, language_ID);
+            friendlylink = talrafen.MasterPage.Firendlylinkinformation(connStr);
         }
         
         private void Language() {
             if ((string.IsNullOrEmpty(language_ID) == false)) {
-                string connection = System.Configuration.ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;
-                language_dir = talrafen.common.GetLnaguageDir(connection, language_ID);
+                string connStr = System.Configuration.ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;
+                language_dir = talrafen.common.GetLnaguageDir(connStr, language_ID);
             }
         }
         

@@ -8,7 +8,6 @@ namespace ASP {
     using System.Web.UI;
     
     
-    [System.Runtime.CompilerServices.CompilerGlobalScopeAttribute()]
     public class model_defult_header : System.Web.UI.UserControl {
         protected string logo;
         
@@ -29,18 +28,6 @@ namespace ASP {
         protected string phone;
         
         protected string email;
-        
-        protected System.Web.Profile.DefaultProfile Profile {
-            get {
-                return ((System.Web.Profile.DefaultProfile)(this.Context.Profile));
-            }
-        }
-        
-        protected System.Web.HttpApplication ApplicationInstance {
-            get {
-                return this.Context.ApplicationInstance;
-            }
-        }
         
         public string column {
             get {
@@ -70,41 +57,25 @@ namespace ASP {
         }
         
         protected string GetUrl() {
-            string temp_connection = System.Configuration.ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;
-            string _url;
-            char[] URL = new char[1];
-            URL[0] = '/';
-            _url = talrafen.common.Geturl(temp_connection);
-            return _url.TrimEnd(URL);
+            string connStr = System.Configuration.ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;
+            return talrafen.common.Geturl(connStr).TrimEnd('/');
         }
         
         private void Headinformation() {
-            string temp_connection = System.Configuration.ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;
-            logo = talrafen.MasterPage.Headimage(temp_connection, language_ID);
-            headinformation = talrafen.MasterPage.Headinformation(temp_connection, language_ID);
-            languageinf = talrafen.MasterPage.Languageinformation(temp_connection, this.GetUrl());
-            string[] split;
-            char[] Split = new char[1];
-            Split[0] = '^';
-            split = headinformation.Split(Split);
-            string _phone;
-            char[] DP = new char[1];
-            DP[0] = ',';
-            _phone = talrafen.common.ToDBC(split[2]).Split(DP)[0];
-            phone = _phone;
-            char[] SplitEmail = new char[1];
-            SplitEmail[0] = '^';
-            _phone = talrafen.common.ToDBC(headinformation.Split(SplitEmail)[1]);
-            char[] DS = new char[1];
-            DS[0] = ',';
-            _phone = _phone.Split(DS)[0];
-            email = _phone;
+            string connStr = System.Configuration.ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;
+            logo = talrafen.MasterPage.Headimage(connStr, language_ID);
+            headinformation = talrafen.MasterPage.Headinformation(connStr, language_ID);
+            languageinf = talrafen.MasterPage.Languageinformation(connStr, this.GetUrl());
+            string[] split = headinformation.Split('^');
+            phone = talrafen.common.ToDBC(split[2]).Split(',')[0];
+            email = talrafen.common.ToDBC(headinformation.Split('^')[1]);
+            email = email.Split(',')[0];
         }
         
         private void Language() {
             if ((string.IsNullOrEmpty(language_ID) == false)) {
-                string connection = System.Configuration.ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;
-                language_dir = talrafen.common.GetLnaguageDir(connection, language_ID);
+                string connStr = System.Configuration.ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;
+                language_dir = talrafen.common.GetLnaguageDir(connStr, language_ID);
             }
         }
         
@@ -114,9 +85,8 @@ namespace ASP {
         }
         
         private void Column() {
-            string temp_connection = System.Configuration.ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;
-            columnlist = new System.Collections.ArrayList();
-            columnlist = talrafen.MasterPage.Columncategoryinfmation(temp_connection, language_ID);
+            string connStr = System.Configuration.ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;
+            columnlist = talrafen.MasterPage.Columncategoryinfmation(connStr, language_ID);
         }
         
         protected string SkinDir() {

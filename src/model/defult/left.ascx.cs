@@ -8,7 +8,6 @@ namespace ASP {
     using System.Web.UI;
     
     
-    [System.Runtime.CompilerServices.CompilerGlobalScopeAttribute()]
     public class model_defult_left : System.Web.UI.UserControl {
         protected string category_list;
         
@@ -31,18 +30,6 @@ namespace ASP {
         protected string columnname;
         
         protected System.Xml.XmlDocument language_xml;
-        
-        protected System.Web.Profile.DefaultProfile Profile {
-            get {
-                return ((System.Web.Profile.DefaultProfile)(this.Context.Profile));
-            }
-        }
-        
-        protected System.Web.HttpApplication ApplicationInstance {
-            get {
-                return this.Context.ApplicationInstance;
-            }
-        }
         
         public string column {
             get {
@@ -72,46 +59,31 @@ namespace ASP {
         }
         
         protected string GetUrl() {
-            string temp_connection = System.Configuration.ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;
-            string _url;
-            char[] URL = new char[1];
-            URL[0] = '/';
-            _url = talrafen.common.Geturl(temp_connection);
-            return _url.TrimEnd(URL);
+            string connStr = System.Configuration.ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;
+            return talrafen.common.Geturl(connStr).TrimEnd('/');
         }
         
         private void GetChildColumn() {
-            string temp_connection = System.Configuration.ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;
-            columnname = talrafen.MasterPage.Getcolumnname(temp_connection, columnid, language_ID);
-            columnlist = new System.Collections.ArrayList();
-            columnlist = talrafen.MasterPage.Getchildcolumn(temp_connection, columnid, language_ID);
+            string connStr = System.Configuration.ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;
+            columnname = talrafen.MasterPage.Getcolumnname(connStr, columnid, language_ID);
+            columnlist = talrafen.MasterPage.Getchildcolumn(connStr, columnid, language_ID);
         }
         
         private void LeftInformation() {
-            string temp_connection = System.Configuration.ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;
-            category_list = talrafen.MasterPage.Categorylist(temp_connection, language_ID, "0", 1);
-            linkman = talrafen.MasterPage.Linkman(temp_connection, language_ID);
-            search = talrafen.MasterPage.Searchlist(temp_connection, language_ID);
-            string _phone;
-            char[] Split = new char[1];
-            Split[0] = '^';
-            _phone = talrafen.common.ToDBC(linkman.Split(Split)[1]);
-            _phone = _phone.Replace(",", "</span></li><li><p>&nbsp;</p><span>");
-            phone = _phone;
-            string _email;
-            char[] SplitEmail = new char[1];
-            SplitEmail[0] = '^';
-            _email = talrafen.common.ToDBC(linkman.Split(SplitEmail)[2]);
-            char[] DS = new char[1];
-            DS[0] = ',';
-            _email = _email.Split(DS)[0];
-            email = _email;
+            string connStr = System.Configuration.ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;
+            category_list = talrafen.MasterPage.Categorylist(connStr, language_ID, "0", 1);
+            linkman = talrafen.MasterPage.Linkman(connStr, language_ID);
+            search = talrafen.MasterPage.Searchlist(connStr, language_ID);
+            phone = talrafen.common.ToDBC(linkman.Split('^')[1]);
+            phone = phone.Replace(",", "</span></li><li><p>&nbsp;</p><span>");
+            email = talrafen.common.ToDBC(linkman.Split('^')[2]);
+            email = email.Split(',')[0];
         }
         
         private void Language() {
             if ((string.IsNullOrEmpty(language_ID) == false)) {
-                string connection = System.Configuration.ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;
-                language_dir = talrafen.common.GetLnaguageDir(connection, language_ID);
+                string connStr = System.Configuration.ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;
+                language_dir = talrafen.common.GetLnaguageDir(connStr, language_ID);
             }
         }
         
