@@ -58,8 +58,7 @@ public partial class model_defult_coulmn : System.Web.UI.Page
     protected string SkinDir()
     {
 
-        string skin = common.GetSkinDir(Server.MapPath(".") + "/config.xml");
-        return skin;
+        return common.GetSkinDir(Server.MapPath(".") + "/config.xml");
     }
     /// <summary>
     /// 判断那个显示内容
@@ -70,7 +69,6 @@ public partial class model_defult_coulmn : System.Web.UI.Page
         columninf = column.Getcolumninf(connstr, language_ID, id);
         if (columninf.Split('^')[3] != "1")
         {
-            list = new ArrayList();
             list = column.Information(connstr, language_ID, id, 20, pageindex - 1);
         }
     }

@@ -88,7 +88,6 @@ public partial class model_defult_column_inf : System.Web.UI.Page
         string connstr = ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;
         columnname = talrafen.column_inf.Getcolumnname(connstr,language_ID,id);
         column_inf = talrafen.column_inf.Columninformation(connstr, language_ID, id);
-        othercolumninf = new ArrayList();
         othercolumninf = talrafen.column_inf.Getotherinf(connstr,language_ID,id,"4");
     }
 

@@ -51,7 +51,6 @@ public partial class model_defult_contact_us : System.Web.UI.Page
         left.column = v_column;
         head.column = v_column;
         companyinf = contact_us.Getcompanyinf(cs, language_ID);
-        linkman_list = new ArrayList();
         linkman_list = contact_us.Getlinkmaninf(cs,language_ID);
     }
     private void Language()

@@ -50,8 +50,7 @@ public partial class model_defult_download : System.Web.UI.Page
     protected string SkinDir()
     {
 
-        string skin = common.GetSkinDir(Server.MapPath(".") + "/config.xml");
-        return skin;
+        return common.GetSkinDir(Server.MapPath(".") + "/config.xml");
     }
     /// <summary>
     /// 获取网址
@@ -73,7 +72,6 @@ public partial class model_defult_download : System.Web.UI.Page
             //在模板中的左边绑定分类id
             left.column = columnid;
             head.column = columnid;
-        list = new ArrayList();
         list =  talrafen.column.Information(connstr, language_ID, columnid, 20, pageindex - 1);
 
     }

@@ -52,8 +52,7 @@ public partial class model_defult_index : System.Web.UI.Page
     protected string SkinDir()
     {
 
-        string skin = common.GetSkinDir(Server.MapPath(".") + "/config.xml");
-        return skin;
+        return common.GetSkinDir(Server.MapPath(".") + "/config.xml");
     }
     /// <summary>
     /// 获取Meta
@@ -97,7 +96,6 @@ public partial class model_defult_index : System.Web.UI.Page
     private void Adert()
     {
         string connstr = ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;
-        advert = new ArrayList();
         advert = index.Getadinformation(connstr, language_ID);
     }
     /// <summary>
@@ -125,9 +123,7 @@ public partial class model_defult_index : System.Web.UI.Page
             proArry = productnum.Split(',');
         }
 
-        product_tj = new ArrayList();
         product_tj = index.Productlist(connstr, language_ID, "1", !string.IsNullOrEmpty(proArry[0])? proArry[0]:"5");
-        product_zx = new ArrayList();
         product_zx = talrafen.index.Productlist(connstr, language_ID, "2", !string.IsNullOrEmpty(proArry[1]) ? proArry[1] : "5");
     }
     /// <summary>

@@ -77,7 +77,6 @@ public partial class model_defult_inquiry : System.Web.UI.Page
         string cs = System.Configuration.ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;
 
         string idlist =Session["inquiry_product"]==null?"":Session["inquiry_product"].ToString();
-        prolist = new ArrayList();
         prolist = talrafen.inquiry.Getproductinf(cs, language_ID, idlist);
         string v_column = common.Getcolumnidbyflag(cs, "inquiry.aspx");
         head.column = v_column;
@@ -206,8 +205,8 @@ public partial class model_defult_inquiry : System.Web.UI.Page
             productid = ","+productid + ",";
             for (int i = 0; i < products.Length; i++)
             {
-                string pid = Request.Form.Get("quantity_" + products[i])==null?"0":Request.Form.Get("quantity_" + products[i]);
-                if (inquiry.Insertinquiryproduct(cs, products[i], maxid, pid))
+                string quantity = Request.Form.Get("quantity_" + products[i])==null?"0":Request.Form.Get("quantity_" + products[i]);
+                if (inquiry.Insertinquiryproduct(cs, products[i], maxid, quantity))
                 {
                     if (productid.IndexOf("," + products[i] + ",")>=0)
                     productid = productid.Replace("," + products[i] + ",",",");

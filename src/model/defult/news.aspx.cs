@@ -53,7 +53,6 @@ public partial class model_defult_new : System.Web.UI.Page
         columnid = common.Getcolumnidbyflag(cs,"news1.html");
         left.column = columnid;
         head.column = columnid;
-        list = new ArrayList();
         list = column.Information(cs, language_ID, columnid,20, pageindex-1);
     }
     private void Datapage()

@@ -103,7 +103,6 @@ public partial class model_defult_productinfromation : System.Web.UI.Page
     {
         string connstr = ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;
         productinf = productinformation.Productinformation(connstr, language_ID, id);
-        imginf = new ArrayList();
         imginf = productinformation.Imageinf(connstr, id);
     }
     /// <summary>
@@ -116,7 +115,6 @@ public partial class model_defult_productinfromation : System.Web.UI.Page
 
         //获取数量并分类
         string productnum = talrafen.productinformation.Getotherproductnum(connstr);
-        otherproduct = new ArrayList();
         otherproduct = productinformation.Otherproduct(connstr, language_ID, id, productnum==""?"5":productnum);
         
     }

@@ -103,7 +103,6 @@ public partial class model_defult_productlist : System.Web.UI.Page
     private void ProductList(string id)
     {
         string connstr = ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;
-        list = new ArrayList();
         list = productlist.ProductinfList(connstr,language_ID,id,8,pageindex-1);
         show_type = talrafen.products.Productshowtype(connstr);
     }
@@ -114,7 +113,7 @@ public partial class model_defult_productlist : System.Web.UI.Page
     private void Navigation(string id)
     {
         string connstr = ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;
-        navigation = productlist.Navigation(connstr, language_ID, id); ;
+        navigation = productlist.Navigation(connstr, language_ID, id);
     }
     /// <summary>
     /// 判断是否为分类图片显示样式

@@ -53,7 +53,6 @@ public partial class model_defult_products : System.Web.UI.Page
     private void product()
     {
         string cs = System.Configuration.ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;
-        product_list = new ArrayList();
         product_list = products.Productlist(cs, language_ID, 8, pageindex - 1);
         show_type = products.Productshowtype(cs);
         string v_column = common.Getcolumnidbyflag(cs, "products-1.html");

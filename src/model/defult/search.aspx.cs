@@ -3,7 +3,6 @@ using System.Configuration;
 using System.Collections;
 using System.Web;
 using System.Web.UI;
-using System.Configuration;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
@@ -37,7 +36,7 @@ public class model_defult_search : System.Web.UI.Page, System.Web.SessionState.I
         {
             if (!string.IsNullOrEmpty(Request.QueryString["languageid"]))
             {
-                language_ID = Request.QueryString["languageid"].ToString();
+                language_ID = Request.QueryString["languageid"];
                 Language();
                 head.language = language_ID;
                 left.language = language_ID;
@@ -48,11 +47,11 @@ public class model_defult_search : System.Web.UI.Page, System.Web.SessionState.I
             {
                 if (!string.IsNullOrEmpty(Request.QueryString["page"]))
                 {
-                    pageindex = Convert.ToInt32(Request.QueryString["page"].ToString());
+                    pageindex = Convert.ToInt32(Request.QueryString["page"]);
                 }
                 else pageindex = 1; //新的搜索从第一页开始
-                searchtxt = Request.QueryString["searchtxt"].ToString();
-                category = Request.QueryString["category"].ToString();
+                searchtxt = Request.QueryString["searchtxt"];
+                category = Request.QueryString["category"];
 
                 Searchproduct(searchtxt, category, 8, pageindex-1);
             }
@@ -66,9 +65,7 @@ public class model_defult_search : System.Web.UI.Page, System.Web.SessionState.I
     {
         string connStr = System.Configuration.ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;
         string dir = createstatic.Gettemplate(connStr);
-        string skindir = common.GetSkinDir(Server.MapPath("~") + "/model/" + dir + "/config.xml");
-
-        return skindir;
+        return common.GetSkinDir(Server.MapPath("~") + "/model/" + dir + "/config.xml");
     }
 
     protected string GetUrl()
@@ -82,7 +79,6 @@ public class model_defult_search : System.Web.UI.Page, System.Web.SessionState.I
     private void Searchproduct(string searchtxt, string category, int size, int page)
     {
         string connStr = System.Configuration.ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;
-        searchinformation = new ArrayList();
         searchinformation = search.Searchproducts(connStr, language_ID, searchtxt, category, size, page);
     }
 
@@ -141,22 +137,6 @@ public class model_defult_search : System.Web.UI.Page, System.Web.SessionState.I
         pageback.NavigateUrl = "search.aspx?languageid=" + language_ID + "&searchtxt=" + HttpUtility.UrlEncode(searchtxt) + "&category=" + category + "&page=" + (pageindex - 1);
         pagenext.NavigateUrl = "search.aspx?languageid=" + language_ID + "&searchtxt=" + HttpUtility.UrlEncode(searchtxt) + "&category=" + category + "&page=" + (pageindex + 1);
         pagelast.NavigateUrl = "search.aspx?languageid=" + language_ID + "&searchtxt=" + HttpUtility.UrlEncode(searchtxt) + "&category=" + category + "&page=" + pagecount;
-    }
-
-    protected System.Web.Profile.DefaultProfile Profile
-    {
-        get
-        {
-            return (System.Web.Profile.DefaultProfile)this.Context.Profile;
-        }
-    }
-
-    protected HttpApplication ApplicationInstance
-    {
-        get
-        {
-            return this.Context.ApplicationInstance;
-        }
     }
 
     private void Language()

@@ -6,7 +6,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
-using System.Configuration;
 using talrafen;
 using System.Xml;
 using ASP;
@@ -43,9 +42,7 @@ public class model_defult_sitemap : System.Web.UI.Page, System.Web.SessionState.
 
     protected string SkinDir()
     {
-        string skindir = common.GetSkinDir(Server.MapPath(".") + "/config.xml");
-
-        return skindir;
+        return common.GetSkinDir(Server.MapPath(".") + "/config.xml");
     }
 
     protected string GetUrl()
@@ -81,7 +78,6 @@ public class model_defult_sitemap : System.Web.UI.Page, System.Web.SessionState.
     private void Column()
     {
         string connStr = System.Configuration.ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;
-        columnlist = new ArrayList();
         columnlist = talrafen.MasterPage.Columncategoryinfmation(connStr, language_ID);
     }
 
@@ -95,21 +91,5 @@ public class model_defult_sitemap : System.Web.UI.Page, System.Web.SessionState.
     {
         string connStr = System.Configuration.ConfigurationManager.ConnectionStrings["connStr"].ConnectionString;
         return talrafen.MasterPage.Getchildcolumn(connStr, columnid, language_ID);
-    }
-
-    protected System.Web.Profile.DefaultProfile Profile
-    {
-        get
-        {
-            return (System.Web.Profile.DefaultProfile)this.Context.Profile;
-        }
-    }
-
-    protected HttpApplication ApplicationInstance
-    {
-        get
-        {
-            return this.Context.ApplicationInstance;
-        }
     }
 }
