@@ -1,5 +1,5 @@
 // 替身: 代替 System.Data.OleDb 的 Jet "Excel 8.0" 读取 (Mono 上 OleDb 没有实现, Linux 上也没有 Jet).
-// 只有 product_import.Importproduct (midera_offfice.cs) 用到的成员: 连接串的 Data Source 指定 .xls 文件,
+// 只有 product_import.Importproduct (src/talrafen/office/product_import.cs) 用到的成员: 连接串的 Data Source 指定 .xls 文件,
 // SELECT 中的 [名称$] 指定工作表; 用 NPOI 读取, 第一行为列名 (与 Jet 的 HDR=Yes 一样), 其余行为数据.
 // 编译进网站程序集, 源代码中的类型优先于 Mono 的 System.Data (警告 CS0436 已屏蔽).
 using System.IO;
