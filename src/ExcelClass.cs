@@ -31,10 +31,10 @@ public class ExcelClass
     /// <summary>
     /// 设置单元格的值 (行, 列 从1开始)
     /// </summary>
-    public void setValue(int x, int y, string value)
+    public void setValue(int rowno, int colno, string value)
     {
-        IRow row = sheet.GetRow(x - 1) ?? sheet.CreateRow(x - 1);
-        row.CreateCell(y - 1).SetCellValue(value);
+        IRow row = sheet.GetRow(rowno - 1) ?? sheet.CreateRow(rowno - 1);
+        row.CreateCell(colno - 1).SetCellValue(value);
     }
 
     /// <summary>

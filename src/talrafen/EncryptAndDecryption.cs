@@ -19,12 +19,12 @@ namespace talrafen
         public static string Encrypt(string Atext, string Key)
         {
             DESCryptoServiceProvider DES = new DESCryptoServiceProvider();
-            byte[] testBytes = System.Text.Encoding.Default.GetBytes(Atext);
+            byte[] inputByteArray = System.Text.Encoding.Default.GetBytes(Atext);
             DES.Key = System.Text.Encoding.ASCII.GetBytes(Key);
             DES.IV = System.Text.Encoding.ASCII.GetBytes(Key);
             MemoryStream MStream = new MemoryStream();
             CryptoStream CStream = new CryptoStream(MStream, DES.CreateEncryptor(), CryptoStreamMode.Write);
-            CStream.Write(testBytes, 0, testBytes.Length);
+            CStream.Write(inputByteArray, 0, inputByteArray.Length);
             CStream.FlushFinalBlock();
             StringBuilder ret = new StringBuilder();
             foreach (byte b in MStream.ToArray())
@@ -46,8 +46,7 @@ namespace talrafen
             Byte[] inputByteArray = new Byte[Atext.Length / 2];
             for (int x = 0; x < Atext.Length / 2; x++)
             {
-                int i = (Convert.ToInt32(Atext.Substring(x * 2, 2), 16));
-                inputByteArray[x] = (byte)i;
+                inputByteArray[x] = (byte)Convert.ToInt32(Atext.Substring(x * 2, 2), 16);
             }
             DES.Key = System.Text.Encoding.ASCII.GetBytes(Key);
             DES.IV = System.Text.Encoding.ASCII.GetBytes(Key);

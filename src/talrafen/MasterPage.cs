@@ -54,7 +54,7 @@ namespace talrafen
         /// 获取网站全部栏目
         /// </summary>
         /// <returns>HTML类型字符串:ul,li</returns>
-        public static string Categorylist(string connStr, string languageid, string parentid, int count)
+        public static string Categorylist(string connStr, string languageid, string parentid, int level)
         {
             try
             {
@@ -67,7 +67,7 @@ namespace talrafen
                 DataSet ds = sqlcomm.ExDataSet(sqlconn.Sqlconnect(connStr), strsql, param);
                 if (ds != null&&ds.Tables[0].Rows.Count>0)
                 {
-                    html += "<ul class='level" + count.ToString() + "'>";
+                    html += "<ul class='level" + level.ToString() + "'>";
                     for (int i = 0; i < ds.Tables[0].Rows.Count; i++)
                     {
                         string categoryid = ds.Tables[0].Rows[i]["categoryid"] == null ? "-1" : ds.Tables[0].Rows[i]["categoryid"].ToString();
@@ -77,7 +77,7 @@ namespace talrafen
                         html += ds.Tables[0].Rows[i]["name"] == null ? "" : HttpUtility.HtmlEncode(ds.Tables[0].Rows[i]["name"].ToString());
                         html += "</a>";
                         html += "</li>";
-                        html += Categorylist(connStr,languageid,categoryid, count + 1);
+                        html += Categorylist(connStr,languageid,categoryid, level + 1);
                     }
                     html += "</ul>";
                 }
@@ -160,17 +160,17 @@ namespace talrafen
             {
                 string info = "^^";
                 string strsql = "select top 1 email,phone from linkman where languageid=" + Convert.ToInt32(languageid) + " order by ordernumber";
-                DataSet titleds = sqlcomm.ExDataSet(sqlconn.Sqlconnect(connStr), strsql);
+                DataSet ds = sqlcomm.ExDataSet(sqlconn.Sqlconnect(connStr), strsql);
                 strsql = "select top 1 website from config";
-                object favor = sqlcomm.ExObject(sqlconn.Sqlconnect(connStr), strsql);
-                if (titleds != null)
+                object website = sqlcomm.ExObject(sqlconn.Sqlconnect(connStr), strsql);
+                if (ds != null)
                 {
                     info = "";
-                    info += favor == null ? "" : favor.ToString();
+                    info += website == null ? "" : website.ToString();
                     info+="^";
-                    info += titleds.Tables[0].Rows[0]["email"] == null ? "" : titleds.Tables[0].Rows[0]["email"].ToString();
+                    info += ds.Tables[0].Rows[0]["email"] == null ? "" : ds.Tables[0].Rows[0]["email"].ToString();
                     info+="^";
-                    info += titleds.Tables[0].Rows[0]["phone"] == null ? "" : titleds.Tables[0].Rows[0]["phone"].ToString();
+                    info += ds.Tables[0].Rows[0]["phone"] == null ? "" : ds.Tables[0].Rows[0]["phone"].ToString();
                 }
                 return info;
             }
@@ -188,21 +188,21 @@ namespace talrafen
         {
             try
             {
-                string imgpath = ",";
+                string info = ",";
                 string strsql = "select logo from company";
-                object img = sqlcomm.ExObject(sqlconn.Sqlconnect(connStr), strsql);
+                object logo = sqlcomm.ExObject(sqlconn.Sqlconnect(connStr), strsql);
                 strsql = "select name from company_desc where languageid=@languageid";
                 SqlParameter[] param = { new SqlParameter("@languageid", SqlDbType.Int) };
                 param[0].Value = languageid;
                 object name = sqlcomm.ExObject(sqlconn.Sqlconnect(connStr), strsql, param);
-                if (img != null && name != null)
+                if (logo != null && name != null)
                 {
-                    imgpath = "";
-                    imgpath += img.ToString();
-                    imgpath += ",";
-                    imgpath += name.ToString();
+                    info = "";
+                    info += logo.ToString();
+                    info += ",";
+                    info += name.ToString();
                 }
-                return imgpath;
+                return info;
             }
             catch (Exception ex)
             {
@@ -378,10 +378,10 @@ namespace talrafen
                         param[0].Value = languageid;
                         object objname = sqlcomm.ExObject(sqlconn.Sqlconnect(connStr), strsql, param);
                         strsql = "select flag from columncategory where [ID]=" + ids[i];
-                        object objmanage = sqlcomm.ExObject(sqlconn.Sqlconnect(connStr), strsql);
+                        object objflag = sqlcomm.ExObject(sqlconn.Sqlconnect(connStr), strsql);
                         txt = "";
                         //添加flag
-                        txt += objmanage== null ? "" : objmanage.ToString()+"^";
+                        txt += objflag== null ? "" : objflag.ToString()+"^";
                         //添加栏目名称
                         txt += objname == null ? "" : objname.ToString();
                         //添加栏目id

@@ -37,48 +37,48 @@ namespace talrafen
         {
             try
             {
-                string comstatus = "^^^^^^^^^^^^^";
+                string companyinf = "^^^^^^^^^^^^^";
                 string commandstr = "select * from company_desc where languageid=" + Convert.ToInt32(languageid);
                 DataSet companyset = zenvinor.sqlcomm.ExDataSet(zenvinor.sqlconn.Sqlconnect(connStr), commandstr);
                 if (companyset != null)
                 {
-                    comstatus = "";
-                    comstatus += (companyset.Tables[0].Rows[0]["name"] == null) ? "" : companyset.Tables[0].Rows[0]["name"].ToString();
-                    comstatus += "^";
-                    comstatus += (companyset.Tables[0].Rows[0]["address"] == null) ? "" : companyset.Tables[0].Rows[0]["address"].ToString();
-                    comstatus += "^";
-                    comstatus += (companyset.Tables[0].Rows[0]["products"] == null) ? "" : companyset.Tables[0].Rows[0]["products"].ToString();
-                    comstatus += "^";
+                    companyinf = "";
+                    companyinf += (companyset.Tables[0].Rows[0]["name"] == null) ? "" : companyset.Tables[0].Rows[0]["name"].ToString();
+                    companyinf += "^";
+                    companyinf += (companyset.Tables[0].Rows[0]["address"] == null) ? "" : companyset.Tables[0].Rows[0]["address"].ToString();
+                    companyinf += "^";
+                    companyinf += (companyset.Tables[0].Rows[0]["products"] == null) ? "" : companyset.Tables[0].Rows[0]["products"].ToString();
+                    companyinf += "^";
 
                     commandstr = "select registrationtime from company";
                     object obj = zenvinor.sqlcomm.ExObject(zenvinor.sqlconn.Sqlconnect(connStr), commandstr);
-                    comstatus += (obj == null) ? "" : obj.ToString();
-                    comstatus += "^";
+                    companyinf += (obj == null) ? "" : obj.ToString();
+                    companyinf += "^";
 
-                    comstatus += (companyset.Tables[0].Rows[0]["type"] == null) ? "" : companyset.Tables[0].Rows[0]["type"].ToString();
-                    comstatus += "^";
-                    comstatus += (companyset.Tables[0].Rows[0]["exportscale"] == null) ? "" : companyset.Tables[0].Rows[0]["exportscale"].ToString();
-                    comstatus += "^";
-                    comstatus += (companyset.Tables[0].Rows[0]["millsize"] == null) ? "" : companyset.Tables[0].Rows[0]["millsize"].ToString();
-                    comstatus += "^";
-                    comstatus += (companyset.Tables[0].Rows[0]["milladdress"] == null) ? "" : companyset.Tables[0].Rows[0]["milladdress"].ToString();
-                    comstatus += "^";
-                    comstatus += (companyset.Tables[0].Rows[0]["peoples"] == null) ? "" : companyset.Tables[0].Rows[0]["peoples"].ToString();
-                    comstatus += "^";
-                    comstatus += (companyset.Tables[0].Rows[0]["annualsales"] == null) ? "" : companyset.Tables[0].Rows[0]["annualsales"].ToString();
-                    comstatus += "^";
-                    comstatus += (companyset.Tables[0].Rows[0]["brand"] == null) ? "" : companyset.Tables[0].Rows[0]["brand"].ToString();
-                    comstatus += "^";
-                    comstatus += (companyset.Tables[0].Rows[0]["marketplace"] == null) ? "" : companyset.Tables[0].Rows[0]["marketplace"].ToString();
-                    comstatus += "^";
-                    comstatus += (companyset.Tables[0].Rows[0]["certificate"] == null) ? "" : companyset.Tables[0].Rows[0]["certificate"].ToString();
-                    comstatus += "^";
+                    companyinf += (companyset.Tables[0].Rows[0]["type"] == null) ? "" : companyset.Tables[0].Rows[0]["type"].ToString();
+                    companyinf += "^";
+                    companyinf += (companyset.Tables[0].Rows[0]["exportscale"] == null) ? "" : companyset.Tables[0].Rows[0]["exportscale"].ToString();
+                    companyinf += "^";
+                    companyinf += (companyset.Tables[0].Rows[0]["millsize"] == null) ? "" : companyset.Tables[0].Rows[0]["millsize"].ToString();
+                    companyinf += "^";
+                    companyinf += (companyset.Tables[0].Rows[0]["milladdress"] == null) ? "" : companyset.Tables[0].Rows[0]["milladdress"].ToString();
+                    companyinf += "^";
+                    companyinf += (companyset.Tables[0].Rows[0]["peoples"] == null) ? "" : companyset.Tables[0].Rows[0]["peoples"].ToString();
+                    companyinf += "^";
+                    companyinf += (companyset.Tables[0].Rows[0]["annualsales"] == null) ? "" : companyset.Tables[0].Rows[0]["annualsales"].ToString();
+                    companyinf += "^";
+                    companyinf += (companyset.Tables[0].Rows[0]["brand"] == null) ? "" : companyset.Tables[0].Rows[0]["brand"].ToString();
+                    companyinf += "^";
+                    companyinf += (companyset.Tables[0].Rows[0]["marketplace"] == null) ? "" : companyset.Tables[0].Rows[0]["marketplace"].ToString();
+                    companyinf += "^";
+                    companyinf += (companyset.Tables[0].Rows[0]["certificate"] == null) ? "" : companyset.Tables[0].Rows[0]["certificate"].ToString();
+                    companyinf += "^";
 
                     commandstr = "select website from company";
                     obj = zenvinor.sqlcomm.ExObject(zenvinor.sqlconn.Sqlconnect(connStr), commandstr);
-                    comstatus += (obj == null) ? "" : obj.ToString();
+                    companyinf += (obj == null) ? "" : obj.ToString();
                 }
-                return comstatus;
+                return companyinf;
             }
             catch (Exception e)
             {

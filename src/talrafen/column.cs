@@ -11,28 +11,28 @@ namespace talrafen
             try
             {
                 string sql = "select * from columncategory_desc where languageid=" + Convert.ToInt32(languageid) + " and columncategoryid=" + Convert.ToInt32(columnid);
-                DataSet databet = zenvinor.sqlcomm.ExDataSet(zenvinor.sqlconn.Sqlconnect(connStr), sql);
+                DataSet dataset = zenvinor.sqlcomm.ExDataSet(zenvinor.sqlconn.Sqlconnect(connStr), sql);
 
                 sql = "select [type] from columncategory where state=1 and [ID]="+Convert.ToInt32(columnid);
                 object o = zenvinor.sqlcomm.ExObject(zenvinor.sqlconn.Sqlconnect(connStr), sql);
                 
                 string str = "^^^^";
-                if (databet != null && databet.Tables[0].Rows.Count > 0)
+                if (dataset != null && dataset.Tables[0].Rows.Count > 0)
                 {
                     str = "";
-                    str += databet.Tables[0].Rows[0]["name"] == null ? "" : databet.Tables[0].Rows[0]["name"].ToString();
+                    str += dataset.Tables[0].Rows[0]["name"] == null ? "" : dataset.Tables[0].Rows[0]["name"].ToString();
                     str +="^";
 
-                    str += databet.Tables[0].Rows[0]["keywordsmark"] == null ? "" : databet.Tables[0].Rows[0]["keywordsmark"].ToString();
+                    str += dataset.Tables[0].Rows[0]["keywordsmark"] == null ? "" : dataset.Tables[0].Rows[0]["keywordsmark"].ToString();
                     str += "^";
 
-                    str += databet.Tables[0].Rows[0]["descriptionmark"] == null ? "" : databet.Tables[0].Rows[0]["descriptionmark"].ToString();
+                    str += dataset.Tables[0].Rows[0]["descriptionmark"] == null ? "" : dataset.Tables[0].Rows[0]["descriptionmark"].ToString();
                     str += "^";
 
                     str += o == null ? "1" : o.ToString();
                     str += "^";
 
-                    str += databet.Tables[0].Rows[0]["description"] == null ? "" : databet.Tables[0].Rows[0]["description"].ToString();
+                    str += dataset.Tables[0].Rows[0]["description"] == null ? "" : dataset.Tables[0].Rows[0]["description"].ToString();
                 }
 
                 return str;

@@ -87,8 +87,8 @@ namespace talrafen
                 string sqlq = "select columncategoryid from columncategoryinf where [ID]=" + int.Parse(id);
                 object temp = sqlcomm.ExObject(sqlconn.Sqlconnect(connStr), sqlq);
                 sqlq = "select top " + int.Parse(count) + " [ID] from columncategoryinf where columncategoryid=" + (temp == null ? "-1" : temp.ToString()) + " order by updatatime";
-                string sqll = common.GetIds(connStr, sqlq);
-                sqlq = "select title,columncategoryinfid,summary from columncategoryinf_desc where languageid=" + int.Parse(languageid) + " and columncategoryinfid in (" + sqll + ")";
+                string ids = common.GetIds(connStr, sqlq);
+                sqlq = "select title,columncategoryinfid,summary from columncategoryinf_desc where languageid=" + int.Parse(languageid) + " and columncategoryinfid in (" + ids + ")";
                 DataSet ds = sqlcomm.ExDataSet(sqlconn.Sqlconnect(connStr), sqlq);
                 if (ds != null)
                 {

@@ -27,8 +27,8 @@ namespace talrafen
                     sres += "^";
 
                     sql = "select name from company_desc where languageid=" + Convert.ToInt32(languageid);
-                    object c_name = zenvinor.sqlcomm.ExObject(zenvinor.sqlconn.Sqlconnect(connStr), sql);
-                    sres += c_name == null ? "" : c_name.ToString();
+                    object companyname = zenvinor.sqlcomm.ExObject(zenvinor.sqlconn.Sqlconnect(connStr), sql);
+                    sres += companyname == null ? "" : companyname.ToString();
                     sres += "^";
 
                     sql = "select type from product where ID=" + Convert.ToInt32(productid);
@@ -127,15 +127,15 @@ namespace talrafen
                         res = "";
 
                         #region 获得产品ID和名称
-                        string productids = dataset.Tables[0].Rows[i]["productid"] == null ? "0" : dataset.Tables[0].Rows[i]["productid"].ToString();
-                        res = res + productids + "^";
+                        string otherproductid = dataset.Tables[0].Rows[i]["productid"] == null ? "0" : dataset.Tables[0].Rows[i]["productid"].ToString();
+                        res = res + otherproductid + "^";
 
                         string name = dataset.Tables[0].Rows[i]["name"] == null ? "" : dataset.Tables[0].Rows[i]["name"].ToString();
                         res = res + name + "^";
                         #endregion
 
                         #region 获得图片信息
-                        sql = "select * from product_image where productid=" + productids;
+                        sql = "select * from product_image where productid=" + otherproductid;
                         DataSet imageset = zenvinor.sqlcomm.ExDataSet(zenvinor.sqlconn.Sqlconnect(connStr), sql);
 
                         string image = "";

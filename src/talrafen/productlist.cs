@@ -21,17 +21,17 @@ namespace talrafen
         {
             try
             {
-                string prostatus = "^";
+                string categoryinf = "^";
                 string commandstr = "select name,summary from category_desc where categoryid=" + Convert.ToInt32(categoryid) + " and languageid=" + Convert.ToInt32(languageid);
                 DataSet categoryset = zenvinor.sqlcomm.ExDataSet(zenvinor.sqlconn.Sqlconnect(connStr), commandstr);
                 if (categoryset != null)
                 {
-                    prostatus = "";
-                    prostatus += (categoryset.Tables[0].Rows[0]["name"] == null) ? "" : categoryset.Tables[0].Rows[0]["name"].ToString();
-                    prostatus += "^";
-                    prostatus += (categoryset.Tables[0].Rows[0]["summary"] == null) ? "" : categoryset.Tables[0].Rows[0]["summary"].ToString();
+                    categoryinf = "";
+                    categoryinf += (categoryset.Tables[0].Rows[0]["name"] == null) ? "" : categoryset.Tables[0].Rows[0]["name"].ToString();
+                    categoryinf += "^";
+                    categoryinf += (categoryset.Tables[0].Rows[0]["summary"] == null) ? "" : categoryset.Tables[0].Rows[0]["summary"].ToString();
                 }
-                return prostatus;
+                return categoryinf;
             }
             catch (Exception e)
             {
@@ -165,7 +165,7 @@ namespace talrafen
         {
             try
             {
-                string naigestr = "";
+                string navigation = "";
                 string commandstr = "select name from category_desc where categoryid=" + Convert.ToInt32(categoryid) + " and languageid=" + Convert.ToInt32(languageid);
                 object obj = zenvinor.sqlcomm.ExObject(zenvinor.sqlconn.Sqlconnect(connStr), commandstr);
                 while (true)
@@ -178,7 +178,7 @@ namespace talrafen
                         object nameobj = zenvinor.sqlcomm.ExObject(zenvinor.sqlconn.Sqlconnect(connStr), commandstr);
                         if (nameobj != null)
                         {
-                            naigestr = "&gt; <a href='Category-" + categoryid + "-1.html' title='" + nameobj.ToString() + "'>" + nameobj.ToString() + "</a>" + naigestr;
+                            navigation = "&gt; <a href='Category-" + categoryid + "-1.html' title='" + nameobj.ToString() + "'>" + nameobj.ToString() + "</a>" + navigation;
 
                         }
                         categoryid = (idobj == null) ? "-1" : idobj.ToString();
@@ -189,13 +189,13 @@ namespace talrafen
                         object nameobj = zenvinor.sqlcomm.ExObject(zenvinor.sqlconn.Sqlconnect(connStr), commandstr);
                         if (nameobj != null)
                         {
-                            naigestr = "&gt; <a href='Category-" + categoryid + "-1.html' title='" + nameobj.ToString() + "'>" + nameobj.ToString() + "</a>" + naigestr;
+                            navigation = "&gt; <a href='Category-" + categoryid + "-1.html' title='" + nameobj.ToString() + "'>" + nameobj.ToString() + "</a>" + navigation;
 
                         }
                         break;
                     }
                 }
-                return naigestr;
+                return navigation;
             }
             catch (Exception e)
             {

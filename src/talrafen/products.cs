@@ -18,8 +18,8 @@ namespace talrafen
                 ArrayList backal = new ArrayList();
                 string backstr = "";
                 string sqlq = "select ID from product where isshow=1 order by updatatime desc";
-                string sqll = common.GetPagedIds(connStr,sqlq, "ID", size, page);
-                sqlq = "select productid,name,summary from product_desc where productid in (" + sqll + ") and languageid=" + int.Parse(languageid)+" order by ordernumber desc";
+                string pageids = common.GetPagedIds(connStr,sqlq, "ID", size, page);
+                sqlq = "select productid,name,summary from product_desc where productid in (" + pageids + ") and languageid=" + int.Parse(languageid)+" order by ordernumber desc";
                 DataSet ds = sqlcomm.ExDataSet(sqlconn.Sqlconnect(connStr), sqlq);
                 if (ds != null)
                 {

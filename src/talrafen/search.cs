@@ -15,7 +15,7 @@ namespace talrafen
             try
             {
                 str = new System.Collections.ArrayList();
-                string msg = "";
+                string item = "";
                 category = Convert.ToInt32(category).ToString();
                 String sql = "select ID from category where parentid=" + category;
                 string ids = common.GetIds(connStr, sql);
@@ -41,29 +41,29 @@ namespace talrafen
                 {
                     for (int i = 0; i < ds.Tables[0].Rows.Count; i++)
                     {
-                        msg = "";
+                        item = "";
                         string name = ((ds.Tables[0].Rows[i]["name"] == null) ? "" : ds.Tables[0].Rows[i]["name"].ToString());
                         string productid = ((ds.Tables[0].Rows[i]["productid"] == null) ? "-1" : ds.Tables[0].Rows[i]["productid"].ToString());
                         DataSet dataSet;
-                        msg = msg + productid + "^" + name + "^";
+                        item = item + productid + "^" + name + "^";
                         sql="select smallimage from product_image where productid="+productid;
                         dataSet=sqlcomm.ExDataSet(sqlconn.Sqlconnect(connStr),sql);
-                        string siimage="";
+                        string smallimage="";
                         if(dataSet!=null && dataSet.Tables[0].Rows.Count>0)
                         {
-                            siimage=(dataSet.Tables[0].Rows[0]["smallimage"]==null)?"":dataSet.Tables[0].Rows[0]["smallimage"].ToString();
+                            smallimage=(dataSet.Tables[0].Rows[0]["smallimage"]==null)?"":dataSet.Tables[0].Rows[0]["smallimage"].ToString();
                         }
-                        if(string.IsNullOrEmpty(siimage))
+                        if(string.IsNullOrEmpty(smallimage))
                         {
-                            msg = msg + "upload/photo/nopic.gif";
+                            item = item + "upload/photo/nopic.gif";
                         }
                         else
                         {
-                            msg = msg + siimage;
+                            item = item + smallimage;
                         }
-                        msg = msg + "^";
-                        msg = msg + ((ds.Tables[0].Rows[i]["summary"] == null) ? "" : ds.Tables[0].Rows[i]["summary"].ToString());
-                        str.Add(msg);
+                        item = item + "^";
+                        item = item + ((ds.Tables[0].Rows[i]["summary"] == null) ? "" : ds.Tables[0].Rows[i]["summary"].ToString());
+                        str.Add(item);
                     }
                 }
                 return str;

@@ -57,7 +57,7 @@ namespace talrafen.office
             {
                 #region 获取它的id
                 string sql = "select ID from product where categoryid=" + Convert.ToInt32(categoryid);
-                string categoryids = common.GetIds(connStr, sql);
+                string productids = common.GetIds(connStr, sql);
                 #endregion
 
                 #region 删除当前类别信息
@@ -70,14 +70,14 @@ namespace talrafen.office
 
                 #region 删除二级类的信息
                 sql = "select ID from category where parentid=" + Convert.ToInt32(categoryid);
-                string categoryids1 = common.GetIds(connStr, sql);
+                string childcategoryids = common.GetIds(connStr, sql);
 
-                if (categoryids1 != "")
+                if (childcategoryids != "")
                 {
-                    sql = "delete from category_desc where categoryid in (" + categoryids1 + ")";
+                    sql = "delete from category_desc where categoryid in (" + childcategoryids + ")";
                     int k = zenvinor.sqlcomm.ExNonQuery(zenvinor.sqlconn.Sqlconnect(connStr), sql);
 
-                    sql = "delete from category where [ID] in (" + categoryids1 + ")";
+                    sql = "delete from category where [ID] in (" + childcategoryids + ")";
                     int p = zenvinor.sqlcomm.ExNonQuery(zenvinor.sqlconn.Sqlconnect(connStr), sql);
                 }
                 #endregion

@@ -192,8 +192,8 @@ namespace talrafen.office
                 param[0].Value = name;
                 param[1] = new SqlParameter("@columncategoryid", SqlDbType.Int);
                 param[1].Value = (exid == "") ? 0 : Convert.ToInt32(exid);
-                object count = sqlcomm.ExObject(sqlconn.Sqlconnect(connStr), sql, param);
-                return (count != null);
+                object obj = sqlcomm.ExObject(sqlconn.Sqlconnect(connStr), sql, param);
+                return (obj != null);
             }
             catch (Exception)
             {

@@ -30,7 +30,7 @@ namespace talrafen.office
             try
             {
                 string sql = "insert into linkman (name,company,address,department,email,phone,fox,postcode,QQ,wangwang,msn,skype,yahoo,languageid,autotranspond,ordernumber,addtime,updatatime) values (@name,@company,@address,@department,@email,@phone,@fox,@postcode,@QQ,@wangwang,@msn,@skype,@yahoo,@languageid,@autotranspond,@ordernumber,@addtime,@updatatime)";
-                SqlParameter[] param = new SqlParameter[0x12];
+                SqlParameter[] param = new SqlParameter[18];
                 param[0] = new SqlParameter("@name", SqlDbType.VarChar);
                 param[0].Value = items[4];
                 param[1] = new SqlParameter("@company", SqlDbType.VarChar);
@@ -63,10 +63,10 @@ namespace talrafen.office
                 param[14].Value = items[14] == "1";
                 param[15] = new SqlParameter("@ordernumber", SqlDbType.Int);
                 param[15].Value = (items[15] == "") ? 99 : Convert.ToInt32(items[15]);
-                param[0x10] = new SqlParameter("@addtime", SqlDbType.DateTime);
-                param[0x10].Value = DateTime.Now;
-                param[0x11] = new SqlParameter("@updatatime", SqlDbType.DateTime);
-                param[0x11].Value = DateTime.Now;
+                param[16] = new SqlParameter("@addtime", SqlDbType.DateTime);
+                param[16].Value = DateTime.Now;
+                param[17] = new SqlParameter("@updatatime", SqlDbType.DateTime);
+                param[17].Value = DateTime.Now;
                 int rows = sqlcomm.ExNonQuery(sqlconn.Sqlconnect(connStr), sql, param);
                 return (rows > 0);
             }
@@ -81,7 +81,7 @@ namespace talrafen.office
             try
             {
                 string sql = "update linkman set name=@name,company=@company,address=@address,department=@department,email=@email,phone=@phone,fox=@fox,postcode=@postcode,QQ=@QQ,wangwang=@wangwang,msn=@msn,skype=@skype,yahoo=@yahoo,languageid=@languageid,autotranspond=@autotranspond,ordernumber=@ordernumber,updatatime=@updatatime where [ID]=@ID";
-                SqlParameter[] param = new SqlParameter[0x12];
+                SqlParameter[] param = new SqlParameter[18];
                 param[0] = new SqlParameter("@name", SqlDbType.VarChar);
                 param[0].Value = items[4];
                 param[1] = new SqlParameter("@company", SqlDbType.VarChar);
@@ -114,10 +114,10 @@ namespace talrafen.office
                 param[14].Value = items[14] == "1";
                 param[15] = new SqlParameter("@ordernumber", SqlDbType.Int);
                 param[15].Value = (items[15] == "") ? 99 : Convert.ToInt32(items[15]);
-                param[0x10] = new SqlParameter("@updatatime", SqlDbType.DateTime);
-                param[0x10].Value = DateTime.Now;
-                param[0x11] = new SqlParameter("@ID", SqlDbType.Int);
-                param[0x11].Value = (linkmanid == "") ? 0 : Convert.ToInt32(linkmanid);
+                param[16] = new SqlParameter("@updatatime", SqlDbType.DateTime);
+                param[16].Value = DateTime.Now;
+                param[17] = new SqlParameter("@ID", SqlDbType.Int);
+                param[17].Value = (linkmanid == "") ? 0 : Convert.ToInt32(linkmanid);
                 int rows = sqlcomm.ExNonQuery(sqlconn.Sqlconnect(connStr), sql, param);
                 return (rows > 0);
             }

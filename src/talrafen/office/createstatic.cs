@@ -28,8 +28,7 @@ namespace talrafen.office
             try
             {
                 string commandstr = "select [ID] from product where isshow=1";
-                string ids = common.GetIds(connStr, commandstr);
-                return ids;
+                return common.GetIds(connStr, commandstr);
             }
             catch (Exception e)
             {
@@ -46,8 +45,7 @@ namespace talrafen.office
             try
             {
                 string commandstr = "select [ID] from category where state=1";
-                string ids = common.GetIds(connStr, commandstr);
-                return ids;
+                return common.GetIds(connStr, commandstr);
             }
             catch (Exception e)
             {
@@ -64,8 +62,7 @@ namespace talrafen.office
             try
             {
                 string commandstr = "select [ID] from columncategoryinf where columncategoryid in (select [ID] from columncategory where flag='news1.html')";
-                string ids = common.GetIds(connStr, commandstr);
-                return ids;
+                return common.GetIds(connStr, commandstr);
             }
             catch (Exception e)
             {
@@ -90,8 +87,7 @@ namespace talrafen.office
             try
             {
                 string commandstr = "select [ID] from columncategoryinf where columncategoryid in (select [ID] from columncategory where flag='download1.html')";
-                string ids = common.GetIds(connStr, commandstr);
-                return ids;
+                return common.GetIds(connStr, commandstr);
             }
             catch (Exception e)
             {
@@ -108,8 +104,7 @@ namespace talrafen.office
             try
             {
                 string commandstr = "select [ID] from columncategory where state=1 and cate_type=1";
-                string ids = common.GetIds(connStr, commandstr);
-                return ids;
+                return common.GetIds(connStr, commandstr);
             }
             catch (Exception e)
             {
@@ -126,8 +121,7 @@ namespace talrafen.office
             try
             {
                 string commandstr = "select [ID] from columncategoryinf";
-                string ids = common.GetIds(connStr, commandstr);
-                return ids;
+                return common.GetIds(connStr, commandstr);
             }
             catch (Exception e)
             {
@@ -238,12 +232,12 @@ namespace talrafen.office
 
                 XmlElement rssdocs = xdoc.CreateElement("docs");
                 string url = common.Geturl(connStr);
-                string refinfo = url.TrimEnd('/');
-                rssdocs.InnerText = refinfo;
+                string siteurl = url.TrimEnd('/');
+                rssdocs.InnerText = siteurl;
                 channelnode.AppendChild(rssdocs);
 
                 XmlElement rsslink = xdoc.CreateElement("link");
-                rsslink.InnerText = refinfo;
+                rsslink.InnerText = siteurl;
                 channelnode.AppendChild(rsslink);
 
                 XmlElement rsslanguage = xdoc.CreateElement("language");
@@ -267,7 +261,7 @@ namespace talrafen.office
                         rstitle.InnerText = productname;
 
                         XmlElement rslink = xdoc.CreateElement("link");
-                        rslink.InnerText = refinfo + languagedir + "/Product-" + productid + ".html";
+                        rslink.InnerText = siteurl + languagedir + "/Product-" + productid + ".html";
                         XmlElement rsdescription = xdoc.CreateElement("description");
                         if (introduction != "")
                         {

@@ -19,18 +19,18 @@ namespace talrafen.office
         {
             try
             {
-                string constatus = "";
-                string commandstre = "SELECT Name FROM SysObjects Where XType='U' ORDER BY Name";
-                DataSet reset = zenvinor.sqlcomm.ExDataSet(zenvinor.sqlconn.Sqlconnect(connStr), commandstre);
-                if (reset != null)
+                string options = "";
+                string commandstr = "SELECT Name FROM SysObjects Where XType='U' ORDER BY Name";
+                DataSet dataset = zenvinor.sqlcomm.ExDataSet(zenvinor.sqlconn.Sqlconnect(connStr), commandstr);
+                if (dataset != null)
                 {
-                    for (int i = 0; i < reset.Tables[0].Rows.Count; i++)
+                    for (int i = 0; i < dataset.Tables[0].Rows.Count; i++)
                     {
-                        string tablename = (reset.Tables[0].Rows[i]["Name"] == null) ? "" : reset.Tables[0].Rows[i]["Name"].ToString();
-                        constatus += "<option value='" + tablename + "' selected='selected'>" + tablename + "</option>";
+                        string tablename = (dataset.Tables[0].Rows[i]["Name"] == null) ? "" : dataset.Tables[0].Rows[i]["Name"].ToString();
+                        options += "<option value='" + tablename + "' selected='selected'>" + tablename + "</option>";
                     }
                 }
-                return constatus;
+                return options;
             }
             catch (Exception e)
             {

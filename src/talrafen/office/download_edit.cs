@@ -87,8 +87,8 @@ namespace talrafen.office
 			    new SqlParameter("@keywordsmark", SqlDbType.VarChar),
 			    new SqlParameter("@descriptionmark", SqlDbType.VarChar),
                 new SqlParameter("@updatatime", SqlDbType.DateTime)};
-                string cid = common.GetMaxId(connStr, "download");
-                param[0].Value = cid == "" ? -1 : Convert.ToInt32(cid);
+                string maxid = common.GetMaxId(connStr, "download");
+                param[0].Value = maxid == "" ? -1 : Convert.ToInt32(maxid);
                 param[1].Value = languageid == "" ? -1 : Convert.ToInt32(languageid);
                 param[2].Value = items[0];
                 param[3].Value = items[1];

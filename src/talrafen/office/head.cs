@@ -18,10 +18,10 @@ namespace talrafen.office
             {
                 ArrayList backal = new ArrayList();
                 string sqlq = "select [ID] from columncategory where state=1 and parentid=" + int.Parse(columnid);
-                string sqll = common.GetIds(connStr, sqlq);
-                if (sqll != "")
+                string ids = common.GetIds(connStr, sqlq);
+                if (ids != "")
                 {
-                    sqlq = "select name,columncategoryid from columncategory_desc where columncategoryid in (" + sqll + ") and languageid=" + int.Parse(languageid) + " order by ordernumber asc";
+                    sqlq = "select name,columncategoryid from columncategory_desc where columncategoryid in (" + ids + ") and languageid=" + int.Parse(languageid) + " order by ordernumber asc";
                     DataSet ds = sqlcomm.ExDataSet(sqlconn.Sqlconnect(connStr), sqlq);
                     if (ds != null)
                     {

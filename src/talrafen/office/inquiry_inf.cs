@@ -26,10 +26,10 @@ namespace talrafen.office
                     backstr += "<td height='25'><span style='padding-left:10px;'>内容</span></td><td>" + (ds.Tables[0].Rows[0]["content"] == null ? "&nbsp;" : WebUtility.HtmlEncode(ds.Tables[0].Rows[0]["content"].ToString())) + "</td></tr><tr class='firstalt'>";
                     backstr += "<td width='20%' height='25'><span style='padding-left:10px;'>日期</span></td><td>" + (ds.Tables[0].Rows[0]["updatatime"] == null ? "&nbsp;" : WebUtility.HtmlEncode(ds.Tables[0].Rows[0]["updatatime"].ToString())) + "</td></tr><tr class='secondalt'>";
                     backstr += "<td height='25'><span style='padding-left:10px;'>产品名</span></td><td>";
-                    string productname = ds.Tables[0].Rows[0]["productid"] == null ? "0" : ds.Tables[0].Rows[0]["productid"].ToString();
-                    sqlq = "select name from product_desc where productid=" + productname;
-                    object temp = sqlcomm.ExObject(sqlconn.Sqlconnect(connStr), sqlq);
-                    backstr += temp == null ? "&nbsp;" : WebUtility.HtmlEncode(temp.ToString());
+                    string productid = ds.Tables[0].Rows[0]["productid"] == null ? "0" : ds.Tables[0].Rows[0]["productid"].ToString();
+                    sqlq = "select name from product_desc where productid=" + productid;
+                    object productname = sqlcomm.ExObject(sqlconn.Sqlconnect(connStr), sqlq);
+                    backstr += productname == null ? "&nbsp;" : WebUtility.HtmlEncode(productname.ToString());
                     backstr += "</td></tr><tr class='firstalt'><td width='20%' height='25'><span style='padding-left:10px;'>公司名</span></td><td>" + (ds.Tables[0].Rows[0]["company"] == null ? "&nbsp;" : WebUtility.HtmlEncode(ds.Tables[0].Rows[0]["company"].ToString())) +
                     "</td></tr><tr class='secondalt'><td height='25'><span style='padding-left:10px;'>联系人</span></td><td>";
                     string temp1 = ds.Tables[0].Rows[0]["sex"] == null ? "" : ds.Tables[0].Rows[0]["sex"].ToString();

@@ -140,8 +140,8 @@ namespace talrafen.office
                     else
                     {
                         strSql = "select count(*)as count,countryid from consult where updatatime between";
-                        strSql += " '" + year + "-" + month.ToString() + "-1' and ";
-                        strSql += "'" + year + "-" + month.ToString() + "-" + DateTime.DaysInMonth(y, m) + " 23:59:59'";
+                        strSql += " '" + year + "-" + month + "-1' and ";
+                        strSql += "'" + year + "-" + month + "-" + DateTime.DaysInMonth(y, m) + " 23:59:59'";
                         strSql += " group by countryid";
                         DataSet ds = sqlcomm.ExDataSet(sqlconn.Sqlconnect(connStr), strSql);
                         if (ds != null)

@@ -207,14 +207,14 @@ namespace talrafen.office
             }
         }
         //基本函数,获取分类下的所有子分类产品
-        public static string Getproductids(string connStr, string categoryid, bool bl)
+        public static string Getproductids(string connStr, string categoryid, bool includeself)
         {
             try
             {
                 string productids = "";
                 string sqlstr = "";
                 categoryid = int.Parse(categoryid).ToString();
-                if (bl)
+                if (includeself)
                 {
                     sqlstr = "select [ID] from product where categoryid=" + categoryid;
                     productids = common.GetIds(connStr, sqlstr);
@@ -290,17 +290,17 @@ namespace talrafen.office
                 string categoryid = int.Parse(items[1]).ToString();
                 string languageid = int.Parse(items[0]).ToString();
                 string sqlstr = "select [ID] from category where parentid=" + categoryid;
-                string parentids = common.GetIds(connStr, sqlstr);
-                if (parentids == "")
+                string categoryids = common.GetIds(connStr, sqlstr);
+                if (categoryids == "")
                 {
-                    parentids = categoryid;
+                    categoryids = categoryid;
                 }
                 else
                 {
-                    parentids = parentids + "," + categoryid;
+                    categoryids = categoryids + "," + categoryid;
                 }
                 sqlstr = "select [ID] from product where ";
-                sqlstr = sqlstr + "categoryid in (" + parentids + ") and ";
+                sqlstr = sqlstr + "categoryid in (" + categoryids + ") and ";
                 //类型查询/特价,最新
                 if (items[3] != "-1")
                 {

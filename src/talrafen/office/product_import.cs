@@ -43,10 +43,10 @@ namespace talrafen.office
                             productinf[1] = ds.Tables[0].Rows[i][language.Count] == null ? "" : ds.Tables[0].Rows[i][language.Count].ToString();
 
                             string recommend = ds.Tables[0].Rows[i][language.Count + 4] == null ? "" : ds.Tables[0].Rows[i][language.Count + 4].ToString();
-                            string newcolor = ds.Tables[0].Rows[i][language.Count + 5] == null ? "" : ds.Tables[0].Rows[i][language.Count + 5].ToString();
+                            string isnew = ds.Tables[0].Rows[i][language.Count + 5] == null ? "" : ds.Tables[0].Rows[i][language.Count + 5].ToString();
                             string type = "";
                             if (recommend == "1") { type += "1"; }
-                            if (newcolor == "1") { type += type == "" ? "2" : ",2"; }
+                            if (isnew == "1") { type += type == "" ? "2" : ",2"; }
                             productinf[2] = type;
 
                             productinf[3] = ds.Tables[0].Rows[i][language.Count + 1] == null ? "" : ds.Tables[0].Rows[i][language.Count + 1].ToString();
@@ -78,8 +78,8 @@ namespace talrafen.office
                             string watermarkinf = common.Getwatermarkinf(connStr);
                             string[] setting_thumbnail = watermarkinf.Split(',');
                             int[] bigsize_thumbnail = new int[4];//默认的大图的比例
-                            float qualitv;
-                            string waterpostion;
+                            float transparency;
+                            string position;
                             string waterpic;
                             if (watermarkinf == "")
                             {
@@ -87,8 +87,8 @@ namespace talrafen.office
                                 bigsize_thumbnail[1] = 100;
                                 bigsize_thumbnail[2] = 100;
                                 bigsize_thumbnail[3] = 100;
-                                qualitv = 50f;
-                                waterpostion = "0";
+                                transparency = 50f;
+                                position = "0";
                                 waterpic = "";
                             }
                             else
@@ -97,8 +97,8 @@ namespace talrafen.office
                                 bigsize_thumbnail[1] = setting_thumbnail[1] == "" ? 100 : Convert.ToInt32(setting_thumbnail[1]);
                                 bigsize_thumbnail[2] = setting_thumbnail[2] == "" ? 100 : Convert.ToInt32(setting_thumbnail[2]);
                                 bigsize_thumbnail[3] = setting_thumbnail[3] == "" ? 100 : Convert.ToInt32(setting_thumbnail[3]);
-                                qualitv = setting_thumbnail[5] == "" ? 50f : Convert.ToSingle(setting_thumbnail[5]);
-                                waterpostion = setting_thumbnail[4];
+                                transparency = setting_thumbnail[5] == "" ? 50f : Convert.ToSingle(setting_thumbnail[5]);
+                                position = setting_thumbnail[4];
                                 waterpic = setting_thumbnail[6];
                             }
 
@@ -108,10 +108,10 @@ namespace talrafen.office
 
                                 if (imagelist[j] != "")
                                 {
-                                    if (waterpostion != "" && waterpostion != "0")
+                                    if (position != "" && position != "0")
                                     {
                                         string image = imagelist[j];
-                                        if (common.CreateCopyRightImage(serverpath1 + "/" + image, serverpath1 + "/" + image.Replace("photo", "watermark_photo"), serverpath1 + "/" + waterpic, qualitv, waterpostion, false))
+                                        if (common.CreateCopyRightImage(serverpath1 + "/" + image, serverpath1 + "/" + image.Replace("photo", "watermark_photo"), serverpath1 + "/" + waterpic, transparency, position, false))
                                         {
                                             image = image.Replace("photo", "watermark_photo");
                                             image = serverpath1 + "/" + image;

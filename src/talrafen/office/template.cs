@@ -18,18 +18,18 @@ namespace talrafen.office
                 if (System.IO.Directory.Exists(path))
                 {
                     DirectoryInfo w = new DirectoryInfo(path);
-                    DirectoryInfo[] longinfomation = w.GetDirectories();
-                    for (int i = 0; i < longinfomation.Length; i++)
+                    DirectoryInfo[] dirs = w.GetDirectories();
+                    for (int i = 0; i < dirs.Length; i++)
                     {
-                        string path2 = longinfomation[i].GetFiles("config.xml")[0].FullName;
-                        string img = longinfomation[i].GetFiles("screenshot.jpg")[0].FullName.Replace("model", "$");
+                        string configpath = dirs[i].GetFiles("config.xml")[0].FullName;
+                        string img = dirs[i].GetFiles("screenshot.jpg")[0].FullName.Replace("model", "$");
                         img = img.Split('$')[1];
                         img = common.Geturl(connStr).TrimEnd('/') + "/model" + img;
-                        if (System.IO.File.Exists(path2))
+                        if (System.IO.File.Exists(configpath))
                         {
                             XmlDocument doc = new XmlDocument(); //创建XmlDocument对象
                             doc.XmlResolver = null;
-                            doc.Load(path2);
+                            doc.Load(configpath);
                             string titile = doc.GetElementsByTagName("theme_title")[0].ChildNodes[0].Value + " " + doc.GetElementsByTagName("theme_version")[0].ChildNodes[0].Value + " by " + doc.GetElementsByTagName("theme_author")[0].ChildNodes[0].Value;
                             result += "<tr onmouseover=\"this.bgColor ='#FFFDD7'\" onmouseout=\"this.bgColor ='#FFFFFF'\">";
                             result += "<td align='center' width='8%'>";
@@ -37,17 +37,17 @@ namespace talrafen.office
                             result += "</td>";
 
                             result += "<td align='center' width='40%' title='" + doc.GetElementsByTagName("theme_description")[0].ChildNodes[0].Value + "' >" + titile + "</span></td>";
-                            result += "<td align='center' width='35%'>model\\" + longinfomation[i].Name + "</td>";
+                            result += "<td align='center' width='35%'>model\\" + dirs[i].Name + "</td>";
                             result += "<td align='center' nowrap width='15%'>";
                             string sqlstr = "select template from config";
                             object obj = sqlcomm.ExObject(sqlconn.Sqlconnect(connStr), sqlstr);
-                            if (longinfomation[i].Name == obj.ToString())
+                            if (dirs[i].Name == obj.ToString())
                             {
                                 result += "<font color='red'>已启用</font>";
                             }
                             else
                             {
-                                result += "<a href='template.aspx?action=model&dir=" + longinfomation[i].Name + "'>启用</a>";
+                                result += "<a href='template.aspx?action=model&dir=" + dirs[i].Name + "'>启用</a>";
 
                             }
 

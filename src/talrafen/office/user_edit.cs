@@ -91,8 +91,8 @@ namespace talrafen.office
                 SqlParameter[] param = new SqlParameter[1];
                 param[0] = new SqlParameter("@loginname", SqlDbType.VarChar);
                 param[0].Value = username ?? "";
-                object count = sqlcomm.ExObject(sqlconn.Sqlconnect(connStr), sql, param);
-                return (count == null);
+                object obj = sqlcomm.ExObject(sqlconn.Sqlconnect(connStr), sql, param);
+                return (obj == null);
             }
             catch (Exception)
             {

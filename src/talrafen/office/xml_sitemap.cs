@@ -22,33 +22,33 @@ namespace talrafen.office
                 {
                     File.Delete(path);
                 }
-                XmlTextWriter xmldoc = new XmlTextWriter(path, System.Text.Encoding.UTF8);
-                xmldoc.WriteStartDocument();
-                xmldoc.WriteStartElement("urlset");
-                xmldoc.WriteAttributeString("xmlns", "http://www.sitemaps.org/schemas/sitemap/0.9");
-                xmldoc.WriteEndElement();
-                xmldoc.WriteEndDocument();
-                xmldoc.Close();
+                XmlTextWriter xmlwriter = new XmlTextWriter(path, System.Text.Encoding.UTF8);
+                xmlwriter.WriteStartDocument();
+                xmlwriter.WriteStartElement("urlset");
+                xmlwriter.WriteAttributeString("xmlns", "http://www.sitemaps.org/schemas/sitemap/0.9");
+                xmlwriter.WriteEndElement();
+                xmlwriter.WriteEndDocument();
+                xmlwriter.Close();
 
                 string filelocation1 = dir == "" ? "/" : "/" + dir + "/";
                 string filelocation2 = dir == "" ? "/" : "/" + dir + "/";
                 XmlDocument document = new XmlDocument();
                 document.Load(path);
                 XmlElement root = document.DocumentElement;
-                XmlElement luserelement = document.CreateElement("url");
+                XmlElement urlelement = document.CreateElement("url");
                 XmlElement locelement = document.CreateElement("loc");
                 locelement.InnerText = items[0] + filelocation1;
-                luserelement.AppendChild(locelement);
+                urlelement.AppendChild(locelement);
                 XmlElement lastmodelement = document.CreateElement("lastmod");
                 lastmodelement.InnerText = DateTime.Now.ToString("yyyy-MM-dd");
-                luserelement.AppendChild(lastmodelement);
+                urlelement.AppendChild(lastmodelement);
                 XmlElement changefreqelement = document.CreateElement("changefreq");
                 changefreqelement.InnerText = items[2];
-                luserelement.AppendChild(changefreqelement);
+                urlelement.AppendChild(changefreqelement);
                 XmlElement priorityelement = document.CreateElement("priority");
                 priorityelement.InnerText = items[1];
-                luserelement.AppendChild(priorityelement);
-                root.AppendChild(luserelement);
+                urlelement.AppendChild(priorityelement);
+                root.AppendChild(urlelement);
                 //添加产品sitemap
                 string productids=createstatic.Getproductids(connStr);
                 if (productids != "")
