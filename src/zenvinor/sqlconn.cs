@@ -16,8 +16,7 @@ namespace zenvinor
             {
                 if (!string.IsNullOrEmpty(connStr))
                 {
-                    SqlConnection conn = new SqlConnection(connStr);
-                    return conn;
+                    return new SqlConnection(connStr);
                 }
                 return null;
             }
